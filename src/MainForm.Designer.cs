@@ -1,0 +1,6 @@
+namespace ConnectionMgr
+{
+    partial class MainForm
+    {
+    }
+}
