@@ -27,12 +27,12 @@ namespace ConnectionMgr
         {
             // Gives AT+COPS=mode,format,"name" with the enum values written as numbers; the name
             // is wrapped in quotes but not escaped.
-            return "AT+COPS=" + ((int)CommonDefines.ManualPlmnSelectionMode.MANUAL) + "," +
-                                ((int)CommonDefines.CopsResultFormat.LONG_ALPHANUMERIC) + ",\"" + plmnName + "\"";
+            return "AT+COPS=" + ((int)CommonUtilities.CopsMode.MANUAL) + "," +
+                                ((int)CommonUtilities.CopsFormat.LONG_ALPHANUMERIC) + ",\"" + plmnName + "\"";
         }
         static public string setAutomaticConnectionToPlmnString()
         {
-            return "AT+COPS=" + ((int)CommonDefines.ManualPlmnSelectionMode.AUTO);
+            return "AT+COPS=" + ((int)CommonUtilities.CopsMode.AUTOMATIC);
         }
         static public string connectToPlmnString()
         {
@@ -72,7 +72,7 @@ namespace ConnectionMgr
             // Mode 3 of AT+COPS sets only the format of later replies and does not change network
             // selection.
             return "AT+COPS=3," +
-                                ((int)CommonDefines.CopsResultFormat.LONG_ALPHANUMERIC);
+                                ((int)CommonUtilities.CopsFormat.LONG_ALPHANUMERIC);
         }
         static public string getPlmnNameAndConnectionModeString()
         {

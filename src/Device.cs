@@ -1457,7 +1457,7 @@ namespace ConnectionMgr
 			// If the device already reports the ATTACH value, nothing is sent. If the query fails,
 			// cfunVal is 0 and the attach loop runs.
 			getCfunCurrValue(true, out cfunVal);	
-			if (cfunVal == (uint)CommonUtilities.CfunValues.ATTACH)
+			if (cfunVal == (uint)CommonUtilities.DEVICE_MODE_ATTACHED)
 			{
 				return true;
 			}
@@ -1471,7 +1471,7 @@ namespace ConnectionMgr
 
 				retVal = sendAndCheckCommandToDevice(
 						ATCommandStrings.sendCfunCommandString(
-								(uint)CommonUtilities.CfunValues.ATTACH,
+								(uint)CommonUtilities.DEVICE_MODE_ATTACHED,
                                 (uint)0),
 						out response, DO_NOT_PRINT);
 			}
@@ -1492,7 +1492,7 @@ namespace ConnectionMgr
 
             return sendAndCheckCommandToDevice(
                 ATCommandStrings.sendCfunCommandString(
-                        (uint)CommonUtilities.CfunValues.DETACH,
+                        (uint)CommonUtilities.DEVICE_MODE_DETACHED,
                         (uint)0),
                 out response, PRINT_COMMAND);
 		}
@@ -1507,7 +1507,7 @@ namespace ConnectionMgr
 
             return sendAndCheckCommandToDevice(
                 ATCommandStrings.sendCfunCommandString(
-                        (uint)CommonUtilities.CfunValues.FLIGHT_MODE,
+                        (uint)CommonUtilities.DEVICE_MODE_FLIGHT_MODE,
                         (uint)0),
                 out response, PRINT_COMMAND);
 		}
@@ -1941,7 +1941,7 @@ namespace ConnectionMgr
         public bool getOperationalMode(out int operMode)
         {
             string response = "";
-            operMode = (int)CommonUtilities.OperationalModes.INVALID;
+            operMode = (int)CommonUtilities.OperationalMode.UNKNOWN;
 
             if (!sendAndCheckCommandToDevice(ATCommandStrings.getOperationalModeString(), out response, PRINT_COMMAND))
             {
@@ -1951,11 +1951,11 @@ namespace ConnectionMgr
             // SERV is tested before NET, so a reply containing both counts as service mode.
             if (response.IndexOf("SERV") != -1)
             {
-                operMode = (int)CommonUtilities.OperationalModes.SERVICE_MODE;
+                operMode = (int)CommonUtilities.OperationalMode.SERVICE;
             }
             else if (response.IndexOf("NET") != -1)
             {
-                operMode = (int)CommonUtilities.OperationalModes.NETWORK_MODE;
+                operMode = (int)CommonUtilities.OperationalMode.NETWORK;
             }
             else
             {

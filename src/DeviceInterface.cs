@@ -1,4 +1,3 @@
-using CommonUtilities;
 using ConnectionMgr;
 using System.Net;
 using System.Net.Sockets;

@@ -6,7 +6,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using ZedGraph;
-using CommonUtilities;
 
 namespace ConnectionMgr
 {
@@ -150,7 +149,7 @@ namespace ConnectionMgr
             //////////////////////////////////////////////////////////////////////////////////////////////////
             // APN1 Loading
             //////////////////////////////////////////////////////////////////////////////////////////////////
-            if ((savedValue = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn1 selected")) != null)
+            if ((savedValue = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn1 selected")) != null)
             {
                 // Convert.ToBoolean accepts only "true" or "false" (any case) and throws
                 // FormatException for anything else stored under this key.
@@ -161,12 +160,12 @@ namespace ConnectionMgr
                 cbApn1.Checked = false;
             }
 
-            if ((savedValue = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn1 name")) != null)
+            if ((savedValue = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn1 name")) != null)
             {
                 tApn1Name.Text = savedValue;
             }
 
-            if ((savedValue = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn1 ip type")) != null)
+            if ((savedValue = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn1 ip type")) != null)
             {
                 cmbApn1IP.Text = savedValue;
             }
@@ -175,7 +174,7 @@ namespace ConnectionMgr
                 cmbApn1IP.Text = "IP";
             }
 
-            if ((savedValue = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn1 auth selected")) != null)
+            if ((savedValue = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn1 auth selected")) != null)
             {
                 // Setting cbApn1.Checked above has already run cbApn1_CheckedChanged, which reads
                 // "apn1 auth selected" itself. The saved auth choice is applied here only while
@@ -190,7 +189,7 @@ namespace ConnectionMgr
                 cbAuth1.Checked = false;
             }
             
-            if ((savedValue = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn 1 auth type")) != null)
+            if ((savedValue = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn 1 auth type")) != null)
             {
                 cmbAuthType1.Text = savedValue;
             }
@@ -199,17 +198,17 @@ namespace ConnectionMgr
                 cmbAuthType1.Text = "None";
             }
 
-            if ((savedValue = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn 1 auth name")) != null)
+            if ((savedValue = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn 1 auth name")) != null)
             {
                 tUserName1.Text = savedValue;
             }
 
-            if ((savedValue = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn 1 auth pass")) != null)
+            if ((savedValue = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn 1 auth pass")) != null)
             {
                 tPassword1.Text = savedValue;
             }
 
-            if ((savedValue = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn1 host selected")) != null)
+            if ((savedValue = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn1 host selected")) != null)
             {
                 // The host-name choice is restored only when authentication is on, mirroring
                 // cbAuth1_CheckedChanged.
@@ -223,14 +222,14 @@ namespace ConnectionMgr
                 cbHostName1.Checked = false;
             }
 
-            if ((savedValue = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn 1 auth host")) != null)
+            if ((savedValue = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn 1 auth host")) != null)
             {
                 tHostName1.Text = savedValue;
             }
             //////////////////////////////////////////////////////////////////////////////////////////////////
             // APN2 Loading
             //////////////////////////////////////////////////////////////////////////////////////////////////
-            if ((savedValue = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn2 selected")) != null)
+            if ((savedValue = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn2 selected")) != null)
             {
                 cbApn2.Checked = Convert.ToBoolean(savedValue.ToLower());
             }
@@ -239,12 +238,12 @@ namespace ConnectionMgr
                 cbApn2.Checked = false;
             }
 
-            if ((savedValue = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn2 name")) != null)
+            if ((savedValue = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn2 name")) != null)
             {
                 tApn2Name.Text = savedValue;
             }
 
-            if ((savedValue = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn2 ip type")) != null)
+            if ((savedValue = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn2 ip type")) != null)
             {
                 cmbApn2IP.Text = savedValue;
             }
@@ -253,7 +252,7 @@ namespace ConnectionMgr
                 cmbApn2IP.Text = "IP";
             }
 
-            if ((savedValue = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn2 auth selected")) != null)
+            if ((savedValue = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn2 auth selected")) != null)
             {
                 // The same APN, then auth, then host ordering as for APN 1 applies here.
                 if (cbApn2.Checked)
@@ -266,7 +265,7 @@ namespace ConnectionMgr
                 cbAuth2.Checked = false;
             }
 
-            if ((savedValue = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn 2 auth type")) != null)
+            if ((savedValue = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn 2 auth type")) != null)
             {
                 cmbAuthType2.Text = savedValue;
             }
@@ -275,17 +274,17 @@ namespace ConnectionMgr
                 cmbAuthType2.Text = "None";
             }
 
-            if ((savedValue = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn 2 auth name")) != null)
+            if ((savedValue = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn 2 auth name")) != null)
             {
                 tUserName2.Text = savedValue;
             }
 
-            if ((savedValue = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn 2 auth pass")) != null)
+            if ((savedValue = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn 2 auth pass")) != null)
             {
                 tPassword2.Text = savedValue;
             }
 
-            if ((savedValue = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn2 host selected")) != null)
+            if ((savedValue = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn2 host selected")) != null)
             {
                 if (cbAuth2.Checked)
                 {
@@ -297,7 +296,7 @@ namespace ConnectionMgr
                 cbHostName2.Checked = false;
             }
 
-            if ((savedValue = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn 2 auth host")) != null)
+            if ((savedValue = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn 2 auth host")) != null)
             {
                 tHostName2.Text = savedValue;
             }
@@ -462,12 +461,12 @@ namespace ConnectionMgr
             // while it is disabled do not overwrite the saved value.
             if (cbPreConnectActions.Enabled)
             {
-                CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("Perform Pre Connect Actions", cbPreConnectActions.Checked);
+                CommonUtilities.WriteConnectionManagerKeyToRegistry("Perform Pre Connect Actions", cbPreConnectActions.Checked);
             }
 
             if (cbPreConnectActions.Checked)
             {
-                string savedEarfcn = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("DL EARFCN Value");
+                string savedEarfcn = CommonUtilities.ReadConnectionManagerKeyFromRegistry("DL EARFCN Value");
 
                 // set the latest com log for the new dl earfcn
                 if (savedEarfcn != null && savedEarfcn != INVALID_DL_EARFCN_STR)
@@ -587,7 +586,7 @@ namespace ConnectionMgr
                     // save it in registry
                     if(tDlEarfcn.Enabled) // checking if the box is enabled, then update register
                     {
-                        CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("DL EARFCN Value", tDlEarfcn.Text);
+                        CommonUtilities.WriteConnectionManagerKeyToRegistry("DL EARFCN Value", tDlEarfcn.Text);
                     }
                 }
                 else
@@ -734,19 +733,19 @@ namespace ConnectionMgr
         {
             if (rbNone.Checked)
             {
-                CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("Pre Connect Options", "No Pre Connect Earfcn action");
+                CommonUtilities.WriteConnectionManagerKeyToRegistry("Pre Connect Options", "No Pre Connect Earfcn action");
             }
             else if (rbEarfcnCommand.Checked)
             {
-                CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("Pre Connect Options", "Only send AT command");
+                CommonUtilities.WriteConnectionManagerKeyToRegistry("Pre Connect Options", "Only send AT command");
             }
             else if (rbOnlyScript.Checked)
             {
-                CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("Pre Connect Options", "Only Run Config Script");
+                CommonUtilities.WriteConnectionManagerKeyToRegistry("Pre Connect Options", "Only Run Config Script");
             }
             else
             {
-                CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("Pre Connect Options", "Send AT command Run Config Script");
+                CommonUtilities.WriteConnectionManagerKeyToRegistry("Pre Connect Options", "Send AT command Run Config Script");
             }
         }
 
@@ -1299,7 +1298,7 @@ namespace ConnectionMgr
             // and cbAuth1_CheckedChanged then skips saving that change.
             if (cbApn1.Checked)
             {
-                string savedAuth1 = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn1 auth selected");
+                string savedAuth1 = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn1 auth selected");
                 if (savedAuth1 != null)
                 {
                     cbAuth1.Checked = Convert.ToBoolean(savedAuth1.ToLower());
@@ -1313,7 +1312,7 @@ namespace ConnectionMgr
             {
                 cbAuth1.Checked = false;
             }
-            CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("apn1 selected", cbApn1.Checked.ToString());
+            CommonUtilities.WriteConnectionManagerKeyToRegistry("apn1 selected", cbApn1.Checked.ToString());
 
         }
 
@@ -1327,7 +1326,7 @@ namespace ConnectionMgr
 
             if (cbApn2.Checked)
             {
-                string savedAuth2 = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn2 auth selected");
+                string savedAuth2 = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn2 auth selected");
                 if (savedAuth2 != null)
                 {
                     cbAuth2.Checked = Convert.ToBoolean(savedAuth2.ToLower());
@@ -1344,7 +1343,7 @@ namespace ConnectionMgr
             
             // "True" or "False" from bool.ToString; read back through Convert.ToBoolean after
             // ToLower.
-            CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("apn2 selected", cbApn2.Checked.ToString());
+            CommonUtilities.WriteConnectionManagerKeyToRegistry("apn2 selected", cbApn2.Checked.ToString());
         }
 
         /*
@@ -1428,24 +1427,24 @@ namespace ConnectionMgr
         private void cmbApn1IP_SelectedIndexChanged(object sender, EventArgs e)
         {
             m_apn1IP = cmbApn1IP.Text;
-            CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("apn1 ip type",cmbApn1IP.Text);
+            CommonUtilities.WriteConnectionManagerKeyToRegistry("apn1 ip type",cmbApn1IP.Text);
 
         }
 
         private void cmbApn2IP_SelectedIndexChanged(object sender, EventArgs e)
         {
             m_apn2IP = cmbApn2IP.Text;
-            CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("apn2 ip type",cmbApn2IP.Text);
+            CommonUtilities.WriteConnectionManagerKeyToRegistry("apn2 ip type",cmbApn2IP.Text);
         }
 
         private void tApn1Name_TextChanged(object sender, EventArgs e)
         {
-            CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("apn1 name",tApn1Name.Text);
+            CommonUtilities.WriteConnectionManagerKeyToRegistry("apn1 name",tApn1Name.Text);
         }
 
         private void tApn2Name_TextChanged(object sender, EventArgs e)
         {
-            CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("apn2 name",tApn2Name.Text);
+            CommonUtilities.WriteConnectionManagerKeyToRegistry("apn2 name",tApn2Name.Text);
         }
 
         public uint getCurrentApnIndex()
@@ -1510,7 +1509,7 @@ namespace ConnectionMgr
 
             if (cbAuth1.Checked)
             {
-                string savedHost1 = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn1 host selected");
+                string savedHost1 = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn1 host selected");
                 if (savedHost1 != null)
                 {
                     cbHostName1.Checked = Convert.ToBoolean(savedHost1.ToLower());
@@ -1529,30 +1528,30 @@ namespace ConnectionMgr
             // cbApn1_CheckedChanged does not erase the stored choice.
             if (cbApn1.Checked)
             {
-                CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("apn1 auth selected", cbAuth1.Checked.ToString());
+                CommonUtilities.WriteConnectionManagerKeyToRegistry("apn1 auth selected", cbAuth1.Checked.ToString());
             }
         }
 
         private void cmbAuthType1_SelectedIndexChanged(object sender, EventArgs e)
         {
             m_auth1Type = cmbAuthType1.Text;
-            CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("apn 1 auth type", cmbAuthType1.Text);
+            CommonUtilities.WriteConnectionManagerKeyToRegistry("apn 1 auth type", cmbAuthType1.Text);
         }
 
         private void tAuthName1_TextChanged(object sender, EventArgs e)
         {
-            CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("apn 1 auth name", tUserName1.Text);
+            CommonUtilities.WriteConnectionManagerKeyToRegistry("apn 1 auth name", tUserName1.Text);
         }
 
         private void tPassword1_TextChanged(object sender, EventArgs e)
         {
             // The password is written to the registry as typed, on every keystroke.
-            CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("apn 1 auth pass", tPassword1.Text);
+            CommonUtilities.WriteConnectionManagerKeyToRegistry("apn 1 auth pass", tPassword1.Text);
         }
 
         private void tHostName1_TextChanged(object sender, EventArgs e)
         {
-            CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("apn 1 auth host", tHostName1.Text);
+            CommonUtilities.WriteConnectionManagerKeyToRegistry("apn 1 auth host", tHostName1.Text);
         }
 
         private void cbAuth2_CheckedChanged(object sender, EventArgs e)
@@ -1567,7 +1566,7 @@ namespace ConnectionMgr
 
             if (cbAuth2.Checked)
             {
-                string savedHost2 = CommonUtilities.CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn2 host selected");
+                string savedHost2 = CommonUtilities.ReadConnectionManagerKeyFromRegistry("apn2 host selected");
                 if (savedHost2 != null)
                 {
                     cbHostName2.Checked = Convert.ToBoolean(savedHost2.ToLower());
@@ -1585,29 +1584,29 @@ namespace ConnectionMgr
             // Same rule as APN 1: the auth choice is not saved while APN 2 is disabled.
             if (cbApn2.Checked)
             {
-                CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("apn2 auth selected", cbAuth2.Checked.ToString());
+                CommonUtilities.WriteConnectionManagerKeyToRegistry("apn2 auth selected", cbAuth2.Checked.ToString());
             }
         }
 
         private void cmbAuthType2_SelectedIndexChanged(object sender, EventArgs e)
         {
             m_auth2Type = cmbAuthType2.Text;
-            CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("apn 2 auth type", cmbAuthType2.Text);
+            CommonUtilities.WriteConnectionManagerKeyToRegistry("apn 2 auth type", cmbAuthType2.Text);
         }
 
         private void tAuthName2_TextChanged(object sender, EventArgs e)
         {
-            CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("apn 2 auth name", tUserName2.Text);
+            CommonUtilities.WriteConnectionManagerKeyToRegistry("apn 2 auth name", tUserName2.Text);
         }
 
         private void tPassword2_TextChanged(object sender, EventArgs e)
         {
-            CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("apn 2 auth pass", tPassword2.Text);
+            CommonUtilities.WriteConnectionManagerKeyToRegistry("apn 2 auth pass", tPassword2.Text);
         }
 
         private void tHostName2_TextChanged(object sender, EventArgs e)
         {
-            CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("apn 2 auth host", tHostName2.Text);
+            CommonUtilities.WriteConnectionManagerKeyToRegistry("apn 2 auth host", tHostName2.Text);
         }
 
         private void cbHostName1_CheckedChanged(object sender, EventArgs e)
@@ -1619,7 +1618,7 @@ namespace ConnectionMgr
             // stored host choice.
             if (cbAuth1.Checked)
             {
-                CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("apn1 host selected", cbHostName1.Checked.ToString());
+                CommonUtilities.WriteConnectionManagerKeyToRegistry("apn1 host selected", cbHostName1.Checked.ToString());
             }
         }
 
@@ -1631,7 +1630,7 @@ namespace ConnectionMgr
             // Same rule as host 1.
             if (cbAuth2.Checked)
             {
-                CommonUtilities.CommonUtilities.WriteConnectionManagerKeyToRegistry("apn2 host selected",cbHostName2.Checked.ToString());
+                CommonUtilities.WriteConnectionManagerKeyToRegistry("apn2 host selected",cbHostName2.Checked.ToString());
             }
         }
 

@@ -728,7 +728,8 @@ namespace ConnectionMgr
                 // property_changed() is private :-(
                 System.Reflection.FieldInfo idField = typeof(Form).GetField("closeReason",
                     System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                idField.SetValue(this, CloseReason.None);
+                if (idField != null) // Mono's Form has no closeReason field
+                    idField.SetValue(this, CloseReason.None);
             }
             else
             {

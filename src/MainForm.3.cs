@@ -95,7 +95,7 @@ namespace ConnectionMgr
             /*COPS mode is set to UI*/
             switch (explicitCopsMode)
             {
-                case (int)CommonUtilities.copstypes.AUTOMATIC_PLMN_CONNECTION:
+                case (int)CommonUtilities.CopsMode.AUTOMATIC:
                     // A connect is sent directly only when the device already runs in the
                     // requested mode. Otherwise the mode is switched first.
                     if (explicitCopsMode == m_deviceConnectMode)
@@ -117,7 +117,7 @@ namespace ConnectionMgr
                     }
                     break;
 
-                case (int)CommonUtilities.copstypes.MANUAL_PLMN_CONNECTION:
+                case (int)CommonUtilities.CopsMode.MANUAL:
                     // Manual mode needs a PLMN. With none known, the MCC/MNC from CREG is used
                     // instead. If that also fails, the worker returns without setting Cancel, so
                     // completion runs the not-cancelled path.
@@ -151,7 +151,7 @@ namespace ConnectionMgr
 
                     break;
 
-                case (int)CommonUtilities.copstypes.AUTOMATIC_MANUAL_PLMN_CONNECTION:
+                case (int)CommonUtilities.CopsMode.MANUAL_AUTOMATIC:
                     // The automatic-manual mode always sets manual COPS with the chosen PLMN,
                     // whatever mode the device reports.
                     if (m_plmnName == "" || m_plmnName == MainForm.UNKNOWN_CELL_TEXT)
@@ -536,7 +536,7 @@ namespace ConnectionMgr
                 lcregStatus.Text = "";
                 lcregStatus.ForeColor = System.Drawing.Color.Black;
                 m_extData.lCellId = UNKNOWN_CELL_TEXT;
-                l(this, m_extData);
+                ExtInfoUpdated(this, m_extData);
                 return;
             }
 
@@ -658,7 +658,7 @@ namespace ConnectionMgr
                 }
             }
 
-            l(this, m_extData);
+            ExtInfoUpdated(this, m_extData);
         }   // updateRegistrationStatus
 
 
@@ -730,7 +730,7 @@ namespace ConnectionMgr
                 m_extData.lPLMN = MainForm.UNKNOWN_CELL_TEXT;
             }
 
-            l(this, m_extData);
+            ExtInfoUpdated(this, m_extData);
 
         }   // pollPeriodicStatistics
 
@@ -852,7 +852,7 @@ namespace ConnectionMgr
                 m_extData.lIPV6Adress = "None";
             }
 
-            l(this, m_extData);
+            ExtInfoUpdated(this, m_extData);
 
         }   // pollPeriodicIPInfo
 
@@ -899,7 +899,7 @@ namespace ConnectionMgr
                 m_extData.lTxLimitation = 0;
             }
 
-            l(this, m_extData);
+            ExtInfoUpdated(this, m_extData);
 
         } // pollPeriodicTrafficInfo
 
@@ -963,7 +963,7 @@ namespace ConnectionMgr
                 setTimerIsBusy(false);
             }
 
-            l(this, m_extData);
+            ExtInfoUpdated(this, m_extData);
 
             m_timerIsActiveSemaphore.Release();
         }   //pollingTimer_Tick
@@ -1004,7 +1004,7 @@ namespace ConnectionMgr
                 m_atCommandsDisplay.bSendAtCommand.Enabled = true;
             }
 
-            o(this, m_atCommandsDisplay);
+            AtCommButtUpdated(this, m_atCommandsDisplay);
         }
         
         #endregion Utility functions

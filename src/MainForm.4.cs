@@ -234,7 +234,7 @@ namespace ConnectionMgr
                     m_extData.lTransMode            = "None";
                 }
 
-                l.Invoke(this, m_extData);
+                ExtInfoUpdated.Invoke(this, m_extData);
 
                 m_guiConnectionStatusMutex.ReleaseMutex();
             }

@@ -18,10 +18,8 @@ using ConnectionMgr;
 using Microsoft.Win32.SafeHandles;
 using System.Runtime.ConstrainedExecution;
 using System.Resources;
-using Agent_Client;
 using System.Management;
 using ZedGraph;
-using Outercurve.UI.Windows.Forms;
 
 namespace ConnectionMgr
 {

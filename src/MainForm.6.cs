@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using SkinSoft.SkinCrafter;
 using System.Diagnostics;
 using System.Management;
 using System.Threading;
@@ -158,7 +157,7 @@ namespace ConnectionMgr
             dispoll.Text = "Enable Polling";
             // The status text is pushed to the extended data display through the l delegate.
             m_extData.lConnectionStatus = POLLING_DISABLED_TEXT;
-            l.Invoke(this, m_extData);
+            ExtInfoUpdated.Invoke(this, m_extData);
         }
 
         private void lTEManagerToolStripMenuItem_Click(object sender, EventArgs e)
@@ -523,7 +522,7 @@ namespace ConnectionMgr
             {
                 switch (cfunValue)
                 {
-                    case (UInt32)CommonUtilities.CFUNSetupValues.MODE_MINIMUM:
+                    case (UInt32)CommonUtilities.DEVICE_MODE_DETACHED:
                         {
                             switchDeviceOnOffToolStripMenuItem.Text = "Switch On Device";
                             enterFlightModeToolStripMenuItem.Text = "Enter Flight Mode";
@@ -537,14 +536,14 @@ namespace ConnectionMgr
                             }
                             break;
                         }
-                    case (UInt32)CommonUtilities.CFUNSetupValues.MODE_FULL:
+                    case (UInt32)CommonUtilities.DEVICE_MODE_ATTACHED:
                         {
                             switchDeviceOnOffToolStripMenuItem.Text = "Switch Off Device";
                             enterFlightModeToolStripMenuItem.Text = "Enter Flight Mode";
                             pbFlightIcon.Visible = false;
                             break;
                         }
-                    case (UInt32)CommonUtilities.CFUNSetupValues.MODE_RF_STATE_DISABLE:
+                    case (UInt32)CommonUtilities.DEVICE_MODE_FLIGHT_MODE:
                         {
                             switchDeviceOnOffToolStripMenuItem.Text = "Switch On Device";
                             enterFlightModeToolStripMenuItem.Text = "Exit Flight Mode";
@@ -565,8 +564,8 @@ namespace ConnectionMgr
             {
                 switch (cfunValue)
                 {
-                    case (UInt32)CommonUtilities.CFUNSetupValues.MODE_MINIMUM:
-                    case (UInt32)CommonUtilities.CFUNSetupValues.MODE_RF_STATE_DISABLE:
+                    case (UInt32)CommonUtilities.DEVICE_MODE_DETACHED:
+                    case (UInt32)CommonUtilities.DEVICE_MODE_FLIGHT_MODE:
                         {
                             // Both minimum and RF-disabled states are treated as "off", so
                             // switching on attaches from either.
@@ -574,7 +573,7 @@ namespace ConnectionMgr
                             invoke_enableConnect(true, CONECT_TEXT);
                             break;
                         }
-                    case (UInt32)CommonUtilities.CFUNSetupValues.MODE_FULL:
+                    case (UInt32)CommonUtilities.DEVICE_MODE_ATTACHED:
                         {
                             m_device.detachDevice();
                             
@@ -595,14 +594,14 @@ namespace ConnectionMgr
             {
                 switch (cfunValue)
                 {
-                    case (UInt32)CommonUtilities.CFUNSetupValues.MODE_MINIMUM:
-                    case (UInt32)CommonUtilities.CFUNSetupValues.MODE_FULL:
+                    case (UInt32)CommonUtilities.DEVICE_MODE_DETACHED:
+                    case (UInt32)CommonUtilities.DEVICE_MODE_ATTACHED:
                         {
                             m_device.enterFlightMode();
                             invoke_enableConnect(false, CONECT_TEXT);
                             break;
                         }
-                    case (UInt32)CommonUtilities.CFUNSetupValues.MODE_RF_STATE_DISABLE:
+                    case (UInt32)CommonUtilities.DEVICE_MODE_FLIGHT_MODE:
                         {
                             // Leaving flight mode re-runs the enable-connect worker, which waits
                             // for chip init before enabling the connect button.
@@ -700,7 +699,7 @@ namespace ConnectionMgr
         private void bgwPollStatus_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             invoke_showConnectedOrDisconnected();
-            l.Invoke(this, m_extData);
+            ExtInfoUpdated.Invoke(this, m_extData);
             // Clears the busy flag only after the UI update, so a new poll cannot start while
             // results are still being shown.
             setTimerIsBusy(false);
@@ -782,7 +781,7 @@ namespace ConnectionMgr
                         m_extendedForm.setScriptRadioBattonsAvailbility(false);
                 }
             }
-            l.Invoke(this, m_extData);
+            ExtInfoUpdated.Invoke(this, m_extData);
             Debug.WriteLine("showConneD_TEXT");
             // Cleared last so no other card update can start before this one has fully refreshed
             // the form.
@@ -837,7 +836,7 @@ namespace ConnectionMgr
             m_sendThreadSemaphore.Release();
             m_atCommandsDisplay.bSendAtCommand.Text = "Send";
             m_atCommandsDisplay.bSendAtCommand.Enabled = true;
-            o.Invoke(this, m_atCommandsDisplay);
+            AtCommButtUpdated.Invoke(this, m_atCommandsDisplay);
         }
 
         /// <summary>
@@ -905,7 +904,7 @@ namespace ConnectionMgr
 
                 if (m_device.getCfunCurrValue(false, out cfunValue) == true)
                 {
-                    if (cfunValue != (UInt32)CommonUtilities.CFUNSetupValues.MODE_RF_STATE_DISABLE)
+                    if (cfunValue != (UInt32)CommonUtilities.DEVICE_MODE_FLIGHT_MODE)
                     {
                         Boolean noError = m_device.attachDevice();
                         // A failed attach marks limited service, which keeps the connect button
@@ -1060,7 +1059,7 @@ namespace ConnectionMgr
        }
         public void ReceivedSMSMessage(string readLine)
         {
-            p.Invoke(this, readLine);
+            SmsMessageReceived.Invoke(this, readLine);
         }
     
         public bool getReceivedSmsMessage(string smsLocation, out string messResponse )

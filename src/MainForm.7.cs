@@ -101,27 +101,17 @@ namespace ConnectionMgr
         public delegate void AtCommButtUpdateHandler(object sender, MainForm.AtCommandsButtonsStatus e);
         public delegate void ExtInfoUpdateHandler(object sender, MainForm.ExtendedInformationData e);
         public delegate void SmsMessageReceivedHandler(object sender, string messageText);
-        private delegate void DumpDataDelegate();
         private delegate void checkUsimStatusDelegate();
 
         /// <summary>
         /// These delegates match worker-thread entry points, so calls made from polling or socket
         /// threads can be marshalled onto the UI thread.
         /// </summary>
-        private delegate  void  connectToNetworkDelegate(int copsMode);
         private delegate  void  enablePollingDelegate();
-        private delegate  void  disableMainFormTimersDelegate();
-        private delegate void pollSignalStrengthDelegate();
-        private delegate void pollPeriodicTrafficInfoDelegate();
-        private delegate void pollPeriodicIPInfoDelegate();
-        private delegate void pollPeriodicStatisticsDelegate();
         private delegate void setManualPlmnSelectionModeDelegate(bool silent);
         private delegate void setAutomaticPlmnSelectionModeDelegate(bool silent);
         private delegate void updateCregStatusDelegate(string status);
-        private delegate void updateRegistrationStatusDelegate(CommonUtilities.CREGStat stat, string CellId);
-        private delegate void enableConnectDelegate(bool enabled, string caption);
         private delegate void resetCardDelegate();
-        private delegate void closeOpenDialogsDelegate();
         private delegate void closeAllBackgroundWorkersDelegate();
         private delegate void checkAndUpdateCardStatusDelegate();
         /// <summary>
@@ -130,21 +120,14 @@ namespace ConnectionMgr
         /// </summary>
         private delegate void sendAtCommandFromSocketDelegate(string cmd, Socket clientSocketToVCom);
         private delegate void HandleControlStringsDelegate(string cmdStr, Socket clientSocketToVCom);
-        private delegate void showConnectedOrDisconnectedDelegate();
-        private delegate void showDisconnectedDelegate();
-        private delegate void SetProgressBarStatusDelegate(string value);
         private delegate void UpdateProgressBarDelegate(int value);
         private delegate void HideProgressBarWindowDelegate(DialogResult dialogResult);
-        private delegate void ShowErrorMessageBoxDelegate(string message);
-        private delegate void ShowErrorTimeoutMessageBoxDelegate(string message, uint timeout);
 
-        private delegate void ShowTheWindowDelegate();
 
         private delegate void updateViewAcordingToDeveloperModeDelegate();
         private delegate void updateDeviceStatusDelegate();
         private delegate void updatePinManagmentMenuTextDelegate();
 
-        private delegate System.Windows.Forms.DialogResult showProgressBarDelegate(int timeout, int progressValue, string winCapture, string lableCapture, bool cancelButton, bool automaticProgress);
        
         private void button2_Click(object sender, EventArgs e)
         {

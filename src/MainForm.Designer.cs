@@ -2,5 +2,690 @@ namespace ConnectionMgr
 {
     partial class MainForm
     {
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.niTray = new System.Windows.Forms.NotifyIcon(this.components);
+            this.cmsTrayIcon = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.tsmiOpen = new System.Windows.Forms.ToolStripMenuItem();
+            this.tsmiConnect = new System.Windows.Forms.ToolStripMenuItem();
+            this.tsmiReset = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripSeparator();
+            this.tsmiQuit = new System.Windows.Forms.ToolStripMenuItem();
+            this.cmTitleBarMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.viewToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.extendedInfoToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.lTEManagerToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.oprionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.developerModeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.disablePollingToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem5 = new System.Windows.Forms.ToolStripSeparator();
+            this.enableSimSimulatorToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.upgradeImageToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem6 = new System.Windows.Forms.ToolStripSeparator();
+            this.openNewRBToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.closeExistingRBToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem7 = new System.Windows.Forms.ToolStripSeparator();
+            this.deviceLocationToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.localToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.technicianPCToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.enableRemoteSupportToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.multiUeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.openPlatformToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.androidTabletToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.automaticConnectModeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.mobileNetworksMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.selectAutomaticallyToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.searchNetworkToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.deviceModeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.switchDeviceOnOffToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.enterFlightModeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.resetToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.aboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.showVersionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.quitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.pINManagmentToolStripMenuItem = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.pINInformationToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.enablePINUsageToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.enterPINCodeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.changePINCodeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuStrip1 = new System.Windows.Forms.MenuStrip();
+            this.viewToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.Modemenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.quitToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.optionToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.sdfToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.qqToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.dispoll = new System.Windows.Forms.ToolStripMenuItem();
+            this.resetToolStripMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
+            this.helpToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.aboutToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.showVersionToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.statusStrip1 = new System.Windows.Forms.StatusStrip();
+            this.pbSignalStrength2 = new System.Windows.Forms.ToolStripStatusLabel();
+            this.dbmm = new System.Windows.Forms.ToolStripStatusLabel();
+            this.lConnectionTime1 = new System.Windows.Forms.ToolStripStatusLabel();
+            this.lcregStatus = new System.Windows.Forms.Label();
+            this.lPlmnMode = new System.Windows.Forms.Label();
+            this.pbRoaming = new System.Windows.Forms.PictureBox();
+            this.pbFlightIcon = new System.Windows.Forms.PictureBox();
+            this.lUsimStatus = new System.Windows.Forms.Label();
+            this.bConnect = new System.Windows.Forms.Button();
+            this.button7 = new System.Windows.Forms.Button();
+            this.button1 = new System.Windows.Forms.Button();
+            this.button2 = new System.Windows.Forms.Button();
+            this.button5 = new System.Windows.Forms.Button();
+            this.button6 = new System.Windows.Forms.Button();
+            this.button3 = new System.Windows.Forms.Button();
+            this.button4 = new System.Windows.Forms.Button();
+            this.button8 = new System.Windows.Forms.Button();
+            this.pbPelroliaLogo = new System.Windows.Forms.PictureBox();
+            this.tPollingTimer = new System.Windows.Forms.Timer(this.components);
+            this.tScrollPlmnName = new System.Windows.Forms.Timer(this.components);
+            this.tResetTimeoutTimer = new System.Windows.Forms.Timer(this.components);
+            this.bgwRunConnect = new System.ComponentModel.BackgroundWorker();
+            this.bgwRunDisconnect = new System.ComponentModel.BackgroundWorker();
+            this.bgwRunSearch = new System.ComponentModel.BackgroundWorker();
+            this.bwgUpgrageImage = new System.ComponentModel.BackgroundWorker();
+            this.bgwSocketToVCOM = new System.ComponentModel.BackgroundWorker();
+            this.bwgUsbUp = new System.ComponentModel.BackgroundWorker();
+            this.bwgUsbDown = new System.ComponentModel.BackgroundWorker();
+            this.bwgSetAutomaticConnectionMode = new System.ComponentModel.BackgroundWorker();
+            this.bgwSignalSounds = new System.ComponentModel.BackgroundWorker();
+            this.bgwPollStatus = new System.ComponentModel.BackgroundWorker();
+            this.bgwCardStatus = new System.ComponentModel.BackgroundWorker();
+            this.bgwSendCommand = new System.ComponentModel.BackgroundWorker();
+            this.bgwEnableConnect = new System.ComponentModel.BackgroundWorker();
+            this.ofdUpgradeImage = new System.Windows.Forms.OpenFileDialog();
+            this.cmsTrayIcon.SuspendLayout();
+            this.cmTitleBarMenu.SuspendLayout();
+            this.pINManagmentToolStripMenuItem.SuspendLayout();
+            this.menuStrip1.SuspendLayout();
+            this.statusStrip1.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.pbRoaming)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pbFlightIcon)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pbPelroliaLogo)).BeginInit();
+            this.SuspendLayout();
+
+            this.niTray.ContextMenuStrip = this.cmsTrayIcon;
+            this.niTray.Icon = ConnectionMgr.Properties.Resources.Red;
+            this.niTray.Text = "No LTE card detected";
+            this.niTray.Visible = true;
+            this.niTray.MouseClick += new System.Windows.Forms.MouseEventHandler(this.niTray_MouseClick);
+            this.niTray.DoubleClick += new System.EventHandler(this.notifyIcon_DoubleClick);
+
+            this.cmsTrayIcon.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.tsmiOpen,
+            this.tsmiConnect,
+            this.tsmiReset,
+            this.toolStripMenuItem1,
+            this.tsmiQuit});
+            this.cmsTrayIcon.Name = "cmsTrayIcon";
+            this.cmsTrayIcon.Size = new System.Drawing.Size(120, 98);
+
+            this.tsmiOpen.Name = "tsmiOpen";
+            this.tsmiOpen.Size = new System.Drawing.Size(119, 22);
+            this.tsmiOpen.Text = "Open";
+            this.tsmiOpen.Click += new System.EventHandler(this.tsmiOpen_Click);
+
+            this.tsmiConnect.Enabled = false;
+            this.tsmiConnect.Name = "tsmiConnect";
+            this.tsmiConnect.Size = new System.Drawing.Size(119, 22);
+            this.tsmiConnect.Text = "Connect";
+            this.tsmiConnect.Click += new System.EventHandler(this.tsmiConnect_Click);
+
+            this.tsmiReset.Name = "tsmiReset";
+            this.tsmiReset.Size = new System.Drawing.Size(119, 22);
+            this.tsmiReset.Text = "Reset";
+            this.tsmiReset.Click += new System.EventHandler(this.tsmiReset_Click);
+
+            this.toolStripMenuItem1.Name = "toolStripMenuItem1";
+            this.toolStripMenuItem1.Size = new System.Drawing.Size(116, 6);
+
+            this.tsmiQuit.Name = "tsmiQuit";
+            this.tsmiQuit.Size = new System.Drawing.Size(119, 22);
+            this.tsmiQuit.Text = "Quit";
+            this.tsmiQuit.Click += new System.EventHandler(this.tsmiQuit_Click);
+
+            this.cmTitleBarMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.viewToolStripMenuItem,
+            this.oprionsToolStripMenuItem,
+            this.helpToolStripMenuItem,
+            this.quitToolStripMenuItem});
+            this.cmTitleBarMenu.Name = "cmTitleBarMenu";
+            this.cmTitleBarMenu.Size = new System.Drawing.Size(117, 92);
+
+            this.viewToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.extendedInfoToolStripMenuItem,
+            this.lTEManagerToolStripMenuItem});
+            this.viewToolStripMenuItem.Name = "viewToolStripMenuItem";
+            this.viewToolStripMenuItem.Size = new System.Drawing.Size(116, 22);
+            this.viewToolStripMenuItem.Text = "View";
+
+            this.extendedInfoToolStripMenuItem.Name = "extendedInfoToolStripMenuItem";
+            this.extendedInfoToolStripMenuItem.Size = new System.Drawing.Size(145, 22);
+            this.extendedInfoToolStripMenuItem.Text = "Extended Info";
+            this.extendedInfoToolStripMenuItem.Click += new System.EventHandler(this.extendedInfoToolStripMenuItem_Click);
+
+            this.lTEManagerToolStripMenuItem.Name = "lTEManagerToolStripMenuItem";
+            this.lTEManagerToolStripMenuItem.Size = new System.Drawing.Size(145, 22);
+            this.lTEManagerToolStripMenuItem.Text = "LTE Manager";
+            this.lTEManagerToolStripMenuItem.Click += new System.EventHandler(this.lTEManagerToolStripMenuItem_Click);
+
+            this.oprionsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.developerModeToolStripMenuItem,
+            this.disablePollingToolStripMenuItem,
+            this.toolStripMenuItem5,
+            this.enableSimSimulatorToolStripMenuItem,
+            this.upgradeImageToolStripMenuItem,
+            this.toolStripMenuItem6,
+            this.openNewRBToolStripMenuItem,
+            this.closeExistingRBToolStripMenuItem,
+            this.toolStripMenuItem7,
+            this.deviceLocationToolStripMenuItem,
+            this.automaticConnectModeToolStripMenuItem,
+            this.mobileNetworksMenuItem,
+            this.deviceModeToolStripMenuItem,
+            this.resetToolStripMenuItem1});
+            this.oprionsToolStripMenuItem.Name = "oprionsToolStripMenuItem";
+            this.oprionsToolStripMenuItem.Size = new System.Drawing.Size(116, 22);
+            this.oprionsToolStripMenuItem.Text = "Options";
+
+            this.developerModeToolStripMenuItem.Name = "developerModeToolStripMenuItem";
+            this.developerModeToolStripMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.developerModeToolStripMenuItem.Text = "Change to Developer Mode";
+            this.developerModeToolStripMenuItem.Click += new System.EventHandler(this.developerModeToolStripMenuItem_Click);
+
+            this.disablePollingToolStripMenuItem.Name = "disablePollingToolStripMenuItem";
+            this.disablePollingToolStripMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.disablePollingToolStripMenuItem.Text = "Disable Polling";
+            this.disablePollingToolStripMenuItem.Click += new System.EventHandler(this.disablePollingToolStripMenuItem_Click);
+
+            this.toolStripMenuItem5.Name = "toolStripMenuItem5";
+            this.toolStripMenuItem5.Size = new System.Drawing.Size(211, 6);
+
+            this.enableSimSimulatorToolStripMenuItem.Name = "enableSimSimulatorToolStripMenuItem";
+            this.enableSimSimulatorToolStripMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.enableSimSimulatorToolStripMenuItem.Text = "Enable Sim Simulator";
+            this.enableSimSimulatorToolStripMenuItem.Visible = false;
+            this.enableSimSimulatorToolStripMenuItem.Click += new System.EventHandler(this.enableSimSimulatorToolStripMenuItem_Click);
+
+            this.upgradeImageToolStripMenuItem.Name = "upgradeImageToolStripMenuItem";
+            this.upgradeImageToolStripMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.upgradeImageToolStripMenuItem.Text = "Upgrade Image...";
+            this.upgradeImageToolStripMenuItem.Click += new System.EventHandler(this.upgradeImageToolStripMenuItem_Click);
+
+            this.toolStripMenuItem6.Name = "toolStripMenuItem6";
+            this.toolStripMenuItem6.Size = new System.Drawing.Size(211, 6);
+
+            this.openNewRBToolStripMenuItem.Enabled = false;
+            this.openNewRBToolStripMenuItem.Name = "openNewRBToolStripMenuItem";
+            this.openNewRBToolStripMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.openNewRBToolStripMenuItem.Text = "Open New Radio Bearer...";
+            this.openNewRBToolStripMenuItem.Click += new System.EventHandler(this.openNewRBToolStripMenuItem_Click);
+
+            this.closeExistingRBToolStripMenuItem.Enabled = false;
+            this.closeExistingRBToolStripMenuItem.Name = "closeExistingRBToolStripMenuItem";
+            this.closeExistingRBToolStripMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.closeExistingRBToolStripMenuItem.Text = "Close Existing Radio Bearer...";
+            this.closeExistingRBToolStripMenuItem.Click += new System.EventHandler(this.closeExistingRBToolStripMenuItem_Click);
+
+            this.toolStripMenuItem7.Name = "toolStripMenuItem7";
+            this.toolStripMenuItem7.Size = new System.Drawing.Size(211, 6);
+
+            this.deviceLocationToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.localToolStripMenuItem,
+            this.technicianPCToolStripMenuItem,
+            this.enableRemoteSupportToolStripMenuItem,
+            this.multiUeToolStripMenuItem,
+            this.openPlatformToolStripMenuItem,
+            this.androidTabletToolStripMenuItem});
+            this.deviceLocationToolStripMenuItem.Name = "deviceLocationToolStripMenuItem";
+            this.deviceLocationToolStripMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.deviceLocationToolStripMenuItem.Text = "Device Location";
+
+            this.localToolStripMenuItem.CheckOnClick = true;
+            this.localToolStripMenuItem.Name = "localToolStripMenuItem";
+            this.localToolStripMenuItem.Size = new System.Drawing.Size(190, 22);
+            this.localToolStripMenuItem.Text = "Local";
+            this.localToolStripMenuItem.Click += new System.EventHandler(this.modeChoiceToolStripMenuItem_Click);
+
+            this.technicianPCToolStripMenuItem.CheckOnClick = true;
+            this.technicianPCToolStripMenuItem.Name = "technicianPCToolStripMenuItem";
+            this.technicianPCToolStripMenuItem.Size = new System.Drawing.Size(190, 22);
+            this.technicianPCToolStripMenuItem.Text = "TechPC";
+            this.technicianPCToolStripMenuItem.Click += new System.EventHandler(this.modeChoiceToolStripMenuItem_Click);
+
+            this.enableRemoteSupportToolStripMenuItem.CheckOnClick = true;
+            this.enableRemoteSupportToolStripMenuItem.Name = "enableRemoteSupportToolStripMenuItem";
+            this.enableRemoteSupportToolStripMenuItem.Size = new System.Drawing.Size(190, 22);
+            this.enableRemoteSupportToolStripMenuItem.Text = "Remote Support";
+            this.enableRemoteSupportToolStripMenuItem.Click += new System.EventHandler(this.modeChoiceToolStripMenuItem_Click);
+
+            this.multiUeToolStripMenuItem.CheckOnClick = true;
+            this.multiUeToolStripMenuItem.Name = "multiUeToolStripMenuItem";
+            this.multiUeToolStripMenuItem.Size = new System.Drawing.Size(190, 22);
+            this.multiUeToolStripMenuItem.Text = "Multi UE";
+            this.multiUeToolStripMenuItem.Click += new System.EventHandler(this.modeChoiceToolStripMenuItem_Click);
+
+            this.openPlatformToolStripMenuItem.CheckOnClick = true;
+            this.openPlatformToolStripMenuItem.Name = "openPlatformToolStripMenuItem";
+            this.openPlatformToolStripMenuItem.Size = new System.Drawing.Size(190, 22);
+            this.openPlatformToolStripMenuItem.Text = "VcomPort";
+            this.openPlatformToolStripMenuItem.Click += new System.EventHandler(this.modeChoiceToolStripMenuItem_Click);
+
+            this.androidTabletToolStripMenuItem.CheckOnClick = true;
+            this.androidTabletToolStripMenuItem.Name = "androidTabletToolStripMenuItem";
+            this.androidTabletToolStripMenuItem.Size = new System.Drawing.Size(190, 22);
+            this.androidTabletToolStripMenuItem.Text = "Android Tablet";
+            this.androidTabletToolStripMenuItem.Click += new System.EventHandler(this.modeChoiceToolStripMenuItem_Click);
+
+            this.automaticConnectModeToolStripMenuItem.CheckOnClick = true;
+            this.automaticConnectModeToolStripMenuItem.Name = "automaticConnectModeToolStripMenuItem";
+            this.automaticConnectModeToolStripMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.automaticConnectModeToolStripMenuItem.Text = "Automatic Connect Mode";
+            this.automaticConnectModeToolStripMenuItem.Click += new System.EventHandler(this.automaticConnectModeToolStripMenuItem_Click);
+
+            this.mobileNetworksMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.selectAutomaticallyToolStripMenuItem,
+            this.searchNetworkToolStripMenuItem});
+            this.mobileNetworksMenuItem.Name = "mobileNetworksMenuItem";
+            this.mobileNetworksMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.mobileNetworksMenuItem.Text = "Mobile Networks";
+
+            this.selectAutomaticallyToolStripMenuItem.Name = "selectAutomaticallyToolStripMenuItem";
+            this.selectAutomaticallyToolStripMenuItem.Size = new System.Drawing.Size(178, 22);
+            this.selectAutomaticallyToolStripMenuItem.Text = "Select Automatically";
+            this.selectAutomaticallyToolStripMenuItem.Click += new System.EventHandler(this.selectAutomaticallyToolStripMenuItem_Click);
+
+            this.searchNetworkToolStripMenuItem.Name = "searchNetworkToolStripMenuItem";
+            this.searchNetworkToolStripMenuItem.Size = new System.Drawing.Size(178, 22);
+            this.searchNetworkToolStripMenuItem.Text = "Search Network...";
+            this.searchNetworkToolStripMenuItem.Click += new System.EventHandler(this.searchNetworkToolStripMenuItem_Click);
+
+            this.deviceModeToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.switchDeviceOnOffToolStripMenuItem,
+            this.enterFlightModeToolStripMenuItem});
+            this.deviceModeToolStripMenuItem.Enabled = false;
+            this.deviceModeToolStripMenuItem.Name = "deviceModeToolStripMenuItem";
+            this.deviceModeToolStripMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.deviceModeToolStripMenuItem.Text = "Device Mode";
+
+            this.switchDeviceOnOffToolStripMenuItem.Name = "switchDeviceOnOffToolStripMenuItem";
+            this.switchDeviceOnOffToolStripMenuItem.Size = new System.Drawing.Size(168, 22);
+            this.switchDeviceOnOffToolStripMenuItem.Text = "Switch Off Device";
+            this.switchDeviceOnOffToolStripMenuItem.Click += new System.EventHandler(this.switchDeviceOnOffToolStripMenuItem_Click);
+
+            this.enterFlightModeToolStripMenuItem.Name = "enterFlightModeToolStripMenuItem";
+            this.enterFlightModeToolStripMenuItem.Size = new System.Drawing.Size(168, 22);
+            this.enterFlightModeToolStripMenuItem.Text = "Enter Flight Mode";
+            this.enterFlightModeToolStripMenuItem.Click += new System.EventHandler(this.enterFlightModeToolStripMenuItem_Click);
+
+            this.resetToolStripMenuItem1.Name = "resetToolStripMenuItem1";
+            this.resetToolStripMenuItem1.Size = new System.Drawing.Size(214, 22);
+            this.resetToolStripMenuItem1.Text = "Reset Device";
+            this.resetToolStripMenuItem1.Click += new System.EventHandler(this.resetToolStripMenuItem_Click);
+
+            this.helpToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.aboutToolStripMenuItem,
+            this.showVersionsToolStripMenuItem});
+            this.helpToolStripMenuItem.Name = "helpToolStripMenuItem";
+            this.helpToolStripMenuItem.Size = new System.Drawing.Size(116, 22);
+            this.helpToolStripMenuItem.Text = "Help";
+
+            this.aboutToolStripMenuItem.Name = "aboutToolStripMenuItem";
+            this.aboutToolStripMenuItem.Size = new System.Drawing.Size(149, 22);
+            this.aboutToolStripMenuItem.Text = "About";
+            this.aboutToolStripMenuItem.Click += new System.EventHandler(this.aboutToolStripMenuItem_Click);
+
+            this.showVersionsToolStripMenuItem.Name = "showVersionsToolStripMenuItem";
+            this.showVersionsToolStripMenuItem.Size = new System.Drawing.Size(149, 22);
+            this.showVersionsToolStripMenuItem.Text = "Show Versions";
+            this.showVersionsToolStripMenuItem.Click += new System.EventHandler(this.showVersionsToolStripMenuItem_Click);
+
+            this.quitToolStripMenuItem.Name = "quitToolStripMenuItem";
+            this.quitToolStripMenuItem.Size = new System.Drawing.Size(116, 22);
+            this.quitToolStripMenuItem.Text = "Quit";
+            this.quitToolStripMenuItem.Click += new System.EventHandler(this.quitToolStripMenuItem_Click);
+
+            this.pINManagmentToolStripMenuItem.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.pINInformationToolStripMenuItem,
+            this.enablePINUsageToolStripMenuItem,
+            this.enterPINCodeToolStripMenuItem,
+            this.changePINCodeToolStripMenuItem});
+            this.pINManagmentToolStripMenuItem.Name = "pINManagmentToolStripMenuItem";
+            this.pINManagmentToolStripMenuItem.Size = new System.Drawing.Size(167, 92);
+
+            this.pINInformationToolStripMenuItem.Name = "pINInformationToolStripMenuItem";
+            this.pINInformationToolStripMenuItem.Size = new System.Drawing.Size(166, 22);
+            this.pINInformationToolStripMenuItem.Text = "PIN Information";
+            this.pINInformationToolStripMenuItem.Click += new System.EventHandler(this.pINInformationToolStripMenuItem_Click);
+
+            this.enablePINUsageToolStripMenuItem.Name = "enablePINUsageToolStripMenuItem";
+            this.enablePINUsageToolStripMenuItem.Size = new System.Drawing.Size(166, 22);
+            this.enablePINUsageToolStripMenuItem.Text = "Enable PIN Usage";
+            this.enablePINUsageToolStripMenuItem.Click += new System.EventHandler(this.enablePINUsageToolStripMenuItem_Click);
+
+            this.enterPINCodeToolStripMenuItem.Name = "enterPINCodeToolStripMenuItem";
+            this.enterPINCodeToolStripMenuItem.Size = new System.Drawing.Size(166, 22);
+            this.enterPINCodeToolStripMenuItem.Text = "Enter PIN Code";
+            this.enterPINCodeToolStripMenuItem.Click += new System.EventHandler(this.enterPINCodeToolStripMenuItem_Click);
+
+            this.changePINCodeToolStripMenuItem.Name = "changePINCodeToolStripMenuItem";
+            this.changePINCodeToolStripMenuItem.Size = new System.Drawing.Size(166, 22);
+            this.changePINCodeToolStripMenuItem.Text = "Change PIN Code";
+            this.changePINCodeToolStripMenuItem.Click += new System.EventHandler(this.changePINCodeToolStripMenuItem_Click);
+
+            this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.viewToolStripMenuItem1,
+            this.optionToolStripMenuItem,
+            this.helpToolStripMenuItem1});
+            this.menuStrip1.Location = new System.Drawing.Point(0, 0);
+            this.menuStrip1.Name = "menuStrip1";
+            this.menuStrip1.Size = new System.Drawing.Size(284, 24);
+            this.menuStrip1.TabIndex = 0;
+            this.menuStrip1.Text = "menuStrip1";
+
+            this.viewToolStripMenuItem1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.Modemenu,
+            this.quitToolStripMenuItem1});
+            this.viewToolStripMenuItem1.Name = "viewToolStripMenuItem1";
+            this.viewToolStripMenuItem1.Size = new System.Drawing.Size(44, 20);
+            this.viewToolStripMenuItem1.Text = "View";
+
+            this.Modemenu.Name = "Modemenu";
+            this.Modemenu.Size = new System.Drawing.Size(214, 22);
+            this.Modemenu.Text = "Change to Developer Mode";
+            this.Modemenu.Click += new System.EventHandler(this.saaoToolStripMenuItem_Click);
+
+            this.quitToolStripMenuItem1.Name = "quitToolStripMenuItem1";
+            this.quitToolStripMenuItem1.Size = new System.Drawing.Size(214, 22);
+            this.quitToolStripMenuItem1.Text = "Quit";
+            this.quitToolStripMenuItem1.Click += new System.EventHandler(this.quitToolStripMenuItem1_Click);
+
+            this.optionToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.sdfToolStripMenuItem,
+            this.qqToolStripMenuItem,
+            this.dispoll,
+            this.resetToolStripMenuItem2});
+            this.optionToolStripMenuItem.Name = "optionToolStripMenuItem";
+            this.optionToolStripMenuItem.Size = new System.Drawing.Size(61, 20);
+            this.optionToolStripMenuItem.Text = "Options";
+
+            this.sdfToolStripMenuItem.Name = "sdfToolStripMenuItem";
+            this.sdfToolStripMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.sdfToolStripMenuItem.Text = "Select Network Automatically";
+            this.sdfToolStripMenuItem.Click += new System.EventHandler(this.sdfToolStripMenuItem_Click);
+
+            this.qqToolStripMenuItem.Name = "qqToolStripMenuItem";
+            this.qqToolStripMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.qqToolStripMenuItem.Text = "Search Network...";
+            this.qqToolStripMenuItem.Click += new System.EventHandler(this.qqToolStripMenuItem_Click);
+
+            this.dispoll.Name = "dispoll";
+            this.dispoll.Size = new System.Drawing.Size(214, 22);
+            this.dispoll.Text = "Disable Polling";
+            this.dispoll.Click += new System.EventHandler(this.dispoll_Click);
+
+            this.resetToolStripMenuItem2.Name = "resetToolStripMenuItem2";
+            this.resetToolStripMenuItem2.Size = new System.Drawing.Size(214, 22);
+            this.resetToolStripMenuItem2.Text = "Reset Device";
+            this.resetToolStripMenuItem2.Click += new System.EventHandler(this.resetToolStripMenuItem2_Click);
+
+            this.helpToolStripMenuItem1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.aboutToolStripMenuItem1,
+            this.showVersionToolStripMenuItem});
+            this.helpToolStripMenuItem1.Name = "helpToolStripMenuItem1";
+            this.helpToolStripMenuItem1.Size = new System.Drawing.Size(44, 20);
+            this.helpToolStripMenuItem1.Text = "Help";
+
+            this.aboutToolStripMenuItem1.Name = "aboutToolStripMenuItem1";
+            this.aboutToolStripMenuItem1.Size = new System.Drawing.Size(149, 22);
+            this.aboutToolStripMenuItem1.Text = "About";
+            this.aboutToolStripMenuItem1.Click += new System.EventHandler(this.aboutToolStripMenuItem1_Click);
+
+            this.showVersionToolStripMenuItem.Name = "showVersionToolStripMenuItem";
+            this.showVersionToolStripMenuItem.Size = new System.Drawing.Size(149, 22);
+            this.showVersionToolStripMenuItem.Text = "Show Versions";
+            this.showVersionToolStripMenuItem.Click += new System.EventHandler(this.showVersionToolStripMenuItem_Click);
+
+            this.statusStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.pbSignalStrength2,
+            this.dbmm,
+            this.lConnectionTime1});
+            this.statusStrip1.Location = new System.Drawing.Point(0, 339);
+            this.statusStrip1.Name = "statusStrip1";
+            this.statusStrip1.Size = new System.Drawing.Size(284, 22);
+            this.statusStrip1.SizingGrip = false;
+            this.statusStrip1.TabIndex = 13;
+            this.statusStrip1.Text = "statusStrip1";
+
+            this.pbSignalStrength2.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.pbSignalStrength2.Image = ConnectionMgr.Properties.Resources.aSignalLevel0;
+            this.pbSignalStrength2.Name = "pbSignalStrength2";
+            this.pbSignalStrength2.Size = new System.Drawing.Size(32, 17);
+            this.pbSignalStrength2.Click += new System.EventHandler(this.pbSignalStrength2_Click);
+
+            this.dbmm.Name = "dbmm";
+            this.dbmm.Size = new System.Drawing.Size(40, 17);
+            this.dbmm.Text = "0 dBm";
+
+            this.lConnectionTime1.Name = "lConnectionTime1";
+            this.lConnectionTime1.Size = new System.Drawing.Size(70, 17);
+            this.lConnectionTime1.Text = "00:00:00:00";
+
+            this.lcregStatus.Location = new System.Drawing.Point(12, 36);
+            this.lcregStatus.Name = "lcregStatus";
+            this.lcregStatus.Size = new System.Drawing.Size(260, 20);
+            this.lcregStatus.TabIndex = 1;
+
+            this.lPlmnMode.Location = new System.Drawing.Point(12, 64);
+            this.lPlmnMode.Name = "lPlmnMode";
+            this.lPlmnMode.Size = new System.Drawing.Size(180, 20);
+            this.lPlmnMode.TabIndex = 2;
+
+            this.pbRoaming.Location = new System.Drawing.Point(204, 62);
+            this.pbRoaming.Name = "pbRoaming";
+            this.pbRoaming.Size = new System.Drawing.Size(20, 20);
+            this.pbRoaming.TabIndex = 3;
+            this.pbRoaming.TabStop = false;
+            this.pbRoaming.Visible = false;
+
+            this.pbFlightIcon.Location = new System.Drawing.Point(232, 62);
+            this.pbFlightIcon.Name = "pbFlightIcon";
+            this.pbFlightIcon.Size = new System.Drawing.Size(20, 20);
+            this.pbFlightIcon.TabIndex = 4;
+            this.pbFlightIcon.TabStop = false;
+            this.pbFlightIcon.Visible = false;
+
+            this.lUsimStatus.Location = new System.Drawing.Point(12, 92);
+            this.lUsimStatus.Name = "lUsimStatus";
+            this.lUsimStatus.Size = new System.Drawing.Size(260, 20);
+            this.lUsimStatus.TabIndex = 5;
+
+            this.bConnect.Enabled = false;
+            this.bConnect.Image = ConnectionMgr.Properties.Resources.a55;
+            this.bConnect.Location = new System.Drawing.Point(12, 124);
+            this.bConnect.Name = "bConnect";
+            this.bConnect.Size = new System.Drawing.Size(196, 56);
+            this.bConnect.TabIndex = 6;
+            this.bConnect.Text = "Connect";
+            this.bConnect.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+            this.bConnect.UseVisualStyleBackColor = true;
+            this.bConnect.Click += new System.EventHandler(this.bConnectAutomatically_Click);
+
+            this.button7.Image = ConnectionMgr.Properties.Resources.search000;
+            this.button7.Location = new System.Drawing.Point(214, 124);
+            this.button7.Name = "button7";
+            this.button7.Size = new System.Drawing.Size(58, 56);
+            this.button7.TabIndex = 7;
+            this.button7.Text = "Auto";
+            this.button7.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.button7.UseVisualStyleBackColor = true;
+            this.button7.Click += new System.EventHandler(this.button7_Click);
+
+            this.button1.Location = new System.Drawing.Point(12, 196);
+            this.button1.Name = "button1";
+            this.button1.Size = new System.Drawing.Size(95, 23);
+            this.button1.TabIndex = 8;
+            this.button1.Text = "Configuration";
+            this.button1.UseVisualStyleBackColor = true;
+            this.button1.Click += new System.EventHandler(this.button1_Click);
+
+            this.button2.Location = new System.Drawing.Point(113, 196);
+            this.button2.Name = "button2";
+            this.button2.Size = new System.Drawing.Size(95, 23);
+            this.button2.TabIndex = 9;
+            this.button2.Text = "Extended Data";
+            this.button2.UseVisualStyleBackColor = true;
+            this.button2.Click += new System.EventHandler(this.button2_Click);
+
+            this.button5.Location = new System.Drawing.Point(12, 225);
+            this.button5.Name = "button5";
+            this.button5.Size = new System.Drawing.Size(95, 23);
+            this.button5.TabIndex = 10;
+            this.button5.Text = "PIN";
+            this.button5.UseVisualStyleBackColor = true;
+            this.button5.Click += new System.EventHandler(this.button5_Click);
+
+            this.button6.Location = new System.Drawing.Point(113, 225);
+            this.button6.Name = "button6";
+            this.button6.Size = new System.Drawing.Size(95, 23);
+            this.button6.TabIndex = 11;
+            this.button6.Text = "Pincode";
+            this.button6.UseVisualStyleBackColor = true;
+            this.button6.Click += new System.EventHandler(this.button6_Click);
+
+            this.button3.Location = new System.Drawing.Point(220, 196);
+            this.button3.Name = "button3";
+            this.button3.Size = new System.Drawing.Size(95, 23);
+            this.button3.TabIndex = 14;
+            this.button3.Text = "AT Commands";
+            this.button3.UseVisualStyleBackColor = true;
+            this.button3.Visible = false;
+            this.button3.Click += new System.EventHandler(this.button3_Click);
+
+            this.button4.Location = new System.Drawing.Point(220, 225);
+            this.button4.Name = "button4";
+            this.button4.Size = new System.Drawing.Size(95, 23);
+            this.button4.TabIndex = 15;
+            this.button4.Text = "Menu";
+            this.button4.UseVisualStyleBackColor = true;
+            this.button4.Visible = false;
+            this.button4.Click += new System.EventHandler(this.button4_Click);
+
+            this.button8.Location = new System.Drawing.Point(330, 196);
+            this.button8.Name = "button8";
+            this.button8.Size = new System.Drawing.Size(20, 23);
+            this.button8.TabIndex = 16;
+            this.button8.UseVisualStyleBackColor = true;
+            this.button8.Visible = false;
+
+            this.pbPelroliaLogo.Location = new System.Drawing.Point(12, 262);
+            this.pbPelroliaLogo.Name = "pbPelroliaLogo";
+            this.pbPelroliaLogo.Size = new System.Drawing.Size(260, 60);
+            this.pbPelroliaLogo.TabIndex = 12;
+            this.pbPelroliaLogo.TabStop = false;
+            this.pbPelroliaLogo.DoubleClick += new System.EventHandler(this.pbPelroliaLogo_DoubleClick);
+
+            this.tPollingTimer.Interval = REGULAR_POLLING_TIME;
+            this.tPollingTimer.Tick += new System.EventHandler(this.pollingTimer_Tick);
+
+            this.tScrollPlmnName.Interval = 300;
+            this.tScrollPlmnName.Tick += new System.EventHandler(this.tScrollPlmnName_Tick);
+
+            this.tResetTimeoutTimer.Tick += new System.EventHandler(this.tResetTimeoutTimer_Tick);
+
+            this.bgwRunConnect.WorkerSupportsCancellation = true;
+            this.bgwRunConnect.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bgwRunConnect_DoWork);
+            this.bgwRunConnect.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bgwRunConnect_RunWorkerCompleted);
+
+            this.bgwRunDisconnect.WorkerSupportsCancellation = true;
+            this.bgwRunDisconnect.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bgwRunDisconnect_DoWork);
+            this.bgwRunDisconnect.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bgwRunDisconnect_RunWorkerCompleted);
+
+            this.bgwRunSearch.WorkerSupportsCancellation = true;
+            this.bgwRunSearch.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bgwRunSearch_DoWork);
+            this.bgwRunSearch.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bgwRunSearch_RunWorkerCompleted);
+
+            this.bwgUpgrageImage.WorkerSupportsCancellation = true;
+            this.bwgUpgrageImage.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bwgUpgrageImage_DoWork);
+            this.bwgUpgrageImage.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bwgUpgrageImage_RunWorkerCompleted);
+
+            this.bgwSocketToVCOM.WorkerSupportsCancellation = true;
+            this.bgwSocketToVCOM.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bgwSocketToVCOM_DoWork);
+            this.bgwSocketToVCOM.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bgwSocketToVCOM_RunWorkerCompleted);
+
+            this.bwgUsbUp.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bwgUsbUp_DoWork);
+
+            this.bwgUsbDown.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bwgUsbDown_DoWork);
+
+            this.bwgSetAutomaticConnectionMode.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bwgSetAutomaticConnectionMode_DoWork);
+            this.bwgSetAutomaticConnectionMode.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bwgSetAutomaticConnectionMode_RunWorkerCompleted);
+
+            this.bgwSignalSounds.WorkerSupportsCancellation = true;
+            this.bgwSignalSounds.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bgwSignalSounds_DoWork);
+
+            this.bgwPollStatus.WorkerSupportsCancellation = true;
+            this.bgwPollStatus.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bgwPollStatus_DoWork);
+            this.bgwPollStatus.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bgwPollStatus_RunWorkerCompleted);
+
+            this.bgwCardStatus.WorkerSupportsCancellation = true;
+            this.bgwCardStatus.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bgwCardStatus_DoWork);
+            this.bgwCardStatus.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bgwCardStatus_RunWorkerCompleted);
+
+            this.bgwSendCommand.WorkerSupportsCancellation = true;
+            this.bgwSendCommand.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bgwSendCommand_DoWork);
+            this.bgwSendCommand.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bgwSendCommand_RunWorkerCompleted);
+
+            this.bgwEnableConnect.WorkerSupportsCancellation = true;
+            this.bgwEnableConnect.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bgwEnableConnect_DoWork);
+
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(284, 361);
+            this.Controls.Add(this.menuStrip1);
+            this.Controls.Add(this.lcregStatus);
+            this.Controls.Add(this.lPlmnMode);
+            this.Controls.Add(this.pbRoaming);
+            this.Controls.Add(this.pbFlightIcon);
+            this.Controls.Add(this.lUsimStatus);
+            this.Controls.Add(this.bConnect);
+            this.Controls.Add(this.button7);
+            this.Controls.Add(this.button1);
+            this.Controls.Add(this.button2);
+            this.Controls.Add(this.button5);
+            this.Controls.Add(this.button6);
+            this.Controls.Add(this.button3);
+            this.Controls.Add(this.button4);
+            this.Controls.Add(this.button8);
+            this.Controls.Add(this.pbPelroliaLogo);
+            this.Controls.Add(this.statusStrip1);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+            this.Icon = ConnectionMgr.Properties.Resources.Red;
+            this.MainMenuStrip = this.menuStrip1;
+            this.MaximizeBox = false;
+            this.Name = "MainForm";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
+            this.Text = "Northwind LTE";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainForm_FormClosing);
+            this.Load += new System.EventHandler(this.MainForm_Load);
+            this.Shown += new System.EventHandler(this.MainForm_Shown);
+            this.Move += new System.EventHandler(this.MainForm_Move);
+            this.Resize += new System.EventHandler(this.MainForm_Resize);
+            this.cmsTrayIcon.ResumeLayout(false);
+            this.cmTitleBarMenu.ResumeLayout(false);
+            this.pINManagmentToolStripMenuItem.ResumeLayout(false);
+            this.menuStrip1.ResumeLayout(false);
+            this.menuStrip1.PerformLayout();
+            this.statusStrip1.ResumeLayout(false);
+            this.statusStrip1.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.pbRoaming)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pbFlightIcon)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pbPelroliaLogo)).EndInit();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
     }
 }

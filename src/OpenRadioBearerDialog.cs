@@ -1,4 +1,3 @@
-using CommonUtilities;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -617,11 +616,11 @@ namespace ConnectionMgr
         }
 
         private void tSourceIP_KeyPress(object sender, KeyPressEventArgs e) {
-            CommonUtilities.CommonUtilities.checkIsIpAddr(tSourceIP, e);
+            CommonUtilities.checkIsIpAddr(tSourceIP, e);
         }
 
         private void tMaskIP_KeyPress(object sender, KeyPressEventArgs e) {
-            CommonUtilities.CommonUtilities.checkIsIpAddr(tMaskIP, e);
+            CommonUtilities.checkIsIpAddr(tMaskIP, e);
         }
 
         private void bCancel_Click(object sender, EventArgs e)

@@ -1,0 +1,32 @@
+// Stand-in for the LTE USB modem: runs ModemSimulator until Ctrl+C, SIGTERM or process exit.
+using System;
+using System.Threading;
+
+namespace ModemSim
+{
+    class Program
+    {
+        static int Main(string[] args)
+        {
+            ModemSimulator sim;
+            try
+            {
+                sim = new ModemSimulator(args);
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine(ex.Message);
+                Console.Error.WriteLine("usage: ModemSim --port N [--pin CODE] [--puk CODE] [--pin-lock on|off] [--sim yes|no]" +
+                                        " [--sim-simulator on|off] [--cfun 0|1|4] [--pid XXXX]");
+                return 2;
+            }
+            ManualResetEvent quit = new ManualResetEvent(false);
+            Console.CancelKeyPress += (s, e) => { e.Cancel = true; quit.Set(); };
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => { quit.Set(); sim.Stop(); };
+            sim.Start();
+            quit.WaitOne();
+            sim.Stop();
+            return 0;
+        }
+    }
+}
