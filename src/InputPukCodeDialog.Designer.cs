@@ -27,11 +27,9 @@ namespace ConnectionMgr
             this.bOK = new System.Windows.Forms.Button();
             this.SuspendLayout();
 
-            this.lMessage.AutoSize = true;
-            this.lMessage.Location = new System.Drawing.Point(22, 11);
-            this.lMessage.MaximumSize = new System.Drawing.Size(280, 0);
+            this.lMessage.Location = new System.Drawing.Point(22, 8);
             this.lMessage.Name = "lMessage";
-            this.lMessage.Size = new System.Drawing.Size(0, 13);
+            this.lMessage.Size = new System.Drawing.Size(283, 30);
             this.lMessage.TabIndex = 0;
 
             this.lPukCounter.AutoSize = true;

@@ -17,6 +17,9 @@ namespace ConnectionMgr
         {
             lbPlmnList.Items.Clear();
             bOK.Enabled = false;
+            // Mono keeps the last DialogResult across ShowDialog calls, so a Hide() from the
+            // failed search would otherwise return the previous search's OK.
+            this.DialogResult = DialogResult.None;
         }
 
         public void SetHourGlassVisibilty(bool visible)
