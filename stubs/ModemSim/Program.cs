@@ -23,6 +23,14 @@ namespace ModemSim
             ManualResetEvent quit = new ManualResetEvent(false);
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; quit.Set(); };
             AppDomain.CurrentDomain.ProcessExit += (s, e) => { quit.Set(); sim.Stop(); };
+            // Mono does not raise ProcessExit on SIGTERM; its UnixSignal (Mono.Posix) is a wait handle for it.
+            Type unixSignal = Type.GetType("Mono.Unix.UnixSignal, Mono.Posix, Version=4.0.0.0, Culture=neutral, PublicKeyToken=0738eb9f132ed756");
+            if (unixSignal != null)
+            {
+                WaitHandle sigterm = (WaitHandle)Activator.CreateInstance(unixSignal,
+                        Enum.Parse(unixSignal.Assembly.GetType("Mono.Unix.Native.Signum"), "SIGTERM"));
+                new Thread(() => { sigterm.WaitOne(); quit.Set(); }) { IsBackground = true }.Start();
+            }
             sim.Start();
             quit.WaitOne();
             sim.Stop();
