@@ -10,6 +10,8 @@ using Microsoft.Win32;
 using ModemSim;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ConnectionMgr.Tests
 {
     /// <summary>
