@@ -961,7 +961,7 @@ namespace ConnectionMgr
                 foreach (string s in this.lbCommandsLog.Items)
                 {
                     // Items starting with a NUL character are left out of the copied text.
-                    if (s.StartsWith("\0"))
+                    if (s.StartsWith("\0", StringComparison.Ordinal))
                         continue;
 
                     log.Append(s.ToString().Trim());
