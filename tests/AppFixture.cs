@@ -20,31 +20,47 @@ namespace ConnectionMgr.Tests
     /// </summary>
     public sealed class AppFixture : IDisposable
     {
+        public static readonly string Folder = Path.Combine(Path.GetTempPath(), "cmgr-tests-" + Guid.NewGuid().ToString("N"));
+        private static Control s_uiThreadControl;
         public readonly int DevicePort = FreePort();
-        public readonly string Folder = Path.Combine(Path.GetTempPath(), "cmgr-tests-" + Guid.NewGuid().ToString("N"));
         public ModemSimulator Sim;
         public MainForm Form;
-        private readonly Thread m_uiThread;
 
         public AppFixture()
         {
+            if (s_uiThreadControl == null)
+                StartUiThread();
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Folder, "registry"));
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Pelrolia Semiconductor\ALT3100", false);
             Installer.Program.Main(new[] { "--ip", "127.0.0.1", "--port", DevicePort.ToString(),
                                            "--relay-port", FreePort().ToString(), "--dir", Folder });
             StartSim();
-            ManualResetEvent created = new ManualResetEvent(false);
-            m_uiThread = new Thread(() =>
+            // What Program.Main does, on the one UI thread of the test run: Mono's WinForms marshals
+            // worker completions to the first UI thread only, so every program instance shares it.
+            Form = (MainForm)s_uiThreadControl.Invoke(new Func<MainForm>(() =>
             {
-                Form = new MainForm();
-                created.Set();
-                Application.Run(Form);
-            });
-            m_uiThread.SetApartmentState(ApartmentState.STA);
-            m_uiThread.IsBackground = true;
-            m_uiThread.Start();
-            created.WaitOne();
+                MainForm form = new MainForm();
+                if (!MainForm.m_quitApplication)
+                    form.Show();
+                return form;
+            }));
             WaitFor(() => Text("lcregStatus") == "Registered", 60000);
+        }
+
+        private static void StartUiThread()
+        {
+            ManualResetEvent started = new ManualResetEvent(false);
+            Thread uiThread = new Thread(() =>
+            {
+                s_uiThreadControl = new Control();
+                s_uiThreadControl.CreateControl();
+                started.Set();
+                Application.Run();
+            });
+            uiThread.SetApartmentState(ApartmentState.STA);
+            uiThread.IsBackground = true;
+            uiThread.Start();
+            started.WaitOne();
         }
 
         public void StartSim(params string[] options)
@@ -158,13 +174,10 @@ namespace ConnectionMgr.Tests
         public void Dispose()
         {
             Sim.Stop();
-            try
-            {
+            if (!Form.IsDisposed)
                 Ui(() => { MainForm.m_quitApplication = true; Form.Close(); });
-            }
-            catch (Exception)
-            {
-            }
+            // The card watchdog thread sees m_quitApplication within its 5 s sleep
+            Thread.Sleep(6000);
         }
     }
 
