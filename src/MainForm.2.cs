@@ -563,7 +563,7 @@ namespace ConnectionMgr
                   foundPortName = portName;
               }
           }
-          if (foundPortName != null)
+          if (foundPortName != "")
           {
               CommonUtilities.WriteConnectionManagerKeyToRegistry("OP AT Interface", foundPortName);
           }
