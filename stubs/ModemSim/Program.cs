@@ -17,7 +17,7 @@ namespace ModemSim
             {
                 Console.Error.WriteLine(ex.Message);
                 Console.Error.WriteLine("usage: ModemSim --port N [--pin CODE] [--puk CODE] [--pin-lock on|off] [--sim yes|no]" +
-                                        " [--sim-simulator on|off] [--cfun 0|1|4] [--pid XXXX]");
+                                        " [--sim-simulator on|off] [--cfun 0|1|4] [--pid XXXX] [--reset on|off]");
                 return 2;
             }
             ManualResetEvent quit = new ManualResetEvent(false);
