@@ -24,7 +24,12 @@ namespace ConnectionMgr.Tests
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "cmgr-tests-" + Guid.NewGuid().ToString("N"));
         public ModemSimulator Sim;
         public MainForm Form;
-        private readonly Thread m_uiThread;
+        /// <summary>
+        /// One UI thread for every program of the run: Mono posts BackgroundWorker completions to
+        /// the thread that first created a form, so a later program on a new thread never gets them.
+        /// </summary>
+        private static readonly System.Collections.Concurrent.BlockingCollection<Action> s_uiWork = new System.Collections.Concurrent.BlockingCollection<Action>();
+        private static Thread s_uiThread;
 
         public AppFixture()
         {
@@ -34,15 +39,23 @@ namespace ConnectionMgr.Tests
                                            "--relay-port", FreePort().ToString(), "--dir", Folder });
             StartSim();
             ManualResetEvent created = new ManualResetEvent(false);
-            m_uiThread = new Thread(() =>
+            if (s_uiThread == null)
+            {
+                s_uiThread = new Thread(() =>
+                {
+                    foreach (Action work in s_uiWork.GetConsumingEnumerable())
+                        work();
+                });
+                s_uiThread.SetApartmentState(ApartmentState.STA);
+                s_uiThread.IsBackground = true;
+                s_uiThread.Start();
+            }
+            s_uiWork.Add(() =>
             {
                 Form = new MainForm();
                 created.Set();
                 Application.Run(Form);
             });
-            m_uiThread.SetApartmentState(ApartmentState.STA);
-            m_uiThread.IsBackground = true;
-            m_uiThread.Start();
             created.WaitOne();
             WaitFor(() => Text("lcregStatus") == "Registered", 60000);
         }
