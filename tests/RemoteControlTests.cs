@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using System.Net.Sockets;
+using System.Text;
+using System.Windows.Forms;
+using Xunit;
+
+namespace ConnectionMgr.Tests
+{
+    [Collection("app")]
+    public class RemoteControlTests
+    {
+        private readonly AppFixture m_app;
+
+        public RemoteControlTests(AppFixture app)
+        {
+            m_app = app;
+        }
+
+        private static string Send(Socket client, string text, string end)
+        {
+            client.Send(Encoding.ASCII.GetBytes(text));
+            string reply = "";
+            byte[] buffer = new byte[4096];
+            while (!reply.Contains(end))
+                reply += Encoding.ASCII.GetString(buffer, 0, client.Receive(buffer));
+            return reply;
+        }
+
+        [Fact]
+        public void ListenerPassesAtCommandsAndControlStrings()
+        {
+            int listenPort = AppFixture.FreePort();
+            CommonUtilities.WriteConnectionManagerKeyToRegistry("Sockets\\Ports", "ConnectionManager_To_Remote", listenPort.ToString());
+            string image = Path.Combine(m_app.Folder, "image.bin");
+            File.WriteAllBytes(image, Encoding.ASCII.GetBytes("IMAGE-0123456789"));
+            try
+            {
+                DeviceLocationTests.SwitchToOpenPlatformSocket(m_app);
+                using (Socket client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+                {
+                    client.ReceiveTimeout = 30000;
+                    client.Connect("127.0.0.1", listenPort);
+                    string reply = Send(client, "AT+CGSN", "\0");
+                    Assert.Contains("351234567890123", reply);
+                    Assert.Contains("OK", reply);
+
+                    Assert.Equal("Disable Polling\n", Send(client, "PELROLIA DISABLE POLLING", "\n"));
+                    AppFixture.WaitFor(() => m_app.Text("lcregStatus") == "Polling Disabled!");
+                    Assert.Equal("Enable Polling\n", Send(client, "PELROLIA ENABLE POLLING", "\n"));
+                    Assert.True(m_app.Field<bool>("m_pollingEnabled"));
+
+                    Assert.Equal("CM Automatic Connect Mode\n", Send(client, "PELROLIA SET CM AUTOMATIC CONNECT", "\n"));
+                    Assert.Equal("True", CommonUtilities.ReadConnectionManagerKeyFromRegistry("Auto Connect Mode"));
+                    Assert.Equal("CM Manual Connect Mode\n", Send(client, "PELROLIA SET CM MANUAL CONNECT", "\n"));
+                    Assert.Equal("False", CommonUtilities.ReadConnectionManagerKeyFromRegistry("Auto Connect Mode"));
+
+                    Assert.Equal("Starting Manual PLMN mode...\n", Send(client, "PELROLIA SET MANUAL PLMN MODE", "\n"));
+                    m_app.Answer(m_app.WaitForDialog(f => f is PlmnSearchDialog), "Cancel");
+                    Assert.Equal("Starting Automatic PLMN mode...\n", Send(client, "PELROLIA SET AUTOMATIC PLMN MODE", "\n"));
+                    AppFixture.WaitFor(() => m_app.Text("lPlmnMode") == "Automatic PLMN selection");
+
+                    reply = Send(client, "PELROLIA UPGRADE IMAGE FILE=" + image, "Finished\n");
+                    Assert.StartsWith("\nStarting To Upgrade Image\n", reply);
+                    Assert.EndsWith("\nUpgrade Image Finished\n", reply);
+                    Assert.Equal("IMAGE-0123456789", Encoding.ASCII.GetString(m_app.Sim.Image));
+
+                    Assert.Equal("Changed to Open Platform Mode", Send(client, "PELROLIA DEVICE MODE OPEN PLATFORM, IP=127.0.0.1, PORT=" + m_app.DevicePort, "Mode"));
+                    DeviceLocationTests.WaitForNewDevice(m_app, null);
+                    client.Send(Encoding.ASCII.GetBytes("PELROLIA DEVICE MODE OPEN PLATFORM, IP=127.0.0.1"));
+                    Assert.False(client.Poll(2000000, SelectMode.SelectRead));
+
+                    Assert.Equal("Changed to Local Mode", Send(client, "PELROLIA DEVICE MODE LOCAL", "Mode"));
+                    Assert.Equal("LTE - Local", m_app.Ui(() => m_app.Form.Text));
+                    Assert.Equal("Changed to Technician PC Mode", Send(client, "PELROLIA DEVICE MODE TECH PC, IP=127.0.0.1, PORT=" + m_app.DevicePort, "Mode"));
+                    Assert.Equal("TechnitionPC", CommonUtilities.ReadConnectionManagerKeyFromRegistry("Device Location"));
+                    Assert.Equal(m_app.DevicePort.ToString(), CommonUtilities.ReadConnectionManagerKeyFromRegistry("Sockets\\Ports", "ConnectionManager_To_Remote"));
+                }
+            }
+            finally
+            {
+                DeviceLocationTests.RestoreTechPc(m_app);
+            }
+        }
+
+        [Fact]
+        public void ShowAndDumpMessagesReachTheWindow()
+        {
+            string dumpPrefix = CommonUtilities.getDumpDir() + "\\CM_" + CommonUtilities.getProductOfThisConnectionManager() + "_";
+            m_app.Ui(() => m_app.Form.Hide());
+            Win32Api.PostMessage(new IntPtr(0xFFFF), CommonUtilities.WM_SHOWFIRSTINSTANCE, IntPtr.Zero, IntPtr.Zero);
+            AppFixture.WaitFor(() => m_app.Ui(() => m_app.Form.Visible));
+            Win32Api.PostMessage(new IntPtr(0xFFFF), CommonUtilities.WM_DUMPDATA, IntPtr.Zero, IntPtr.Zero);
+            AppFixture.WaitFor(() => File.Exists(dumpPrefix + "MainImage.jpg"));
+            Assert.True(File.Exists(dumpPrefix + "ExtendedInfoImages.jpg"));
+            Assert.Contains("AT", File.ReadAllText(dumpPrefix + "ATCommandsPane.txt"));
+        }
+    }
+
+    [CollectionDefinition("j1012-terminate")]
+    public class TerminateCollection : ICollectionFixture<AppFixture>
+    {
+    }
+
+    [Collection("j1012-terminate")]
+    public class TerminateMessageTests
+    {
+        private readonly AppFixture m_app;
+
+        public TerminateMessageTests(AppFixture app)
+        {
+            m_app = app;
+        }
+
+        [Fact]
+        public void TerminateMessageQuitsProgram()
+        {
+            CommonUtilities.exitApplication();
+            AppFixture.WaitFor(() => m_app.Form.IsDisposed);
+            Assert.True(MainForm.m_quitApplication);
+        }
+    }
+}
