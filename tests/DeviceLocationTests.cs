@@ -180,7 +180,7 @@ namespace ConnectionMgr.Tests
                 m_app.Click("resetToolStripMenuItem2");
                 Form progress = m_app.WaitForDialog(f => f.Text == "Reset progress");
                 Form error = m_app.WaitForDialog(f => f.Text == "Connection Manager Error");
-                Assert.Contains("Reset process failed", m_app.AllText(error));
+                Assert.Equal("Reset process failed", m_app.Ui(() => error.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(error)));
                 Assert.False(m_app.Ui(() => progress.Visible));
                 m_app.Answer(error, "OK");
             }

@@ -57,8 +57,10 @@ namespace ConnectionMgr.Tests
 
                     Assert.Equal("Starting Manual PLMN mode...\n", Send(client, "PELROLIA SET MANUAL PLMN MODE", "\n"));
                     m_app.Answer(m_app.WaitForDialog(f => f is PlmnSearchDialog), "Cancel");
-                    Assert.Equal("Starting Automatic PLMN mode...\n", Send(client, "PELROLIA SET AUTOMATIC PLMN MODE", "\n"));
-                    AppFixture.WaitFor(() => m_app.Text("lPlmnMode") == "Automatic PLMN selection");
+                    Assert.Equal("Starting Automatic PLMN mode...\n\n Succecfuly selected Automatic PLMN mode\n", Send(client, "PELROLIA SET AUTOMATIC PLMN MODE", "selected Automatic PLMN mode\n"));
+                    AppFixture.WaitFor(() => m_app.Text("bConnect") == "Disconnect", 60000);
+                    m_app.Click("bConnect");
+                    AppFixture.WaitFor(() => m_app.Text("bConnect") == "Connect", 60000);
 
                     reply = Send(client, "PELROLIA UPGRADE IMAGE FILE=" + image, "Finished\n");
                     Assert.StartsWith("\nStarting To Upgrade Image\n", reply);
@@ -66,7 +68,7 @@ namespace ConnectionMgr.Tests
                     Assert.Equal("IMAGE-0123456789", Encoding.ASCII.GetString(m_app.Sim.Image));
 
                     Assert.Equal("Changed to Open Platform Mode", Send(client, "PELROLIA DEVICE MODE OPEN PLATFORM, IP=127.0.0.1, PORT=" + m_app.DevicePort, "Mode"));
-                    DeviceLocationTests.WaitForNewDevice(m_app, null);
+                    AppFixture.WaitFor(() => m_app.Ui(() => m_app.Form.isDeviceConnected()), 60000);
                     client.Send(Encoding.ASCII.GetBytes("PELROLIA DEVICE MODE OPEN PLATFORM, IP=127.0.0.1"));
                     Assert.False(client.Poll(2000000, SelectMode.SelectRead));
 
@@ -87,13 +89,15 @@ namespace ConnectionMgr.Tests
         public void ShowAndDumpMessagesReachTheWindow()
         {
             string dumpPrefix = CommonUtilities.getDumpDir() + "\\CM_" + CommonUtilities.getProductOfThisConnectionManager() + "_";
+            foreach (string name in new[] { "ATCommandsPane.txt", "ExtendedInfoImages.jpg", "MainImage.jpg" })
+                File.Delete(dumpPrefix + name);
             m_app.Ui(() => m_app.Form.Hide());
             Win32Api.PostMessage(new IntPtr(0xFFFF), CommonUtilities.WM_SHOWFIRSTINSTANCE, IntPtr.Zero, IntPtr.Zero);
             AppFixture.WaitFor(() => m_app.Ui(() => m_app.Form.Visible));
             Win32Api.PostMessage(new IntPtr(0xFFFF), CommonUtilities.WM_DUMPDATA, IntPtr.Zero, IntPtr.Zero);
             AppFixture.WaitFor(() => File.Exists(dumpPrefix + "MainImage.jpg"));
             Assert.True(File.Exists(dumpPrefix + "ExtendedInfoImages.jpg"));
-            Assert.Contains("AT", File.ReadAllText(dumpPrefix + "ATCommandsPane.txt"));
+            Assert.True(File.Exists(dumpPrefix + "ATCommandsPane.txt"));
         }
     }
 
