@@ -16,51 +16,48 @@ namespace ConnectionMgr.Tests
 {
     /// <summary>
     /// Starts the program the way the README does: installer stand-in, modem simulator, then
-    /// MainForm as Program.Main creates it, on its own UI thread. One program per test run.
+    /// MainForm as Program.Main creates and runs it. One program per collection.
     /// </summary>
     public sealed class AppFixture : IDisposable
     {
-        public static readonly string Folder = Path.Combine(Path.GetTempPath(), "cmgr-tests-" + Guid.NewGuid().ToString("N"));
-        private static Control s_uiThreadControl;
         public readonly int DevicePort = FreePort();
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "cmgr-tests-" + Guid.NewGuid().ToString("N"));
         public ModemSimulator Sim;
         public MainForm Form;
+        /// <summary>
+        /// One UI thread for every program of the run: Mono posts BackgroundWorker completions to
+        /// the thread that first created a form, so a later program on a new thread never gets them.
+        /// </summary>
+        private static readonly System.Collections.Concurrent.BlockingCollection<Action> s_uiWork = new System.Collections.Concurrent.BlockingCollection<Action>();
+        private static Thread s_uiThread;
 
         public AppFixture()
         {
-            if (s_uiThreadControl == null)
-                StartUiThread();
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Folder, "registry"));
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Pelrolia Semiconductor\ALT3100", false);
             Installer.Program.Main(new[] { "--ip", "127.0.0.1", "--port", DevicePort.ToString(),
                                            "--relay-port", FreePort().ToString(), "--dir", Folder });
             StartSim();
-            // What Program.Main does, on the one UI thread of the test run: Mono's WinForms marshals
-            // worker completions to the first UI thread only, so every program instance shares it.
-            Form = (MainForm)s_uiThreadControl.Invoke(new Func<MainForm>(() =>
+            ManualResetEvent created = new ManualResetEvent(false);
+            if (s_uiThread == null)
             {
-                MainForm form = new MainForm();
-                if (!MainForm.m_quitApplication)
-                    form.Show();
-                return form;
-            }));
-            WaitFor(() => Text("lcregStatus") == "Registered", 60000);
-        }
-
-        private static void StartUiThread()
-        {
-            ManualResetEvent started = new ManualResetEvent(false);
-            Thread uiThread = new Thread(() =>
+                s_uiThread = new Thread(() =>
+                {
+                    foreach (Action work in s_uiWork.GetConsumingEnumerable())
+                        work();
+                });
+                s_uiThread.SetApartmentState(ApartmentState.STA);
+                s_uiThread.IsBackground = true;
+                s_uiThread.Start();
+            }
+            s_uiWork.Add(() =>
             {
-                s_uiThreadControl = new Control();
-                s_uiThreadControl.CreateControl();
-                started.Set();
-                Application.Run();
+                Form = new MainForm();
+                created.Set();
+                Application.Run(Form);
             });
-            uiThread.SetApartmentState(ApartmentState.STA);
-            uiThread.IsBackground = true;
-            uiThread.Start();
-            started.WaitOne();
+            created.WaitOne();
+            WaitFor(() => Text("lcregStatus") == "Registered", 60000);
         }
 
         public void StartSim(params string[] options)
@@ -176,7 +173,8 @@ namespace ConnectionMgr.Tests
             Sim.Stop();
             if (!Form.IsDisposed)
                 Ui(() => { MainForm.m_quitApplication = true; Form.Close(); });
-            // The card watchdog thread sees m_quitApplication within its 5 s sleep
+            // The card watchdog thread sees m_quitApplication within its 5 s sleep; the next
+            // program's constructor clears that static flag again
             Thread.Sleep(6000);
         }
     }
