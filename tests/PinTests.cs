@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -50,7 +51,9 @@ namespace ConnectionMgr.Tests
 
         private void CloseMessageBox(string text)
         {
-            m_app.Answer(MessageBox(text), "OK");
+            Form box = MessageBox(text);
+            m_app.Answer(box, "OK");
+            AppFixture.WaitFor(() => m_app.Ui(() => !Application.OpenForms.Cast<Form>().Contains(box)));
         }
 
         private void ChangePin(string oldPin, string newPin)
@@ -62,6 +65,11 @@ namespace ConnectionMgr.Tests
             Type(dialog, "tConfirmPinCode", newPin);
             m_app.Answer(dialog, "OK");
             AppFixture.WaitFor(() => !m_app.Ui(() => dialog.Visible));
+        }
+
+        private string SimPin()
+        {
+            return (string)typeof(ModemSim.ModemSimulator).GetField("m_pin", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(m_app.Sim);
         }
 
         private string MenuState()
@@ -157,7 +165,9 @@ namespace ConnectionMgr.Tests
             ChangePin("9999", "4321");
             CloseMessageBox("Fail to update PIN Code");
             ChangePin("1234", "4321");
+            AppFixture.WaitFor(() => SimPin() == "4321");
             ChangePin("4321", "1234");
+            AppFixture.WaitFor(() => SimPin() == "1234");
             m_app.Click("enablePINUsageToolStripMenuItem");
             AnswerPin("PIN Code usage: Enabled", "1234");
             AppFixture.WaitFor(() => MenuState() == "PIN Information+;Enable PIN Usage+;Enter PIN Code-;Change PIN Code-;");
