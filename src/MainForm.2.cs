@@ -691,6 +691,7 @@ namespace ConnectionMgr
             if (m_resetCardInProccess)
             {
                 m_resetCardInProccess = false;
+                tResetTimeoutTimer.Enabled = false;
                 tsmiConnect.Enabled = bConnect.Enabled;
                 tsmiReset.Enabled = true;
                 restoreMainForm(DialogResult.OK);

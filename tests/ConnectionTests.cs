@@ -7,8 +7,7 @@ using Xunit;
 
 namespace ConnectionMgr.Tests
 {
-    [Collection("app")]
-    public class ConnectionTests
+    public class ConnectionTests : IClassFixture<AppFixture>
     {
         private readonly AppFixture m_app;
 

@@ -6,8 +6,7 @@ using Xunit;
 
 namespace ConnectionMgr.Tests
 {
-    [Collection("app")]
-    public class DeviceLocationTests
+    public class DeviceLocationTests : IClassFixture<AppFixture>
     {
         private readonly AppFixture m_app;
 

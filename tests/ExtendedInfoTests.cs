@@ -9,8 +9,7 @@ using Xunit;
 
 namespace ConnectionMgr.Tests
 {
-    [Collection("app")]
-    public class ExtendedInfoTests
+    public class ExtendedInfoTests : IClassFixture<AppFixture>
     {
         private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
         private readonly AppFixture m_app;

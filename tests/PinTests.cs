@@ -7,8 +7,7 @@ using Xunit;
 
 namespace ConnectionMgr.Tests
 {
-    [Collection("app")]
-    public class PinTests
+    public class PinTests : IClassFixture<AppFixture>
     {
         private readonly AppFixture m_app;
 
@@ -193,7 +192,7 @@ namespace ConnectionMgr.Tests
             m_app.Answer(m_app.WaitForDialog(f => f.Text == caption), "Yes");
             AppFixture.WaitFor(() => m_app.Ui(() => m_app.Field<bool>("m_resetCardInProccess")), 60000);
             AppFixture.WaitFor(() => m_app.Ui(() => !m_app.Field<bool>("m_resetCardInProccess") && m_app.Field<bool>("m_isDeviceConnected") && m_app.Field<bool>("m_systemInitChipComplete")), 60000);
-            m_app.Ui(() => m_app.Field<Timer>("tResetTimeoutTimer").Enabled = false);
+            Assert.False(m_app.Ui(() => m_app.Field<Timer>("tResetTimeoutTimer").Enabled));
         }
 
         private void ToggleSimSimulator(string item)

@@ -4,8 +4,7 @@ using Xunit;
 
 namespace ConnectionMgr.Tests
 {
-    [Collection("app")]
-    public class PlmnTests
+    public class PlmnTests : IClassFixture<AppFixture>
     {
         private readonly AppFixture m_app;
 

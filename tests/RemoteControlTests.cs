@@ -7,8 +7,7 @@ using Xunit;
 
 namespace ConnectionMgr.Tests
 {
-    [Collection("app")]
-    public class RemoteControlTests
+    public class RemoteControlTests : IClassFixture<AppFixture>
     {
         private readonly AppFixture m_app;
 
