@@ -1,0 +1,117 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace ConnectionMgr.Tests
+{
+    [Collection("app")]
+    public class ImageUpgradeTests
+    {
+        private readonly AppFixture m_app;
+
+        public ImageUpgradeTests(AppFixture app)
+        {
+            m_app = app;
+        }
+
+        private byte[] startUpgrade(int size)
+        {
+            byte[] image = new byte[size];
+            new Random(size).NextBytes(image);
+            string file = Path.Combine(m_app.Folder, "image-" + size + ".bin");
+            File.WriteAllBytes(file, image);
+
+            m_app.Click("upgradeImageToolStripMenuItem");
+            m_app.Answer(m_app.WaitForDialog(f => f.Text == "Starting upgrade process"), "Yes");
+            Form fileDialog = m_app.WaitForDialog(f => f.Text == "Open");
+            m_app.Ui(() => findCombo(fileDialog).Text = file);
+            m_app.Answer(fileDialog, "Open");
+            return image;
+        }
+
+        private static ComboBox findCombo(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                ComboBox combo = child as ComboBox ?? findCombo(child);
+                if (combo != null && combo.DropDownStyle == ComboBoxStyle.DropDown)
+                    return combo;
+            }
+            return null;
+        }
+
+        /// <summary>Mono's message box draws its text itself, so it is read from the form</summary>
+        internal static string MessageText(AppFixture app, Form box)
+        {
+            return app.Ui(() => (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+        }
+
+        private string failureText()
+        {
+            Form box = m_app.WaitForDialog(f => f.Text == "Connection Manager Error");
+            string text = MessageText(m_app, box);
+            m_app.Answer(box, "OK");
+            return text;
+        }
+
+        private void restartSim(params string[] options)
+        {
+            m_app.Sim.Stop();
+            AppFixture.WaitFor(() => !m_app.Ui(() => m_app.Form.isDeviceConnected()));
+            m_app.StartSim(options);
+            AppFixture.WaitFor(() => m_app.Ui(() => m_app.Form.isDeviceConnected()) && m_app.Text("lcregStatus") == "Registered", 60000);
+        }
+
+        [Theory]
+        [InlineData(1)]
+        [InlineData(1024)]
+        [InlineData(3000)]
+        public void UpgradeSendsTheFileInPacketsAndAsksForRestart(int size)
+        {
+            byte[] image = startUpgrade(size);
+
+            Form done = m_app.WaitForDialog(f => f.Text == "Image upgraded successfully");
+            Assert.Contains("Do you wish to restart card?", MessageText(m_app, done));
+            Assert.Equal(image, m_app.Sim.Image);
+            m_app.Answer(done, "No");
+        }
+
+        [Fact]
+        public void CancelStopsTheUpload()
+        {
+            byte[] image = startUpgrade(20000000);
+
+            Form progress = m_app.WaitForDialog(f => f.Text == "Upgrade in progress");
+            ProgressBar bar = m_app.Ui(() => (ProgressBar)progress.Controls["pbConnection"]);
+            AppFixture.WaitFor(() => m_app.Ui(() => bar.Value) > 0);
+            Assert.Equal(ProgressBarStyle.Blocks, m_app.Ui(() => bar.Style));
+            m_app.Answer(progress, "Cancel");
+
+            string text = failureText();
+            Assert.Contains("Failed to upgrade image.", text);
+            Assert.Contains("Due to Cancel request.", text);
+            Assert.InRange(m_app.Sim.Image.Length, 1, image.Length - 1);
+        }
+
+        [Fact]
+        public void DeviceErrorMidwayFailsTheUpgrade()
+        {
+            restartSim("--flash-size", "1024");
+            try
+            {
+                startUpgrade(3000);
+
+                string text = failureText();
+                Assert.Contains("Failed to upgrade image.", text);
+                Assert.Contains("Error loading to card chunk.2\n+CME ERROR: memory full", text);
+                Assert.Equal(1024, m_app.Sim.Image.Length);
+            }
+            finally
+            {
+                restartSim();
+            }
+        }
+    }
+}
