@@ -24,10 +24,10 @@ namespace ConnectionMgr.Tests
             File.WriteAllBytes(file, image);
 
             m_app.Click("upgradeImageToolStripMenuItem");
-            m_app.Answer(m_app.WaitForDialog(f => f.Text == "Starting upgrade process"), "Yes");
+            Close(m_app, m_app.WaitForDialog(f => f.Text == "Starting upgrade process"), "Yes");
             Form fileDialog = m_app.WaitForDialog(f => f.Text == "Open");
             m_app.Ui(() => findCombo(fileDialog).Text = file);
-            m_app.Answer(fileDialog, "Open");
+            Close(m_app, fileDialog, "Open");
             return image;
         }
 
@@ -48,11 +48,18 @@ namespace ConnectionMgr.Tests
             return app.Ui(() => (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
         }
 
+        /// <summary>Answers a modal dialog and waits for its modal loop to end (Mono pumps queued calls while hiding it)</summary>
+        internal static void Close(AppFixture app, Form dialog, string button)
+        {
+            app.Answer(dialog, button);
+            AppFixture.WaitFor(() => !app.Ui(() => dialog.Modal));
+        }
+
         private string failureText()
         {
             Form box = m_app.WaitForDialog(f => f.Text == "Connection Manager Error");
             string text = MessageText(m_app, box);
-            m_app.Answer(box, "OK");
+            Close(m_app, box, "OK");
             return text;
         }
 
@@ -75,7 +82,7 @@ namespace ConnectionMgr.Tests
             Form done = m_app.WaitForDialog(f => f.Text == "Image upgraded successfully");
             Assert.Contains("Do you wish to restart card?", MessageText(m_app, done));
             Assert.Equal(image, m_app.Sim.Image);
-            m_app.Answer(done, "No");
+            Close(m_app, done, "No");
         }
 
         [Fact]
@@ -87,7 +94,7 @@ namespace ConnectionMgr.Tests
             ProgressBar bar = m_app.Ui(() => (ProgressBar)progress.Controls["pbConnection"]);
             AppFixture.WaitFor(() => m_app.Ui(() => bar.Value) > 0);
             Assert.Equal(ProgressBarStyle.Blocks, m_app.Ui(() => bar.Style));
-            m_app.Answer(progress, "Cancel");
+            Close(m_app, progress, "Cancel");
 
             string text = failureText();
             Assert.Contains("Failed to upgrade image.", text);
@@ -112,6 +119,15 @@ namespace ConnectionMgr.Tests
             {
                 restartSim();
             }
+        }
+
+        [Theory]
+        [InlineData("\r\n%DNLPK: 512\r\n\r\nOK\r\n", 512)]
+        [InlineData("\r\n%DNLPK: 2,1024\r\n\r\nOK\r\n", 1024)]
+        [InlineData("\r\n+CME ERROR: operation not allowed\r\n", -1)]
+        public void PacketSizeIsTheLastNumberOfTheReply(string reply, int size)
+        {
+            Assert.Equal(size, VersionTests.ReplyDevice(m_app, reply).getPacketSizeToWrite());
         }
     }
 }
