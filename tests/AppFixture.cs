@@ -172,7 +172,22 @@ namespace ConnectionMgr.Tests
         {
             Sim.Stop();
             if (!Form.IsDisposed)
+            {
+                // A dialog a test left open keeps its modal loop, and so this program, running
+                WaitFor(() => Ui(() =>
+                {
+                    foreach (Form open in new System.Collections.ArrayList(Application.OpenForms))
+                    {
+                        if (open != Form && open.Visible && open.Modal)
+                        {
+                            open.Close();
+                            return false;
+                        }
+                    }
+                    return true;
+                }), 60000);
                 Ui(() => { MainForm.m_quitApplication = true; Form.Close(); });
+            }
             // The card watchdog thread sees m_quitApplication within its 5 s sleep; the next
             // program's constructor clears that static flag again
             Thread.Sleep(6000);
