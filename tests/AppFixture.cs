@@ -170,7 +170,6 @@ namespace ConnectionMgr.Tests
 
         public void Dispose()
         {
-            Sim.Stop();
             if (!Form.IsDisposed)
             {
                 // A dialog a test left open keeps its modal loop, and so this program, running
@@ -188,6 +187,7 @@ namespace ConnectionMgr.Tests
                 }), 60000);
                 Ui(() => { MainForm.m_quitApplication = true; Form.Close(); });
             }
+            Sim.Stop();
             // The card watchdog thread sees m_quitApplication within its 5 s sleep; the next
             // program's constructor clears that static flag again
             Thread.Sleep(6000);
