@@ -29,7 +29,7 @@ namespace ConnectionMgr.Tests
         public void SearchWhileConnectedAsksToDisconnectAndCancelRestoresConnect()
         {
             m_app.Click("bConnect");
-            AppFixture.WaitFor(() => m_app.Text("bConnect") == "Disconnect");
+            AppFixture.WaitFor(() => m_app.Text("lcregStatus") == "Connected" && m_app.Text("bConnect") == "Disconnect");
             m_app.Click("qqToolStripMenuItem");
             m_app.Answer(m_app.WaitForDialog(f => f.Text == "Changing To Automatic Mode"), "Yes");
             Form dialog = SearchDialog();
