@@ -44,7 +44,7 @@ namespace ConnectionMgr
 
         private void checkIfEnableOk(object sender, EventArgs e)
         {
-            bOK.Enabled = CommonUtilities.IsValidIP(tRemoteIP.Text) && tRemotePort.Text.Length > 0;
+            bOK.Enabled = CommonUtilities.IsValidIP(tRemoteIP.Text) && Int32.TryParse(tRemotePort.Text, out int port) && port >= 1 && port <= 65535;
         }
     }
 }

@@ -97,17 +97,19 @@ namespace ConnectionMgr
                 else
                 {
                     bData = Encoding.ASCII.GetBytes("Failed Changed to Open Platform  Mode - wrong parameters");
-                    return;
                 }
 
-                retVal = changeDeviceModeToOpenPlatformMode();
-                if (retVal == true)
+                if (matchComm.Success || matchSocket.Success)
                 {
-                    bData = Encoding.ASCII.GetBytes("Changed to Open Platform Mode");
-                }
-                else
-                {
-                    bData = Encoding.ASCII.GetBytes("Failed Changed to Open Platform  Mode");
+                    retVal = changeDeviceModeToOpenPlatformMode();
+                    if (retVal == true)
+                    {
+                        bData = Encoding.ASCII.GetBytes("Changed to Open Platform Mode");
+                    }
+                    else
+                    {
+                        bData = Encoding.ASCII.GetBytes("Failed Changed to Open Platform  Mode");
+                    }
                 }
             }
             else if (cmdStr.StartsWith("PELROLIA DISABLE POLLING"))

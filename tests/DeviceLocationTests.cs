@@ -1,5 +1,6 @@
 using System;
-using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -74,6 +75,9 @@ namespace ConnectionMgr.Tests
             m_app.Ui(() => dialog.Controls["tRemoteIP"].Text = "256.0.0.1");
             Assert.False(m_app.Ui(() => ok.Enabled));
             m_app.Ui(() => dialog.Controls["tRemoteIP"].Text = "127.0.0.1");
+            m_app.Ui(() => dialog.Controls["tRemotePort"].Text = "99999");
+            Assert.False(m_app.Ui(() => ok.Enabled));
+            m_app.Ui(() => dialog.Controls["tRemotePort"].Text = m_app.DevicePort.ToString());
             m_app.Answer(dialog, "OK");
             WaitForNewDevice(m_app, oldDevice);
             Assert.Equal("TechnitionPC", CommonUtilities.ReadConnectionManagerKeyFromRegistry("Device Location"));
@@ -124,17 +128,31 @@ namespace ConnectionMgr.Tests
         }
 
         [Fact]
-        public void AndroidTabletFailsWithoutCmd()
+        public void AndroidTabletNeedsAdbAndReachesDevice()
         {
+            string path = Environment.GetEnvironmentVariable("PATH");
+            string cmd = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "stubs", "Cmd"));
             try
             {
-                Exception error = Record.Exception(() => m_app.Ui(() => Item("androidTabletToolStripMenuItem").PerformClick()));
-                Assert.IsType<Win32Exception>(error.GetBaseException());
-                Assert.Contains("cmd.exe", error.GetBaseException().Message);
+                Environment.SetEnvironmentVariable("PATH", cmd);
+                m_app.Click("androidTabletToolStripMenuItem");
+                Form box = m_app.WaitForDialog(f => f.Text == "Connection Manager Error");
+                Assert.Contains("can't find adb Path", ImageUpgradeTests.MessageText(m_app, box));
+                m_app.Answer(box, "OK");
                 Assert.Equal("TechnitionPC", CommonUtilities.ReadConnectionManagerKeyFromRegistry("Device Location"));
+
+                Environment.SetEnvironmentVariable("PATH", cmd + Path.PathSeparator + path);
+                object oldDevice = m_app.Field<object>("m_device");
+                m_app.Click("androidTabletToolStripMenuItem");
+                WaitForNewDevice(m_app, oldDevice);
+                Assert.Equal("AndroidTablet", CommonUtilities.ReadConnectionManagerKeyFromRegistry("Device Location"));
+                Assert.True(m_app.Ui(() => Item("androidTabletToolStripMenuItem").Checked && !Item("technicianPCToolStripMenuItem").Checked));
+                Assert.Equal("RemoteDeviceInterface", InterfaceType());
             }
             finally
             {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Process.Start("adb", "kill-server").WaitForExit();
                 SwitchToTechPc(m_app);
             }
         }

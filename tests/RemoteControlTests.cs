@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Net.Sockets;
 using System.Text;
@@ -68,10 +69,13 @@ namespace ConnectionMgr.Tests
 
                     Assert.Equal("Changed to Open Platform Mode", Send(client, "PELROLIA DEVICE MODE OPEN PLATFORM, IP=127.0.0.1, PORT=" + m_app.DevicePort, "Mode"));
                     AppFixture.WaitFor(() => m_app.Ui(() => m_app.Form.isDeviceConnected()), 60000);
-                    client.Send(Encoding.ASCII.GetBytes("PELROLIA DEVICE MODE OPEN PLATFORM, IP=127.0.0.1"));
-                    Assert.False(client.Poll(2000000, SelectMode.SelectRead));
+                    object device = m_app.Field<object>("m_device");
+                    Assert.Equal("Failed Changed to Open Platform  Mode - wrong parameters", Send(client, "PELROLIA DEVICE MODE OPEN PLATFORM, IP=127.0.0.1", "parameters"));
+                    Assert.Same(device, m_app.Field<object>("m_device"));
 
+                    Stopwatch answered = Stopwatch.StartNew();
                     Assert.Equal("Changed to Local Mode", Send(client, "PELROLIA DEVICE MODE LOCAL", "Mode"));
+                    Assert.True(answered.ElapsedMilliseconds < 5000);
                     Assert.Equal("LTE - Local", m_app.Ui(() => m_app.Form.Text));
                     Assert.Equal("Changed to Technician PC Mode", Send(client, "PELROLIA DEVICE MODE TECH PC, IP=127.0.0.1, PORT=" + m_app.DevicePort, "Mode"));
                     Assert.Equal("TechnitionPC", CommonUtilities.ReadConnectionManagerKeyFromRegistry("Device Location"));
