@@ -58,6 +58,9 @@ namespace ConnectionMgr.Tests
             });
             created.WaitOne();
             WaitFor(() => Text("lcregStatus") == "Registered", 60000);
+            // The second card check after the start (AutoOnce 1) shows "Disconnect" for about a
+            // second; a test that clicks the button then would disconnect instead of connect
+            WaitFor(() => Ui(() => Form.AutoOnce < 1 || Form.AutoOnce > 3) && Text("bConnect") == "Connect", 60000);
         }
 
         public void StartSim(params string[] options)
