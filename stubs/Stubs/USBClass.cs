@@ -53,18 +53,15 @@ namespace ConnectionMgr
 
         public static bool GetUSBDevice(uint VID, uint PID, ref DeviceProperties DP, bool GetCOMPort)
         {
-            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(String.Format(@"{0}\VID_{1:X4}&PID_{2:X4}", USB_ENUM_KEY, VID, PID)))
-            {
-                return key != null;
-            }
+            // Keys stay open: Mono shares one handle among open keys of the same name, so closing one breaks the program's own.
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(String.Format(@"{0}\VID_{1:X4}&PID_{2:X4}", USB_ENUM_KEY, VID, PID));
+            return key != null;
         }
 
         private static List<string> readAttachedDevices()
         {
-            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(USB_ENUM_KEY))
-            {
-                return key == null ? new List<string>() : new List<string>(key.GetSubKeyNames());
-            }
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(USB_ENUM_KEY);
+            return key == null ? new List<string>() : new List<string>(key.GetSubKeyNames());
         }
 
         private void watchDevices(object state)
