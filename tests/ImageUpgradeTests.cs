@@ -23,6 +23,9 @@ namespace ConnectionMgr.Tests
             string file = Path.Combine(m_app.Folder, "image-" + size + ".bin");
             File.WriteAllBytes(file, image);
 
+            // Mono's file dialog deadlocks when it is answered while its thread makes thumbnails of
+            // the image files it lists: it opens in this folder, which holds none
+            m_app.Ui(() => m_app.Field<OpenFileDialog>("ofdUpgradeImage").InitialDirectory = m_app.Folder);
             m_app.Click("upgradeImageToolStripMenuItem");
             Close(m_app, m_app.WaitForDialog(f => f.Text == "Starting upgrade process"), "Yes");
             Form fileDialog = m_app.WaitForDialog(f => f.Text == "Open");

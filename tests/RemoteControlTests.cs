@@ -92,7 +92,8 @@ namespace ConnectionMgr.Tests
         public void ShowAndDumpMessagesReachTheWindow()
         {
             string dumpPrefix = CommonUtilities.getDumpDir() + "\\CM_" + CommonUtilities.getProductOfThisConnectionManager() + "_";
-            foreach (string name in new[] { "ATCommandsPane.txt", "ExtendedInfoImages.jpg", "MainImage.jpg" })
+            string[] names = { "ATCommandsPane.txt", "ExtendedInfoImages.jpg", "MainImage.jpg" };
+            foreach (string name in names)
                 File.Delete(dumpPrefix + name);
             m_app.Ui(() => m_app.Form.Hide());
             Win32Api.PostMessage(new IntPtr(0xFFFF), CommonUtilities.WM_SHOWFIRSTINSTANCE, IntPtr.Zero, IntPtr.Zero);
@@ -101,6 +102,9 @@ namespace ConnectionMgr.Tests
             AppFixture.WaitFor(() => File.Exists(dumpPrefix + "MainImage.jpg"));
             Assert.True(File.Exists(dumpPrefix + "ExtendedInfoImages.jpg"));
             Assert.True(File.Exists(dumpPrefix + "ATCommandsPane.txt"));
+            // The files leave the working folder, where Mono's file dialog would make thumbnails of the images
+            foreach (string name in names)
+                File.Delete(dumpPrefix + name);
         }
     }
 
