@@ -56,7 +56,7 @@ namespace ConnectionMgr.Tests
         private void AnswerBox(string text, string button)
         {
             FieldInfo message = typeof(Form).Assembly.GetType("System.Windows.Forms.MessageBox+MessageBoxForm").GetField("msgbox_text", ANY);
-            m_app.Answer(m_app.WaitForDialog(f => (m_app.AllText(f) + (message.DeclaringType.IsInstanceOfType(f) ? message.GetValue(f) : "")).Contains(text)), button);
+            ImageUpgradeTests.Close(m_app, m_app.WaitForDialog(f => (m_app.AllText(f) + (message.DeclaringType.IsInstanceOfType(f) ? message.GetValue(f) : "")).Contains(text)), button);
         }
 
         /// <summary>Developer view without the card reset of the menu path (that one is tested once)</summary>
@@ -294,9 +294,11 @@ namespace ConnectionMgr.Tests
                     ExtField<TextBox>("tDlEarfcn").Text = "2750";
                     m_app.Field<Button>("bConnect").PerformClick();
                 });
-                AnswerBox("Configuration script does not exist", "OK");
-                m_app.Ui(() => CommonUtilities.m_deviceLocationMode = "TechnitionPC");
+                // The second box opens over the first; Mono's dialog disables the first, whose
+                // button then takes no click, so the boxes are answered from the top
                 AnswerBox("Cell_search script Failed", "OK");
+                m_app.Ui(() => CommonUtilities.m_deviceLocationMode = "TechnitionPC");
+                AnswerBox("Configuration script does not exist", "OK");
                 AppFixture.WaitFor(() => m_app.Text("bConnect") != "Connect");
                 m_app.Click("bConnect");
             }
