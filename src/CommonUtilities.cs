@@ -529,6 +529,7 @@ namespace ConnectionMgr
       // result before using it.
       DialogResult dialogResult = form.ShowDialog();
       value = textBox.Text;
+      form.Dispose();
       return dialogResult;
     }
 
@@ -599,6 +600,7 @@ namespace ConnectionMgr
 
       DialogResult dialogResult = form.ShowDialog();
       value = textBox.Text;
+      form.Dispose();
       return dialogResult;
     }
 
@@ -827,13 +829,14 @@ namespace ConnectionMgr
 
             if (digitPos == 3)
             {
-              // Reached with three digits already in the octet and a fourth typed, so the
-              // concatenation is at most four digits and int.Parse cannot overflow; a result above
-              // 255 leaves the key to the default handling.
+              // Reached with two digits already in the octet and a third typed, so the
+              // concatenation is at most three digits and int.Parse cannot overflow; a result above
+              // 255 refuses the key.
               string tmp = tRemoteIP.Text.Substring(lastPointPos + 1) + e.KeyChar;
               //Check if the number of tmp type int(32) is bigger than 255 or not.
               if (int.Parse(tmp) > 255)
               {
+                e.Handled = true;
               }
               else
               {
@@ -1010,6 +1013,7 @@ namespace ConnectionMgr
           WTRegedit3("ConnectionManager", "C:\\Program Files (x86)\\Zalvevia\\ZalveviaLCM\\Tools\\ConnectionMgr\\ConnectionMgr.exe");
           WTRegedit3(REGISTRY_DUMP_DIR_NAME, "C:\\ProgramData\\Pelrolia\\ALT3100\\Dump");
           WTRegedit3("InstallDir", "C:\\Program Files (x86)\\Zalvevia\\ZalveviaLCM");
+          WTRegedit3("Supervisor Password", "1234");
         }
 
       }

@@ -563,10 +563,11 @@ namespace ConnectionMgr
                 return sendAndCheckCommandToDevice(ATCommandStrings.disconnectFromPlmnString(), out response, PRINT_COMMAND);
             }
 
-            // No reply is read here, so the semaphore is released directly. Without this, every
-            // later command would block.
+            // No reply is read here, so the semaphore that a successful send holds is released
+            // directly. Without this, every later command would block.
             bool retVal = sendCommandToDevice(ATCommandStrings.disconnectFromPlmnString(), PRINT_COMMAND);
-            m_transactionSemaphore.Release();
+            if (retVal)
+                m_transactionSemaphore.Release();
             addToHistory("(No wait for response)");
             return retVal;
         }
@@ -2107,9 +2108,9 @@ namespace ConnectionMgr
 				return false;
 			}
 
-			// Both limits must sit on consecutive LF-separated lines right before OK, in kbps.
+			// Both limits must sit on consecutive lines (LF or CRLF) right before OK, in kbps.
 			Regex operLimitRegex = new Regex(
-										@".*\nAPN-AMBR downlink: (\d*) kbps\nAPN-AMBR uplink: (\d*) kbps\nOK",
+										@".*\nAPN-AMBR downlink: (\d*) kbps\r?\nAPN-AMBR uplink: (\d*) kbps\r?\nOK",
 										RegexOptions.Compiled | RegexOptions.RightToLeft);
 			
 			matchObj = operLimitRegex.Match(response);

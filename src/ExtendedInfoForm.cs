@@ -491,10 +491,10 @@ namespace ConnectionMgr
             // negative input.
             for (int i = 0; i < m_dlChannels.Length; i++)
             {
-                // The lower bound is inclusive and the upper bound is exclusive, so a value equal
-                // to m_highRange matches no row. The first matching row wins, so table order
-                // matters: bands 87 and 88 share 65300-65329, and those values resolve to band 87.
-                if (m_dlChannels[i].m_lowRange <= (channelValue) && m_dlChannels[i].m_highRange > (channelValue))
+                // Both bounds are inclusive, as the table lists each band's first and last EARFCN.
+                // The first matching row wins, so table order matters: bands 87 and 88 share
+                // 65300-65329, and those values resolve to band 87.
+                if (m_dlChannels[i].m_lowRange <= (channelValue) && m_dlChannels[i].m_highRange >= (channelValue))
                     return i;
             }
 
@@ -1203,6 +1203,8 @@ namespace ConnectionMgr
 
                 bool visible = this.Visible;
                 bool topMost = this.TopMost;
+                // A hidden form is shown for the capture, since the copy is taken from the screen.
+                if (!visible) this.Show();
                 // TopMost is set so CopyFromScreen captures this form rather than whatever covers
                 // it.
                 this.TopMost = true;
@@ -1257,6 +1259,7 @@ namespace ConnectionMgr
                         {
                             g.DrawImage(shot, new Point(offset, 0));
                             offset += shot.Width;
+                            shot.Dispose();
                         }
                     }
                     finally

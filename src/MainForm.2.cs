@@ -563,7 +563,8 @@ namespace ConnectionMgr
                   foundPortName = portName;
               }
           }
-          if (foundPortName != "")
+          // A socket AT interface is kept; only a serial one follows the port found.
+          if (foundPortName != "" && CommonUtilities.ReadConnectionManagerKeyFromRegistry("OP AT Interface") != "Socket")
           {
               CommonUtilities.WriteConnectionManagerKeyToRegistry("OP AT Interface", foundPortName);
           }

@@ -218,7 +218,7 @@ namespace ConnectionMgr
              */
 
             m_timerIsActiveSemaphore.Release();
-            if (e.Error != null) invoke_ShowTimeoutErrorMessageBox("CM: Error while connect:\n" + e.ToString(), MESSAGE_BOX_TIMEOUT);
+            if (e.Error != null) invoke_ShowTimeoutErrorMessageBox("CM: Error while connect:\n" + e.Error.Message, MESSAGE_BOX_TIMEOUT);
             if (!e.Cancelled)
             {
                 if (m_connectedToPlmn)
@@ -397,9 +397,11 @@ namespace ConnectionMgr
                 bgwRunConnect.CancelAsync();
 
                 // This waits on the UI thread for at most about 1.2 s (twelve 100 ms sleeps) for
-                // an older connect worker to finish.
+                // an older connect worker to finish. The worker's completion is a UI message, so
+                // messages are handled while waiting.
                 while (bgwRunConnect.IsBusy)
                 {
+                    Application.DoEvents();
                     Thread.Sleep(100);
                     if (timeout++ > 10)
                     {
@@ -472,10 +474,11 @@ namespace ConnectionMgr
             {
                 bgwRunDisconnect.CancelAsync();
                 // Unlike the connect path, this wait has no time limit and sleeps on the UI thread
-                // until the old disconnect worker ends.
+                // until the old disconnect worker ends, handling messages so its completion runs.
                 while (bgwRunDisconnect.IsBusy)
                 {
                     Thread.Sleep(MainForm.REGULAR_POLLING_TIME);
+                    Application.DoEvents();
                 }
             }
 
@@ -841,7 +844,7 @@ namespace ConnectionMgr
                     }
                     else
                     {
-                        apnIpV6 = "Unavailable";
+                        m_extData.lIPV6Adress = "Unavailable";
                     }
                 }
             }
@@ -934,7 +937,7 @@ namespace ConnectionMgr
 
             if (m_elapsedConnectionTime != null)
             {
-               m_extData.connectionTimeInSec = Convert.ToUInt64(m_elapsedConnectionTime.Elapsed.Seconds);
+               m_extData.connectionTimeInSec = Convert.ToUInt64(Math.Floor(m_elapsedConnectionTime.Elapsed.TotalSeconds));
                // Each elapsed part is printed as two digits, days:hours:minutes:seconds. For
                // example, 1 day, 2 h, 3 min and 4 s gives "01:02:03:04".
                m_extData.lConnectionTime = String.Format("{0:00}:{1:00}:{2:00}:{3:00}",

@@ -240,6 +240,7 @@ namespace ConnectionMgr
             }
             catch
             {
+                m_guiConnectionStatusMutex.ReleaseMutex();
             }
 
         }
@@ -249,7 +250,7 @@ namespace ConnectionMgr
             DialogResult dlgResult = CommonUtilities.PasswordBox("Supervisor Password", "Password is required to perform this operation:", ref m_supervisorPassword);
             if (dlgResult == DialogResult.OK)
             {
-                if (m_supervisorPassword == "1234")
+                if (m_supervisorPassword == CommonUtilities.ReadConnectionManagerKeyFromRegistry("Supervisor Password"))
                 {
                     return true;
                 }
@@ -605,7 +606,7 @@ namespace ConnectionMgr
                 if ((m_clientSocketToVCom != null) && (m_clientSocketToVCom.Connected))
                 {
                     byte[] data;
-                    if (erroOcurred)
+                    if ((e.Cancelled) || (erroOcurred))
                     {
                         data = Encoding.ASCII.GetBytes("\nUpgrade Image Failed\n");
                     }
@@ -906,6 +907,14 @@ namespace ConnectionMgr
                     {
                         clientSocketToVCom = m_serverSocketToVCom.Accept();                        
 
+                        // Only Remote Support serves other hosts; elsewhere only this machine is answered.
+                        if (CommonUtilities.m_deviceLocationMode != "RemoteDiagnostics" &&
+                            !IPAddress.IsLoopback(((IPEndPoint)clientSocketToVCom.RemoteEndPoint).Address))
+                        {
+                            clientSocketToVCom.Close();
+                            continue;
+                        }
+
                         if (CommonUtilities.m_deviceLocationMode == "RemoteDiagnostics")
                         {
                             String remoteAddress = clientSocketToVCom.RemoteEndPoint.ToString();
@@ -950,6 +959,8 @@ namespace ConnectionMgr
                 catch(Exception)
                 {
                     Debug.WriteLine("bgwSocketToVCOM_DoWork: Empty Exception");
+                    if (clientSocketToVCom != null)
+                        clientSocketToVCom.Close();
                 }
 
             }

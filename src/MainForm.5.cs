@@ -380,7 +380,7 @@ namespace ConnectionMgr
                 process.Start();
                 process.WaitForExit();
 
-                if (process.ExitCode == 1)
+                if (process.ExitCode != 0)
                 {
                     invoke_ShowErrorMessageBox("Can't move to Android Tablet Location because can't find adb Path\n" +
                                                "Pleas add adb path to system environment PATH variable\n");

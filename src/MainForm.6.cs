@@ -333,10 +333,14 @@ namespace ConnectionMgr
             lcregStatus.Text = SEARCHING_TEXT;
             lcregStatus.ForeColor = Color.Peru;
 
-            // Busy-waits on the UI thread until a previous search worker finishes, because
-            // RunWorkerAsync throws if the worker is still busy.
+            // Waits on the UI thread until a previous search worker finishes, because
+            // RunWorkerAsync throws if the worker is still busy. The worker's completion is a UI
+            // message, so messages are handled while waiting.
             while (bgwRunSearch.IsBusy == true)
+            {
+                Application.DoEvents();
                 Thread.Sleep(10);
+            }
 
             // Polling is stopped so periodic AT traffic does not interleave with the network
             // search; the worker's completion handler re-enables it.
@@ -724,10 +728,12 @@ namespace ConnectionMgr
             
             Debug.WriteLine("bgwCardStatus_DoWork - INITIALIZING_TEXT");
             invoke_updateCregStatus(INITIALIZING_TEXT);
-            // These controls are touched directly from the worker thread, unlike the invoked
-            // status updates around them.
-            lcregStatus.ForeColor = Color.Red;
-            bConnect.Enabled = false;
+            // These controls are set on the UI thread, like the invoked status updates around them.
+            BeginInvoke((MethodInvoker)delegate
+            {
+                lcregStatus.ForeColor = Color.Red;
+                bConnect.Enabled = false;
+            });
             bool deviceFound;
 
             if (m_device.checkATresponseOK(out deviceFound, true) == false)

@@ -66,6 +66,7 @@ namespace ConnectionMgr
                  // An empty name means auto-select: the last system port that also appears in the
                  // Pelrolia list wins. A null name skips creation, and the IsOpen access below
                  // then throws and is caught as a failure.
+                 string portName = m_vcomPortName;
                  if (m_vcomPortName == "")
                  {
                      // No port name given - take the latest matching port
@@ -76,14 +77,14 @@ namespace ConnectionMgr
 
                      foreach (string port in ports)
                          if (oPortNames.Contains(port))
-                             m_vcomPortName = port;
+                             portName = port;
                  }
-                 if (m_vcomPortName != null)
+                 if (portName != null)
                  {
 
                      if (m_serialPort == null)
                      {
-                         m_serialPort = new SerialPort(m_vcomPortName, 9600, Parity.None, 8, StopBits.One);
+                         m_serialPort = new SerialPort(portName, 9600, Parity.None, 8, StopBits.One);
                          m_serialPort.DtrEnable = true;
                          m_serialPort.RtsEnable = false;
                          m_serialPort.ReadTimeout = 1000;
@@ -92,8 +93,8 @@ namespace ConnectionMgr
 
                  }
 
-                 // Before opening, the port name is replaced with the last matching Pelrolia port,
-                 // so this list overrides any name given to the constructor. The read timeout is
+                 // Before opening, an auto-selected port name is replaced with the last matching
+                 // Pelrolia port; a name given to the constructor is kept. The read timeout is
                  // set to 100 s before the open; receiveFromDevice sets its own timeout.
                  if (m_serialPort.IsOpen == false)
                  {
@@ -103,7 +104,7 @@ namespace ConnectionMgr
                      var oPortNames = CommonUtilities.GetPelroliaPortNames(true);
 
                      foreach (string port in ports)
-                         if (oPortNames.Contains(port))
+                         if (m_vcomPortName == "" && oPortNames.Contains(port))
                              m_serialPort.PortName = port;
 
                      m_serialPort.Open();
@@ -132,6 +133,10 @@ namespace ConnectionMgr
                  {
                      // WriteLine appends the port's NewLine string to data.
                      m_serialPort.WriteLine(data);
+                 }
+                 else
+                 {
+                     return false;
                  }
              }
              catch 

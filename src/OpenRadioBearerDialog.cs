@@ -296,6 +296,7 @@ namespace ConnectionMgr
             this.cbQCI.Size = new Size(100, 21);
             this.cbQCI.TabIndex = 20;
             this.cbQCI.TextChanged += new EventHandler(this.cbQCI_TextChanged);
+            this.cbQCI.KeyPress += new KeyPressEventHandler(this.OnlyNumbers_KeyPress);
             // 
             // label8
             // 
@@ -433,6 +434,7 @@ namespace ConnectionMgr
             this.tEndPort.Name = "tEndPort";
             this.tEndPort.Size = new Size(45, 20);
             this.tEndPort.TabIndex = 13;
+            this.tEndPort.KeyPress += new KeyPressEventHandler(this.OnlyNumbers_KeyPress);
             // 
             // rbPortRange
             // 
@@ -554,9 +556,10 @@ namespace ConnectionMgr
             param.precedenceIndex = tPrecedenceIndex.Text;
             param.sourceIP = tSourceIP.Text;
             param.maskIP = tMaskIP.Text;
-            // The protocol is sent as its number, e.g. "TCP " becomes "6".
-            param.protocolId = getProtocolIDFromString(cbProtocolID.Text).ToString();
-            if (cbPorts.Checked) {
+            // The protocol is sent as its number, e.g. "TCP " becomes "6"; an erased one is sent empty.
+            param.protocolId = cbProtocolID.Text == "" ? "" : getProtocolIDFromString(cbProtocolID.Text).ToString();
+            // Ports count only when a port mode is chosen too.
+            if (cbPorts.Checked && (rbSinglePort.Checked || rbPortRange.Checked)) {
                 param.isPorts = true;
                 if (rbSinglePort.Checked) {
                     // A single port is sent as a range whose start and end are equal, e.g. 80
@@ -573,8 +576,7 @@ namespace ConnectionMgr
             }
             param.QCI = cbQCI.Text;
             if (cbQCI.Text != "") {
-                // Throws FormatException if the operator typed non-numeric text into the editable
-                // combo.
+                // Typing in the editable combo is limited to digits.
                 uint qci = Convert.ToUInt32(cbQCI.Text);
                 if (qci < CQI_NON_GBR_BEARERS) {
                     param.isCqiParameters = true;

@@ -46,6 +46,9 @@ namespace ConnectionMgr
             try
             {
                 m_InterfaceMutex = new Mutex();
+                // Created first so the send lock exists even when construction returns early or
+                // fails.
+                m_socketMutex = new Mutex();
                 m_socketToRemote = null;
                 m_IPEP_Main = null;
                 m_inConnectProcess = false;
@@ -108,9 +111,6 @@ namespace ConnectionMgr
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Warning);
             }
-            // Created outside the try so the send lock exists even when construction returned
-            // early or failed.
-            m_socketMutex = new Mutex();
         }
 
         ~RemoteDeviceInterface()
@@ -180,9 +180,11 @@ namespace ConnectionMgr
                     }
                 }
             }
-            catch (SocketException)
+            catch (Exception)
             {
+                // A ping error or a missing endpoint also ends here; no connect is pending then.
                 Debug.WriteLine("connectInterface: Empty Exception");
+                this.m_inConnectProcess = false;
                 this.m_InterfaceMutex.ReleaseMutex();
                 return false;
             }
@@ -221,8 +223,13 @@ namespace ConnectionMgr
                 if (isInterfaceConnected())
                 {
                     byte[] send = System.Text.Encoding.ASCII.GetBytes(data);
-                    // A disconnected socket sends nothing and still returns true.
                     m_socketToRemote.Send(send);
+                }
+                else
+                {
+                    // A disconnected socket sends nothing.
+                    m_socketMutex.ReleaseMutex();
+                    return false;
                 }
             }
             catch
@@ -257,7 +264,9 @@ namespace ConnectionMgr
             }
             finally
             {
-                m_socketToRemote.SendTimeout = oldTO;
+                // A failed send closes the socket and sets it to null.
+                if (m_socketToRemote != null)
+                    m_socketToRemote.SendTimeout = oldTO;
             }
             return res;
         }
@@ -272,8 +281,9 @@ namespace ConnectionMgr
                 m_remoteControlSocket.SendTo(theByte, this.m_IPEP_Control);
             }
 
-            catch (SocketException)
+            catch (Exception)
             {
+                // Also reached when the constructor returned early and left the control socket null.
                 Debug.WriteLine("sendResetCommand: Empty Exception");
             }
         }

@@ -100,8 +100,8 @@ namespace ConnectionMgr
             m_virtualComPortEnumerationSemaphore.WaitOne();
             try
             {
-                // Cached, but the using block below disposes it after the first query;
-                // disconnectIntefrace sets it back to null so it is rebuilt.
+                // The using block below disposes it after each query and sets it back to null, so
+                // it is rebuilt for the next lookup.
                 if (m_devs == null)
                 {
                     ManagementPath path = new ManagementPath();
@@ -114,7 +114,9 @@ namespace ConnectionMgr
 
                 using (m_devs)
                 {
-                    ManagementObjectCollection moc = m_devs.GetInstances();
+                    ManagementClass devs = m_devs;
+                    m_devs = null;
+                    ManagementObjectCollection moc = devs.GetInstances();
                     foreach (ManagementObject mo in moc)
                     {
 
@@ -180,6 +182,8 @@ namespace ConnectionMgr
                     }
                     else
                     {
+                        // The unopened port object is dropped, so the next connect tries again.
+                        m_serialPort = null;
                         success = false;
                     }
                 }
@@ -203,8 +207,12 @@ namespace ConnectionMgr
                      byte[] inBytes;
                      System.Text.UTF8Encoding encoder = new System.Text.UTF8Encoding();
                      inBytes = encoder.GetBytes(data);
-                     // A send while disconnected writes nothing and still returns true.
                      m_serialPort.Write(inBytes,0, inBytes.Length);
+                 }
+                 else
+                 {
+                     // A send while disconnected writes nothing.
+                     return false;
                  }
              }
              catch
@@ -228,8 +236,8 @@ namespace ConnectionMgr
 
              m_InterfaceMutex.WaitOne();
 
-             // Connected here only means a port object exists, so a failed open (m_serialPort set
-             // but Open false) counts as connected and is not retried.
+             // Connected here only means a port object exists; a failed open leaves none, so it is
+             // retried.
              if (isInterfaceConnected() == false)
              {
                  success = openVirtualCommPort();
@@ -341,7 +349,7 @@ namespace ConnectionMgr
 
          public override bool isInterfaceConnected()
          {
-            // Returns true whenever a port object exists, whether or not its Open call succeeded.
+            // Returns true whenever a port object exists; one whose Open call failed is not kept.
             if (m_serialPort != null)
             {
                 return true;

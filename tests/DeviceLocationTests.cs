@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Xunit;
 
 namespace ConnectionMgr.Tests
@@ -90,6 +91,11 @@ namespace ConnectionMgr.Tests
         [Fact]
         public void OpenPlatformSocketReachesDevice()
         {
+            // A serial port of the device is present (where this machine has one); the socket interface stays
+            string deviceKey = @"SYSTEM\CurrentControlSet\Enum\USB\VID_216F&PID_0045";
+            string[] ports = System.IO.Ports.SerialPort.GetPortNames();
+            if (ports.Length > 0)
+                Registry.LocalMachine.CreateSubKey(deviceKey + @"\1\Device Parameters").SetValue("PortName", ports[0]);
             try
             {
                 SwitchToOpenPlatformSocket(m_app);
@@ -101,6 +107,7 @@ namespace ConnectionMgr.Tests
             }
             finally
             {
+                Registry.LocalMachine.DeleteSubKeyTree(deviceKey, false);
                 RestoreTechPc(m_app);
             }
         }

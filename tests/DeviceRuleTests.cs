@@ -76,6 +76,29 @@ namespace ConnectionMgr.Tests
             Assert.Equal("-85", rsrp);
         }
 
+        [Fact]
+        public void FailedSendsAreReportedAndFreeTheDevice()
+        {
+            Device device = new Device(m_app.Form);
+            Assert.False(device.disconnectFromPlmn(false));
+            Assert.False(new RemoteDeviceInterface(1000, 1000).sendDataToInterface("AT\r\n"));
+
+            // A location without a remote address leaves the interface without endpoint and sockets
+            string location = CommonUtilities.ReadConnectionManagerKeyFromRegistry("Device Location");
+            CommonUtilities.WriteConnectionManagerKeyToRegistry("Device Location", "Hosted Device");
+            RemoteDeviceInterface link;
+            try
+            {
+                link = new RemoteDeviceInterface(1000, 1000);
+            }
+            finally
+            {
+                CommonUtilities.WriteConnectionManagerKeyToRegistry("Device Location", location);
+            }
+            Assert.False(link.connectInterface());
+            link.sendResetCommand();
+        }
+
         [Theory]
         [InlineData("OK\r\n", true)]
         [InlineData("+CME ERROR: SIM not inserted\r\n", false)]

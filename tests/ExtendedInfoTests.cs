@@ -319,6 +319,7 @@ namespace ConnectionMgr.Tests
 
         [Theory]
         [InlineData(0, 1, "2,110.0 Mhz")]
+        [InlineData(599, 1, "2,169.9 Mhz")]
         [InlineData(1300, 3, "1,815.0 Mhz")]
         [InlineData(2750, 7, "2,620.0 Mhz")]
         [InlineData(38000, 38, "2,595.0 Mhz")]
@@ -399,11 +400,9 @@ namespace ConnectionMgr.Tests
             Assert.True(DeviceAnswering("\r\n%COUNT: PDM\r\nRX total number of bytes: 31250\r\nTX total number of bytes: 10000\r\n" +
                                         "RX Throughput: 250\r\nTX Throughput: 80\r\n\r\nOK\r\n").getTrafficCounters(out rx, out tx, out rxRate, out txRate));
             Assert.Equal(new double[] { 31250, 10000, 250, 80 }, new[] { rx, tx, rxRate, txRate });
-            Assert.True(DeviceAnswering("\r\n%STATUS: AMBR\nAPN-AMBR downlink: 100000 kbps\nAPN-AMBR uplink: 50000 kbps\nOK\r\n")
+            Assert.True(DeviceAnswering("\r\n%STATUS: AMBR\r\nAPN-AMBR downlink: 100000 kbps\r\nAPN-AMBR uplink: 50000 kbps\r\nOK\r\n")
                         .getOperatorLimitation(out rxLimit, out txLimit));
             Assert.Equal(new double[] { 100000, 50000 }, new[] { rxLimit, txLimit });
-            Assert.False(DeviceAnswering("\r\n%STATUS: AMBR\r\nAPN-AMBR downlink: 100000 kbps\r\nAPN-AMBR uplink: 50000 kbps\r\nOK\r\n")
-                         .getOperatorLimitation(out rxLimit, out txLimit));
         }
 
         [Theory]

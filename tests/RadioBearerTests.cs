@@ -24,7 +24,7 @@ namespace ConnectionMgr.Tests
         {
             KeyPressEventArgs args = new KeyPressEventArgs(key);
             m_app.Ui(() => typeof(Control).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic)
-                                          .Invoke(dialogField<TextBox>(dialog, box), new object[] { args }));
+                                          .Invoke(dialogField<Control>(dialog, box), new object[] { args }));
             return args.Handled;
         }
 
@@ -64,6 +64,16 @@ namespace ConnectionMgr.Tests
                 m_app.Click("closeExistingRBToolStripMenuItem");
                 Form box = m_app.WaitForDialog(f => f.Text == "Connection Manager Error");
                 Assert.Equal("There is no open radio bearer", ImageUpgradeTests.MessageText(m_app, box));
+                ImageUpgradeTests.Close(m_app, box, "OK");
+
+                // Letters stay out of the QCI box; an erased protocol is sent empty, and the device refuses it
+                m_app.Click("openNewRBToolStripMenuItem");
+                dialog = m_app.WaitForDialog(f => f is OpenRadioBearerDialog);
+                Assert.True(refused(dialog, "cbQCI", 'a'));
+                m_app.Ui(() => dialogField<ComboBox>(dialog, "cbProtocolID").Text = "");
+                ImageUpgradeTests.Close(m_app, dialog, "OK");
+                box = m_app.WaitForDialog(f => f.Text == "Connection Manager Error");
+                Assert.Equal("Failed to open new radio bearer", ImageUpgradeTests.MessageText(m_app, box));
                 ImageUpgradeTests.Close(m_app, box, "OK");
             }
             finally

@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Xunit;
@@ -66,6 +68,11 @@ namespace ConnectionMgr.Tests
                     Assert.StartsWith("\nStarting To Upgrade Image\n", reply);
                     Assert.EndsWith("\nUpgrade Image Finished\n", reply);
                     Assert.Equal("IMAGE-0123456789", Encoding.ASCII.GetString(m_app.Sim.Image));
+                    FieldInfo flashSize = typeof(ModemSim.ModemSimulator).GetField("m_flashSize", BindingFlags.Instance | BindingFlags.NonPublic);
+                    flashSize.SetValue(m_app.Sim, 4L);
+                    reply = Send(client, "PELROLIA UPGRADE IMAGE FILE=" + image, "d\n");
+                    flashSize.SetValue(m_app.Sim, long.MaxValue);
+                    Assert.EndsWith("\nUpgrade Image Failed\n", reply);
 
                     Assert.Equal("Changed to Open Platform Mode", Send(client, "PELROLIA DEVICE MODE OPEN PLATFORM, IP=127.0.0.1, PORT=" + m_app.DevicePort, "Mode"));
                     AppFixture.WaitFor(() => m_app.Ui(() => m_app.Form.isDeviceConnected()), 60000);
@@ -101,6 +108,9 @@ namespace ConnectionMgr.Tests
             Win32Api.PostMessage(new IntPtr(0xFFFF), CommonUtilities.WM_DUMPDATA, IntPtr.Zero, IntPtr.Zero);
             AppFixture.WaitFor(() => File.Exists(dumpPrefix + "MainImage.jpg"));
             Assert.True(File.Exists(dumpPrefix + "ExtendedInfoImages.jpg"));
+            // The hidden extended form is shown for its capture, so the copy holds its light background, not the black screen
+            using (Bitmap shot = new Bitmap(dumpPrefix + "ExtendedInfoImages.jpg"))
+                Assert.True(shot.GetPixel(5, 5).GetBrightness() > 0.5);
             Assert.True(File.Exists(dumpPrefix + "ATCommandsPane.txt"));
             // The files leave the working folder, where Mono's file dialog would make thumbnails of the images
             foreach (string name in names)

@@ -39,6 +39,7 @@ namespace Installer
                 key.SetValue("InstallDir", options["--dir"]);
                 key.SetValue("Dump Dir", dumpDir);
                 key.SetValue("Version", "04.05.06.00.14.TF");
+                key.SetValue("Supervisor Password", "1234");
                 key.SetValue("Device Location", options["--location"]);
                 using (RegistryKey info = key.CreateSubKey("Device Information"))
                 {
