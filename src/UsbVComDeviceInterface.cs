@@ -112,9 +112,8 @@ namespace ConnectionMgr
                 }
                 List<string> name_array = new List<string>();
 
-                using (m_devs)
+                using (ManagementClass devs = m_devs)
                 {
-                    ManagementClass devs = m_devs;
                     m_devs = null;
                     ManagementObjectCollection moc = devs.GetInstances();
                     foreach (ManagementObject mo in moc)
