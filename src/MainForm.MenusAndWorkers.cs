@@ -1140,7 +1140,7 @@ namespace ConnectionMgr
             resetToolStripMenuItem_Click(null, null);
         }
 
-        private void button7_Click(object sender, EventArgs e)
+        private void bAutoConnect_Click(object sender, EventArgs e)
         {
             string mode = CommonUtilities.ReadConnectionManagerKeyFromRegistry("Auto Connect Mode");
             // The registry value is compared to the string "True", so a missing or different value
@@ -1148,7 +1148,7 @@ namespace ConnectionMgr
             if ((mode != null) && (mode == true.ToString()))
             {
                 automaticConnectModeToolStripMenuItem.Checked = false;
-                button7.Image = ConnectionMgr.Properties.Resources.search000;
+                bAutoConnect.Image = ConnectionMgr.Properties.Resources.search000;
                 CommonUtilities.WriteConnectionManagerKeyToRegistry("Auto Connect Mode", (object)false);
                 m_systemAutoConnect = false;
                 // Written twice with the same value; the second write uses the menu check state
@@ -1160,7 +1160,7 @@ namespace ConnectionMgr
             else
             {
                 automaticConnectModeToolStripMenuItem.Checked = true;
-                button7.Image = ConnectionMgr.Properties.Resources.search;
+                bAutoConnect.Image = ConnectionMgr.Properties.Resources.search;
                 CommonUtilities.WriteConnectionManagerKeyToRegistry("Auto Connect Mode", (object)true);
                 m_systemAutoConnect = true;
                 CommonUtilities.WriteConnectionManagerKeyToRegistry("Auto Connect Mode", automaticConnectModeToolStripMenuItem.Checked);
@@ -1171,12 +1171,12 @@ namespace ConnectionMgr
                 if (bConnect.Enabled == true)
                 {
                     connectToNetwork(m_deviceConnectMode);
-                    button7.Image = ConnectionMgr.Properties.Resources.search222;
+                    bAutoConnect.Image = ConnectionMgr.Properties.Resources.search222;
                 }
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void bConfiguration_Click(object sender, EventArgs e)
         {
 
             extendedInfoToolStripMenuItem_Click(null, null);

@@ -917,18 +917,18 @@ namespace ConnectionMgr
                 developerModeToolStripMenuItem.Text = CHANGE_TO_COMMERCIAL;
                 Modemenu.Text = CHANGE_TO_COMMERCIAL;
                 CommonUtilities.WriteConnectionManagerKeyToRegistry("Device user mode", DEVELOPER_TEXT);
-                this.Width = button8.Location.X + 50;
-                button4.Visible = true;
-                button3.Visible = true;
+                this.Width = bDeveloperWidthMarker.Location.X + 50;
+                bMenu.Visible = true;
+                bAtCommands.Visible = true;
             }
             else
             {
                 developerModeToolStripMenuItem.Text = CHANGE_TO_DEVELOPER;
                 Modemenu.Text = CHANGE_TO_DEVELOPER;
                 CommonUtilities.WriteConnectionManagerKeyToRegistry("Device user mode", COMMERCIAL_TEXT);
-                this.Width = button3.Location.X + 80;
-                button4.Visible = false;
-                button3.Visible = false;
+                this.Width = bAtCommands.Location.X + 80;
+                bMenu.Visible = false;
+                bAtCommands.Visible = false;
             }
             if (m_extendedForm != null)
             {

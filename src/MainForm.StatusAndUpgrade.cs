@@ -62,12 +62,12 @@ namespace ConnectionMgr
                         if (m_systemAutoConnect && (!m_connectedToPlmn) && (bgwRunConnect.IsBusy == false) && (m_lastConnectionAttemptFailed != true))
                         {
                             connectToNetwork(m_deviceConnectMode);
-                            button7.Image = Properties.Resources.search222;     //转检索   
+                            bAutoConnect.Image = Properties.Resources.search222;     //转检索   
                         }
                     }
                     if (m_systemAutoConnect && m_connectedToPlmn == true)
                     {
-                        button7.Image = Properties.Resources.search222;     //转检索   
+                        bAutoConnect.Image = Properties.Resources.search222;     //转检索   
                     }
                     
 

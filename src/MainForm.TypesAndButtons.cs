@@ -129,12 +129,12 @@ namespace ConnectionMgr
         private delegate void updatePinManagmentMenuTextDelegate();
 
        
-        private void button2_Click(object sender, EventArgs e)
+        private void bExtendedData_Click(object sender, EventArgs e)
         {
             // The extended form must be opened first, because m_extendedForm is dereferenced on
             // the next line to select a tab.
             extendedInfoToolStripMenuItem_Click(null, null);
-            // Tab indexes 1, 2 and 3 are reached from button2, button3 and button6, so reordering
+            // Tab indexes 1, 2 and 3 are reached from bExtendedData, bAtCommands and bPincode, so reordering
             // the tabs changes which page each button shows.
             m_extendedForm.tabControl1.SelectedIndex = 1;
             // Only the lookup is done here; the key is never read or disposed, so the handler's
@@ -147,7 +147,7 @@ namespace ConnectionMgr
                 key = Registry.CurrentUser.OpenSubKey(@"Software\Python\PythonCore\2.7\InstallPath");
             }
         }
-        private void button5_Click(object sender, EventArgs e)
+        private void bPin_Click(object sender, EventArgs e)
         {
             var screen = Screen.FromControl(this);
             // The offset is computed but never applied; the menu opens at the cursor position,
@@ -163,13 +163,13 @@ namespace ConnectionMgr
             pINManagmentToolStripMenuItem.Show(System.Windows.Forms.Cursor.Position);
         }
 
-        private void button3_Click(object sender, EventArgs e)
+        private void bAtCommands_Click(object sender, EventArgs e)
         {
             extendedInfoToolStripMenuItem_Click(null, null);
             m_extendedForm.tabControl1.SelectedIndex = 2;
         }
 
-        private void button4_Click(object sender, EventArgs e)
+        private void bMenu_Click(object sender, EventArgs e)
         {
             // The simulator state is refreshed from the device before updateSimSimulatorMenu runs,
             // so the menu reflects the card rather than a stale field.
@@ -199,7 +199,7 @@ namespace ConnectionMgr
             }            
         }
 
-        private void button6_Click(object sender, EventArgs e)
+        private void bPincode_Click(object sender, EventArgs e)
         {
             extendedInfoToolStripMenuItem_Click(null, null);
             m_extendedForm.tabControl1.SelectedIndex = 3;

@@ -288,20 +288,20 @@ namespace ConnectionMgr
         private object m_timerIsBusyLock;
         private object m_updateCardBusyLock;
         private ToolStripStatusLabel lConnectionTime1;
-        private Button button1;
-        private Button button2;
-        private Button button3;
-        private Button button4;
-        private Button button5;
-        private Button button6;
-        private Button button7;
+        private Button bConfiguration;
+        private Button bExtendedData;
+        private Button bAtCommands;
+        private Button bMenu;
+        private Button bPin;
+        private Button bPincode;
+        private Button bAutoConnect;
         private ToolStripMenuItem resetToolStripMenuItem2;
         private ToolStripMenuItem dispoll;
         private ToolStripStatusLabel toolStripStatusLabel1;
         private bool m_limitedService;
         private bool m_developerMode;
         private bool m_firstSearch;
-        private Button button8;
+        private Button bDeveloperWidthMarker;
          
         private bool m_systemInitChipComplete;
         private bool m_systemAutoConnect;

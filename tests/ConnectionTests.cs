@@ -75,11 +75,11 @@ namespace ConnectionMgr.Tests
         public void AutoConnectButtonStoresModeAndConnects()
         {
             AppFixture.WaitFor(() => Enabled("bConnect"));
-            m_app.Click("button7");
+            m_app.Click("bAutoConnect");
             AppFixture.WaitFor(() => m_app.Text("bConnect") == "Disconnect");
             Assert.Equal("True", CommonUtilities.ReadConnectionManagerKeyFromRegistry("Auto Connect Mode"));
             Assert.True(m_app.Ui(() => m_app.Field<ToolStripMenuItem>("automaticConnectModeToolStripMenuItem").Checked));
-            m_app.Click("button7");
+            m_app.Click("bAutoConnect");
             AppFixture.WaitFor(() => CommonUtilities.ReadConnectionManagerKeyFromRegistry("Auto Connect Mode") == "False");
             m_app.Click("bConnect");
             AppFixture.WaitFor(() => m_app.Text("lcregStatus") == "Registered" && m_app.Text("bConnect") == "Connect");

@@ -107,11 +107,11 @@ namespace ConnectionMgr.Tests
             m_app.Answer(box, "OK");
             AnswerBox("Sorry, incorrect password!", "OK");
             Assert.Equal("Commercial", Reg("Device user mode"));
-            Assert.False(m_app.Ui(() => m_app.Field<Button>("button3").Visible));
+            Assert.False(m_app.Ui(() => m_app.Field<Button>("bAtCommands").Visible));
 
             SwitchUserMode("developerModeToolStripMenuItem", "1234");
             Assert.Equal("Developer", Reg("Device user mode"));
-            Assert.True(m_app.Ui(() => m_app.Field<Button>("button3").Visible && m_app.Field<Button>("button4").Visible));
+            Assert.True(m_app.Ui(() => m_app.Field<Button>("bAtCommands").Visible && m_app.Field<Button>("bMenu").Visible));
             Assert.True(m_app.Ui(() => m_app.Form.Width) > width);
             Assert.Equal("Change to Commercial Mode", m_app.Ui(() => m_app.Field<ToolStripMenuItem>("Modemenu").Text));
 
@@ -123,10 +123,10 @@ namespace ConnectionMgr.Tests
         [Fact]
         public void ButtonsOpenTabsDockedAndRefreshRereadsPolledData()
         {
-            OpenTab("button1", "Configuration");
-            OpenTab("button6", "Pincode");
+            OpenTab("bConfiguration", "Configuration");
+            OpenTab("bPincode", "Pincode");
             m_app.Click("extendedInfoToolStripMenuItem");
-            OpenTab("button2", "Extended Data");
+            OpenTab("bExtendedData", "Extended Data");
             Assert.Equal(m_app.Ui(() => new Point(m_app.Form.Right, m_app.Form.Top)), m_app.Ui(() => Ext.Location));
 
             Connect("Disconnect");
@@ -157,7 +157,7 @@ namespace ConnectionMgr.Tests
             SetDeveloperView(true);
             try
             {
-                OpenTab("button3", "At Commands");
+                OpenTab("bAtCommands", "At Commands");
                 ArrayList captions = new ArrayList();
                 MainForm.AtCommButtUpdateHandler record = (s, e) => captions.Add(e.bSendAtCommand.Text);
                 m_app.Ui(() => m_app.Form.AtCommButtUpdated += record);
@@ -212,7 +212,7 @@ namespace ConnectionMgr.Tests
             SetDeveloperView(true);
             try
             {
-                OpenTab("button1", "Configuration");
+                OpenTab("bConfiguration", "Configuration");
                 m_app.Ui(() =>
                 {
                     ExtField<CheckBox>("cbPreConnectActions").Checked = true;

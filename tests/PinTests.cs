@@ -73,7 +73,7 @@ namespace ConnectionMgr.Tests
 
         private string MenuState()
         {
-            m_app.Click("button5");
+            m_app.Click("bPin");
             return m_app.Ui(() =>
             {
                 string state = "";
@@ -197,7 +197,7 @@ namespace ConnectionMgr.Tests
 
         private void ToggleSimSimulator(string item)
         {
-            m_app.Click("button4");
+            m_app.Click("bMenu");
             AppFixture.WaitFor(() => m_app.Ui(() => m_app.Field<ToolStripItem>("enableSimSimulatorToolStripMenuItem").Text) == item);
             m_app.Ui(() => m_app.Field<ContextMenuStrip>("cmTitleBarMenu").Close());
             m_app.Click("enableSimSimulatorToolStripMenuItem");
@@ -224,7 +224,7 @@ namespace ConnectionMgr.Tests
 
                 m_app.Click("developerModeToolStripMenuItem");
                 ResetCard("User Mode Changed");
-                Assert.False(m_app.Ui(() => m_app.Field<Button>("button4").Visible));
+                Assert.False(m_app.Ui(() => m_app.Field<Button>("bMenu").Visible));
             }
             finally
             {
