@@ -1301,7 +1301,7 @@ namespace ConnectionMgr
         private void showDisconnected()
         {
             this.lcregStatus.Text = "Device not found";
-            optionToolStripMenuItem.Enabled = false;
+            menuBarOptionsMenuItem.Enabled = false;
             m_connectedToPlmn = false;
             this.Icon = Resources.Red;
             this.niTray.Icon = Resources.Red;

@@ -51,17 +51,17 @@ namespace ConnectionMgr
             this.enterPINCodeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.changePINCodeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
-            this.viewToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.Modemenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.quitToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.optionToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.sdfToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.qqToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.dispoll = new System.Windows.Forms.ToolStripMenuItem();
-            this.resetToolStripMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
-            this.helpToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.aboutToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.showVersionToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarViewMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarDeveloperModeMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarQuitMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarOptionsMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarSelectAutomaticallyMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarSearchNetworkMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarDisablePollingMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarResetMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarHelpMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarAboutMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarShowVersionsMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.statusStrip1 = new System.Windows.Forms.StatusStrip();
             this.pbSignalStrength2 = new System.Windows.Forms.ToolStripStatusLabel();
             this.dbmm = new System.Windows.Forms.ToolStripStatusLabel();
@@ -378,77 +378,77 @@ namespace ConnectionMgr
             this.changePINCodeToolStripMenuItem.Click += new System.EventHandler(this.changePINCodeToolStripMenuItem_Click);
 
             this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.viewToolStripMenuItem1,
-            this.optionToolStripMenuItem,
-            this.helpToolStripMenuItem1});
+            this.menuBarViewMenuItem,
+            this.menuBarOptionsMenuItem,
+            this.menuBarHelpMenuItem});
             this.menuStrip1.Location = new System.Drawing.Point(0, 0);
             this.menuStrip1.Name = "menuStrip1";
             this.menuStrip1.Size = new System.Drawing.Size(284, 24);
             this.menuStrip1.TabIndex = 0;
             this.menuStrip1.Text = "menuStrip1";
 
-            this.viewToolStripMenuItem1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.Modemenu,
-            this.quitToolStripMenuItem1});
-            this.viewToolStripMenuItem1.Name = "viewToolStripMenuItem1";
-            this.viewToolStripMenuItem1.Size = new System.Drawing.Size(44, 20);
-            this.viewToolStripMenuItem1.Text = "View";
+            this.menuBarViewMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuBarDeveloperModeMenuItem,
+            this.menuBarQuitMenuItem});
+            this.menuBarViewMenuItem.Name = "menuBarViewMenuItem";
+            this.menuBarViewMenuItem.Size = new System.Drawing.Size(44, 20);
+            this.menuBarViewMenuItem.Text = "View";
 
-            this.Modemenu.Name = "Modemenu";
-            this.Modemenu.Size = new System.Drawing.Size(214, 22);
-            this.Modemenu.Text = "Change to Developer Mode";
-            this.Modemenu.Click += new System.EventHandler(this.saaoToolStripMenuItem_Click);
+            this.menuBarDeveloperModeMenuItem.Name = "menuBarDeveloperModeMenuItem";
+            this.menuBarDeveloperModeMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.menuBarDeveloperModeMenuItem.Text = "Change to Developer Mode";
+            this.menuBarDeveloperModeMenuItem.Click += new System.EventHandler(this.menuBarDeveloperModeMenuItem_Click);
 
-            this.quitToolStripMenuItem1.Name = "quitToolStripMenuItem1";
-            this.quitToolStripMenuItem1.Size = new System.Drawing.Size(214, 22);
-            this.quitToolStripMenuItem1.Text = "Quit";
-            this.quitToolStripMenuItem1.Click += new System.EventHandler(this.quitToolStripMenuItem1_Click);
+            this.menuBarQuitMenuItem.Name = "menuBarQuitMenuItem";
+            this.menuBarQuitMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.menuBarQuitMenuItem.Text = "Quit";
+            this.menuBarQuitMenuItem.Click += new System.EventHandler(this.menuBarQuitMenuItem_Click);
 
-            this.optionToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.sdfToolStripMenuItem,
-            this.qqToolStripMenuItem,
-            this.dispoll,
-            this.resetToolStripMenuItem2});
-            this.optionToolStripMenuItem.Name = "optionToolStripMenuItem";
-            this.optionToolStripMenuItem.Size = new System.Drawing.Size(61, 20);
-            this.optionToolStripMenuItem.Text = "Options";
+            this.menuBarOptionsMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuBarSelectAutomaticallyMenuItem,
+            this.menuBarSearchNetworkMenuItem,
+            this.menuBarDisablePollingMenuItem,
+            this.menuBarResetMenuItem});
+            this.menuBarOptionsMenuItem.Name = "menuBarOptionsMenuItem";
+            this.menuBarOptionsMenuItem.Size = new System.Drawing.Size(61, 20);
+            this.menuBarOptionsMenuItem.Text = "Options";
 
-            this.sdfToolStripMenuItem.Name = "sdfToolStripMenuItem";
-            this.sdfToolStripMenuItem.Size = new System.Drawing.Size(214, 22);
-            this.sdfToolStripMenuItem.Text = "Select Network Automatically";
-            this.sdfToolStripMenuItem.Click += new System.EventHandler(this.sdfToolStripMenuItem_Click);
+            this.menuBarSelectAutomaticallyMenuItem.Name = "menuBarSelectAutomaticallyMenuItem";
+            this.menuBarSelectAutomaticallyMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.menuBarSelectAutomaticallyMenuItem.Text = "Select Network Automatically";
+            this.menuBarSelectAutomaticallyMenuItem.Click += new System.EventHandler(this.menuBarSelectAutomaticallyMenuItem_Click);
 
-            this.qqToolStripMenuItem.Name = "qqToolStripMenuItem";
-            this.qqToolStripMenuItem.Size = new System.Drawing.Size(214, 22);
-            this.qqToolStripMenuItem.Text = "Search Network...";
-            this.qqToolStripMenuItem.Click += new System.EventHandler(this.qqToolStripMenuItem_Click);
+            this.menuBarSearchNetworkMenuItem.Name = "menuBarSearchNetworkMenuItem";
+            this.menuBarSearchNetworkMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.menuBarSearchNetworkMenuItem.Text = "Search Network...";
+            this.menuBarSearchNetworkMenuItem.Click += new System.EventHandler(this.menuBarSearchNetworkMenuItem_Click);
 
-            this.dispoll.Name = "dispoll";
-            this.dispoll.Size = new System.Drawing.Size(214, 22);
-            this.dispoll.Text = "Disable Polling";
-            this.dispoll.Click += new System.EventHandler(this.dispoll_Click);
+            this.menuBarDisablePollingMenuItem.Name = "menuBarDisablePollingMenuItem";
+            this.menuBarDisablePollingMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.menuBarDisablePollingMenuItem.Text = "Disable Polling";
+            this.menuBarDisablePollingMenuItem.Click += new System.EventHandler(this.menuBarDisablePollingMenuItem_Click);
 
-            this.resetToolStripMenuItem2.Name = "resetToolStripMenuItem2";
-            this.resetToolStripMenuItem2.Size = new System.Drawing.Size(214, 22);
-            this.resetToolStripMenuItem2.Text = "Reset Device";
-            this.resetToolStripMenuItem2.Click += new System.EventHandler(this.resetToolStripMenuItem2_Click);
+            this.menuBarResetMenuItem.Name = "menuBarResetMenuItem";
+            this.menuBarResetMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.menuBarResetMenuItem.Text = "Reset Device";
+            this.menuBarResetMenuItem.Click += new System.EventHandler(this.menuBarResetMenuItem_Click);
 
-            this.helpToolStripMenuItem1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.aboutToolStripMenuItem1,
-            this.showVersionToolStripMenuItem});
-            this.helpToolStripMenuItem1.Name = "helpToolStripMenuItem1";
-            this.helpToolStripMenuItem1.Size = new System.Drawing.Size(44, 20);
-            this.helpToolStripMenuItem1.Text = "Help";
+            this.menuBarHelpMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuBarAboutMenuItem,
+            this.menuBarShowVersionsMenuItem});
+            this.menuBarHelpMenuItem.Name = "menuBarHelpMenuItem";
+            this.menuBarHelpMenuItem.Size = new System.Drawing.Size(44, 20);
+            this.menuBarHelpMenuItem.Text = "Help";
 
-            this.aboutToolStripMenuItem1.Name = "aboutToolStripMenuItem1";
-            this.aboutToolStripMenuItem1.Size = new System.Drawing.Size(149, 22);
-            this.aboutToolStripMenuItem1.Text = "About";
-            this.aboutToolStripMenuItem1.Click += new System.EventHandler(this.aboutToolStripMenuItem1_Click);
+            this.menuBarAboutMenuItem.Name = "menuBarAboutMenuItem";
+            this.menuBarAboutMenuItem.Size = new System.Drawing.Size(149, 22);
+            this.menuBarAboutMenuItem.Text = "About";
+            this.menuBarAboutMenuItem.Click += new System.EventHandler(this.menuBarAboutMenuItem_Click);
 
-            this.showVersionToolStripMenuItem.Name = "showVersionToolStripMenuItem";
-            this.showVersionToolStripMenuItem.Size = new System.Drawing.Size(149, 22);
-            this.showVersionToolStripMenuItem.Text = "Show Versions";
-            this.showVersionToolStripMenuItem.Click += new System.EventHandler(this.showVersionToolStripMenuItem_Click);
+            this.menuBarShowVersionsMenuItem.Name = "menuBarShowVersionsMenuItem";
+            this.menuBarShowVersionsMenuItem.Size = new System.Drawing.Size(149, 22);
+            this.menuBarShowVersionsMenuItem.Text = "Show Versions";
+            this.menuBarShowVersionsMenuItem.Click += new System.EventHandler(this.menuBarShowVersionsMenuItem_Click);
 
             this.statusStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.pbSignalStrength2,

@@ -154,7 +154,7 @@ namespace ConnectionMgr
             m_pollingEnabled = false;
             tPollingTimer.Enabled = false;
             disablePollingToolStripMenuItem.Text = "Enable Polling";
-            dispoll.Text = "Enable Polling";
+            menuBarDisablePollingMenuItem.Text = "Enable Polling";
             // The status text is pushed to the extended data display through the l delegate.
             m_extData.lConnectionStatus = POLLING_DISABLED_TEXT;
             ExtInfoUpdated.Invoke(this, m_extData);
@@ -181,7 +181,7 @@ namespace ConnectionMgr
             m_pollingEnabled = true;
             tPollingTimer.Enabled = true;
             disablePollingToolStripMenuItem.Text = "Disable Polling";
-            dispoll.Text = "Disable Polling";
+            menuBarDisablePollingMenuItem.Text = "Disable Polling";
         }
 
         private void disablePollingToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1091,7 +1091,7 @@ namespace ConnectionMgr
         }
 
         #region Supervisor mode onley
-        private void saaoToolStripMenuItem_Click(object sender, EventArgs e)
+        private void menuBarDeveloperModeMenuItem_Click(object sender, EventArgs e)
         {
             developerModeToolStripMenuItem_Click(null, null);
         }
@@ -1102,23 +1102,23 @@ namespace ConnectionMgr
             lTEManagerToolStripMenuItem_Click(null, null);
         }
 
-        private void sdfToolStripMenuItem_Click(object sender, EventArgs e)
+        private void menuBarSelectAutomaticallyMenuItem_Click(object sender, EventArgs e)
         {
             selectAutomaticallyToolStripMenuItem_Click(null, null);
         }
 
-        private void qqToolStripMenuItem_Click(object sender, EventArgs e)
+        private void menuBarSearchNetworkMenuItem_Click(object sender, EventArgs e)
         {
             searchNetworkToolStripMenuItem_Click(null, null);
         }
         #endregion
         #region Normal mode onley
-        private void aboutToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void menuBarAboutMenuItem_Click(object sender, EventArgs e)
         {
             aboutToolStripMenuItem_Click(null, null);
         }
 
-        private void showVersionToolStripMenuItem_Click(object sender, EventArgs e)
+        private void menuBarShowVersionsMenuItem_Click(object sender, EventArgs e)
         {
             showVersionsToolStripMenuItem_Click(null, null);
         }
@@ -1128,14 +1128,14 @@ namespace ConnectionMgr
             resetToolStripMenuItem_Click(null, null);
         }
 
-        private void quitToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void menuBarQuitMenuItem_Click(object sender, EventArgs e)
         {
             quitToolStripMenuItem_Click(null, null);
         }
 
         #endregion
 
-        private void resetToolStripMenuItem2_Click(object sender, EventArgs e)
+        private void menuBarResetMenuItem_Click(object sender, EventArgs e)
         {
             resetToolStripMenuItem_Click(null, null);
         }

@@ -915,7 +915,7 @@ namespace ConnectionMgr
             if (m_developerMode)
             {
                 developerModeToolStripMenuItem.Text = CHANGE_TO_COMMERCIAL;
-                Modemenu.Text = CHANGE_TO_COMMERCIAL;
+                menuBarDeveloperModeMenuItem.Text = CHANGE_TO_COMMERCIAL;
                 CommonUtilities.WriteConnectionManagerKeyToRegistry("Device user mode", DEVELOPER_TEXT);
                 this.Width = bDeveloperWidthMarker.Location.X + 50;
                 bMenu.Visible = true;
@@ -924,7 +924,7 @@ namespace ConnectionMgr
             else
             {
                 developerModeToolStripMenuItem.Text = CHANGE_TO_DEVELOPER;
-                Modemenu.Text = CHANGE_TO_DEVELOPER;
+                menuBarDeveloperModeMenuItem.Text = CHANGE_TO_DEVELOPER;
                 CommonUtilities.WriteConnectionManagerKeyToRegistry("Device user mode", COMMERCIAL_TEXT);
                 this.Width = bAtCommands.Location.X + 80;
                 bMenu.Visible = false;

@@ -113,7 +113,7 @@ namespace ConnectionMgr
                 lcregStatus.ForeColor = Color.Red;
               }
 
-              optionToolStripMenuItem.Enabled = false;
+              menuBarOptionsMenuItem.Enabled = false;
 
               m_extData = new ExtendedInformationData();
               m_atCommandsDisplay = new AtCommandsButtonsStatus();

@@ -42,7 +42,7 @@ namespace ConnectionMgr
                     Icon            = Properties.Resources.Yellow;
                     niTray.Icon     = Properties.Resources.Yellow;
                     bConnect.Enabled = true;
-                    optionToolStripMenuItem.Enabled = true;
+                    menuBarOptionsMenuItem.Enabled = true;
 
                     AutoOnce--;
                     if(AutoOnce == 1)
@@ -120,7 +120,7 @@ namespace ConnectionMgr
 
                         }
 
-                        optionToolStripMenuItem.Enabled  = false;
+                        menuBarOptionsMenuItem.Enabled  = false;
                         m_connectedToPlmn = false;
                         Icon = Properties.Resources.Red;
                         niTray.Icon = Properties.Resources.Red;

@@ -185,11 +185,11 @@ namespace ConnectionMgr
             
         }
 
-        private void dispoll_Click(object sender, EventArgs e)
+        private void menuBarDisablePollingMenuItem_Click(object sender, EventArgs e)
         {
             // Polling state is read back from the button caption, so the caption must stay exactly
             // "Disable Polling" while polling is on, or every click will take the enable branch.
-            if (dispoll.Text == "Disable Polling")
+            if (menuBarDisablePollingMenuItem.Text == "Disable Polling")
             {
                 startDisablePolling();
             }

@@ -271,15 +271,15 @@ namespace ConnectionMgr
         private StatusStrip statusStrip1;
         private ToolStripStatusLabel pbSignalStrength2;
         private MenuStrip menuStrip1;
-        private ToolStripMenuItem viewToolStripMenuItem1;
-        private ToolStripMenuItem Modemenu;
-        private ToolStripMenuItem optionToolStripMenuItem;
-        private ToolStripMenuItem sdfToolStripMenuItem;
-        private ToolStripMenuItem qqToolStripMenuItem;
-        private ToolStripMenuItem helpToolStripMenuItem1;
-        private ToolStripMenuItem quitToolStripMenuItem1;
-        private ToolStripMenuItem aboutToolStripMenuItem1;
-        private ToolStripMenuItem showVersionToolStripMenuItem;
+        private ToolStripMenuItem menuBarViewMenuItem;
+        private ToolStripMenuItem menuBarDeveloperModeMenuItem;
+        private ToolStripMenuItem menuBarOptionsMenuItem;
+        private ToolStripMenuItem menuBarSelectAutomaticallyMenuItem;
+        private ToolStripMenuItem menuBarSearchNetworkMenuItem;
+        private ToolStripMenuItem menuBarHelpMenuItem;
+        private ToolStripMenuItem menuBarQuitMenuItem;
+        private ToolStripMenuItem menuBarAboutMenuItem;
+        private ToolStripMenuItem menuBarShowVersionsMenuItem;
         /// <summary>
         /// A lock to protect usb connect/disconnect status
         /// </summary>
@@ -295,8 +295,8 @@ namespace ConnectionMgr
         private Button bPin;
         private Button bPincode;
         private Button bAutoConnect;
-        private ToolStripMenuItem resetToolStripMenuItem2;
-        private ToolStripMenuItem dispoll;
+        private ToolStripMenuItem menuBarResetMenuItem;
+        private ToolStripMenuItem menuBarDisablePollingMenuItem;
         private ToolStripStatusLabel toolStripStatusLabel1;
         private bool m_limitedService;
         private bool m_developerMode;

@@ -93,13 +93,13 @@ namespace ConnectionMgr.Tests
             Console.SetOut(TextWriter.Synchronized(simOutput));
             try
             {
-                m_app.Click("dispoll");
+                m_app.Click("menuBarDisablePollingMenuItem");
                 AppFixture.WaitFor(() => m_app.Text("lcregStatus") == "Polling Disabled!");
                 System.Threading.Thread.Sleep(1500);
                 int before = Regex.Matches(simOutput.ToString(), "<< ").Count;
                 System.Threading.Thread.Sleep(3000);
                 Assert.Equal(before, Regex.Matches(simOutput.ToString(), "<< ").Count);
-                m_app.Click("dispoll");
+                m_app.Click("menuBarDisablePollingMenuItem");
                 AppFixture.WaitFor(() => m_app.Text("lcregStatus") == "Registered" && Regex.Matches(simOutput.ToString(), "<< ").Count > before);
             }
             finally

@@ -201,7 +201,7 @@ namespace ConnectionMgr.Tests
                 AppFixture.WaitFor(() => !m_app.Ui(() => m_app.Form.isDeviceConnected()));
                 m_app.StartSim("--pid", "0042", "--reset", "off");
                 AppFixture.WaitFor(() => m_app.Ui(() => m_app.Form.isDeviceConnected()), 60000);
-                m_app.Click("resetToolStripMenuItem2");
+                m_app.Click("menuBarResetMenuItem");
                 Form progress = m_app.WaitForDialog(f => f.Text == "Reset progress");
                 Form error = m_app.WaitForDialog(f => f.Text == "Connection Manager Error");
                 Assert.Equal("Reset process failed", m_app.Ui(() => error.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(error)));

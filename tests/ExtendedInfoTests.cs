@@ -101,7 +101,7 @@ namespace ConnectionMgr.Tests
         public void DeveloperModeNeedsSupervisorPasswordAndResetsCard()
         {
             int width = m_app.Ui(() => m_app.Form.Width);
-            m_app.Click("Modemenu");
+            m_app.Click("menuBarDeveloperModeMenuItem");
             Form box = m_app.WaitForDialog(f => f.Text == "Supervisor Password");
             m_app.Ui(() => { foreach (Control c in box.Controls) if (c is TextBox) c.Text = "0000"; });
             m_app.Answer(box, "OK");
@@ -113,9 +113,9 @@ namespace ConnectionMgr.Tests
             Assert.Equal("Developer", Reg("Device user mode"));
             Assert.True(m_app.Ui(() => m_app.Field<Button>("bAtCommands").Visible && m_app.Field<Button>("bMenu").Visible));
             Assert.True(m_app.Ui(() => m_app.Form.Width) > width);
-            Assert.Equal("Change to Commercial Mode", m_app.Ui(() => m_app.Field<ToolStripMenuItem>("Modemenu").Text));
+            Assert.Equal("Change to Commercial Mode", m_app.Ui(() => m_app.Field<ToolStripMenuItem>("menuBarDeveloperModeMenuItem").Text));
 
-            SwitchUserMode("Modemenu", null);
+            SwitchUserMode("menuBarDeveloperModeMenuItem", null);
             Assert.Equal("Commercial", Reg("Device user mode"));
             Assert.Equal(width, m_app.Ui(() => m_app.Form.Width));
         }

@@ -30,7 +30,7 @@ namespace ConnectionMgr.Tests
         {
             m_app.Click("bConnect");
             AppFixture.WaitFor(() => m_app.Text("lcregStatus") == "Connected" && m_app.Text("bConnect") == "Disconnect");
-            m_app.Click("qqToolStripMenuItem");
+            m_app.Click("menuBarSearchNetworkMenuItem");
             m_app.Answer(m_app.WaitForDialog(f => f.Text == "Changing To Automatic Mode"), "Yes");
             Form dialog = SearchDialog();
             Assert.Equal("00102 (Other Net [A])", m_app.Ui(() => PlmnList(dialog).Items[1]));
@@ -43,12 +43,12 @@ namespace ConnectionMgr.Tests
         [Fact]
         public void ManualSelectionThenAutomaticSelection()
         {
-            m_app.Click("qqToolStripMenuItem");
+            m_app.Click("menuBarSearchNetworkMenuItem");
             Form dialog = SearchDialog();
             m_app.Ui(() => PlmnList(dialog).SelectedIndex = 0);
             m_app.Answer(dialog, "OK");
             AppFixture.WaitFor(() => m_app.Text("bConnect") == "Disconnect" && m_app.Text("lPlmnMode") == "Manual PLMN ", 60000);
-            m_app.Click("sdfToolStripMenuItem");
+            m_app.Click("menuBarSelectAutomaticallyMenuItem");
             m_app.Answer(m_app.WaitForDialog(f => f.Text == "Changing To Automatic Mode"), "Yes");
             AppFixture.WaitFor(() => m_app.Text("lPlmnMode") == "Automatic PLMN selection" && m_app.Text("lcregStatus") == "Connected", 60000);
             m_app.Click("bConnect");

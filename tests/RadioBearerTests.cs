@@ -58,7 +58,7 @@ namespace ConnectionMgr.Tests
                 ImageUpgradeTests.Close(m_app, dialog, "OK");
 
                 Assert.Equal(new[] { "1", "2" }, closeBearer("2"));
-                m_app.Click("dispoll");
+                m_app.Click("menuBarDisablePollingMenuItem");
                 Assert.Equal(new[] { "1" }, closeBearer("1"));
 
                 m_app.Click("closeExistingRBToolStripMenuItem");
@@ -78,8 +78,8 @@ namespace ConnectionMgr.Tests
             }
             finally
             {
-                if (m_app.Ui(() => m_app.Field<ToolStripMenuItem>("dispoll").Text) == "Enable Polling")
-                    m_app.Click("dispoll");
+                if (m_app.Ui(() => m_app.Field<ToolStripMenuItem>("menuBarDisablePollingMenuItem").Text) == "Enable Polling")
+                    m_app.Click("menuBarDisablePollingMenuItem");
                 AppFixture.WaitFor(() => m_app.Text("bConnect") == "Connect" && m_app.Text("lcregStatus") == "Registered");
             }
         }

@@ -50,12 +50,12 @@ namespace ConnectionMgr.Tests
         [Fact]
         public void VersionsAndAboutShowWhatTheDeviceReports()
         {
-            m_app.Click("showVersionToolStripMenuItem");
+            m_app.Click("menuBarShowVersionsMenuItem");
             Form box = m_app.WaitForDialog(f => f.Text == "Version info");
             Assert.Contains("Current firmware version:\tMODEMSIM_01_00_00", ImageUpgradeTests.MessageText(m_app, box));
             ImageUpgradeTests.Close(m_app, box, "OK");
 
-            m_app.Click("aboutToolStripMenuItem1");
+            m_app.Click("menuBarAboutMenuItem");
             box = m_app.WaitForDialog(f => f.Text == "LTE Card Info");
             string text = ImageUpgradeTests.MessageText(m_app, box);
             Assert.Contains("IMSI number\t\t001010123456789", text);
