@@ -328,7 +328,7 @@ namespace ConnectionMgr
                     disconnectFromNetwork(true);
                     // The signal icon and the status text are reset as soon as
                     // disconnectFromNetwork returns from its progress dialog.
-                    pbSignalStrength2.Image = Resources.aSignalLevel0;
+                    lSignalStrength.Image = Resources.aSignalLevel0;
                     lcregStatus.Text = MainForm.REGISTERED_TEXT;
                     lcregStatus.ForeColor = System.Drawing.Color.Orange;
                     break;
@@ -774,17 +774,17 @@ namespace ConnectionMgr
             SignalLevel newSigLevel = getSignalLevel(rssi);
 
             if (newSigLevel == SignalLevel.Level0)
-                pbSignalStrength2.Image = Resources.aSignalLevel0;
+                lSignalStrength.Image = Resources.aSignalLevel0;
             else if (newSigLevel == SignalLevel.Level1)
-                pbSignalStrength2.Image = Resources.aSignalLevel1;
+                lSignalStrength.Image = Resources.aSignalLevel1;
             else if (newSigLevel == SignalLevel.Level2)
-                pbSignalStrength2.Image = Resources.aSignalLevel2;
+                lSignalStrength.Image = Resources.aSignalLevel2;
             else if (newSigLevel == SignalLevel.Level3)
-                pbSignalStrength2.Image = Resources.aSignalLevel3;
+                lSignalStrength.Image = Resources.aSignalLevel3;
             else if (newSigLevel == SignalLevel.Level4)
-                pbSignalStrength2.Image = Resources.aSignalLevel4;
+                lSignalStrength.Image = Resources.aSignalLevel4;
             else if (newSigLevel == SignalLevel.Level5)
-                pbSignalStrength2.Image = Resources.aSignalLevel5;
+                lSignalStrength.Image = Resources.aSignalLevel5;
 
             // currentSigLevel changes only while sounds are enabled. Turning sounds on later
             // compares against the last level that played a sound.
@@ -1307,7 +1307,7 @@ namespace ConnectionMgr
             this.niTray.Icon = Resources.Red;
             this.niTray.Text = "No LTE card detected";
             this.bConnect.Enabled = false;
-            pbSignalStrength2.Image = Resources.aSignalLevel0;
+            lSignalStrength.Image = Resources.aSignalLevel0;
             
             dbmm.Text = "0 dbmm";
             

@@ -40,12 +40,12 @@ namespace ConnectionMgr
             this.deviceModeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.switchDeviceOnOffToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.enterFlightModeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.resetToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.resetToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.aboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.showVersionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.quitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.pINManagmentToolStripMenuItem = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.cmsPinManagment = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.pINInformationToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.enablePINUsageToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.enterPINCodeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -63,7 +63,7 @@ namespace ConnectionMgr
             this.menuBarAboutMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.menuBarShowVersionsMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.statusStrip1 = new System.Windows.Forms.StatusStrip();
-            this.pbSignalStrength2 = new System.Windows.Forms.ToolStripStatusLabel();
+            this.lSignalStrength = new System.Windows.Forms.ToolStripStatusLabel();
             this.dbmm = new System.Windows.Forms.ToolStripStatusLabel();
             this.lConnectionTime1 = new System.Windows.Forms.ToolStripStatusLabel();
             this.lcregStatus = new System.Windows.Forms.Label();
@@ -100,7 +100,7 @@ namespace ConnectionMgr
             this.ofdUpgradeImage = new System.Windows.Forms.OpenFileDialog();
             this.cmsTrayIcon.SuspendLayout();
             this.cmTitleBarMenu.SuspendLayout();
-            this.pINManagmentToolStripMenuItem.SuspendLayout();
+            this.cmsPinManagment.SuspendLayout();
             this.menuStrip1.SuspendLayout();
             this.statusStrip1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pbRoaming)).BeginInit();
@@ -187,7 +187,7 @@ namespace ConnectionMgr
             this.automaticConnectModeToolStripMenuItem,
             this.mobileNetworksMenuItem,
             this.deviceModeToolStripMenuItem,
-            this.resetToolStripMenuItem1});
+            this.resetToolStripMenuItem});
             this.oprionsToolStripMenuItem.Name = "oprionsToolStripMenuItem";
             this.oprionsToolStripMenuItem.Size = new System.Drawing.Size(116, 22);
             this.oprionsToolStripMenuItem.Text = "Options";
@@ -322,10 +322,10 @@ namespace ConnectionMgr
             this.enterFlightModeToolStripMenuItem.Text = "Enter Flight Mode";
             this.enterFlightModeToolStripMenuItem.Click += new System.EventHandler(this.enterFlightModeToolStripMenuItem_Click);
 
-            this.resetToolStripMenuItem1.Name = "resetToolStripMenuItem1";
-            this.resetToolStripMenuItem1.Size = new System.Drawing.Size(214, 22);
-            this.resetToolStripMenuItem1.Text = "Reset Device";
-            this.resetToolStripMenuItem1.Click += new System.EventHandler(this.resetToolStripMenuItem_Click);
+            this.resetToolStripMenuItem.Name = "resetToolStripMenuItem";
+            this.resetToolStripMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.resetToolStripMenuItem.Text = "Reset Device";
+            this.resetToolStripMenuItem.Click += new System.EventHandler(this.resetToolStripMenuItem_Click);
 
             this.helpToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.aboutToolStripMenuItem,
@@ -349,13 +349,13 @@ namespace ConnectionMgr
             this.quitToolStripMenuItem.Text = "Quit";
             this.quitToolStripMenuItem.Click += new System.EventHandler(this.quitToolStripMenuItem_Click);
 
-            this.pINManagmentToolStripMenuItem.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.cmsPinManagment.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.pINInformationToolStripMenuItem,
             this.enablePINUsageToolStripMenuItem,
             this.enterPINCodeToolStripMenuItem,
             this.changePINCodeToolStripMenuItem});
-            this.pINManagmentToolStripMenuItem.Name = "pINManagmentToolStripMenuItem";
-            this.pINManagmentToolStripMenuItem.Size = new System.Drawing.Size(167, 92);
+            this.cmsPinManagment.Name = "cmsPinManagment";
+            this.cmsPinManagment.Size = new System.Drawing.Size(167, 92);
 
             this.pINInformationToolStripMenuItem.Name = "pINInformationToolStripMenuItem";
             this.pINInformationToolStripMenuItem.Size = new System.Drawing.Size(166, 22);
@@ -451,7 +451,7 @@ namespace ConnectionMgr
             this.menuBarShowVersionsMenuItem.Click += new System.EventHandler(this.menuBarShowVersionsMenuItem_Click);
 
             this.statusStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.pbSignalStrength2,
+            this.lSignalStrength,
             this.dbmm,
             this.lConnectionTime1});
             this.statusStrip1.Location = new System.Drawing.Point(0, 339);
@@ -461,11 +461,11 @@ namespace ConnectionMgr
             this.statusStrip1.TabIndex = 13;
             this.statusStrip1.Text = "statusStrip1";
 
-            this.pbSignalStrength2.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.pbSignalStrength2.Image = ConnectionMgr.Properties.Resources.aSignalLevel0;
-            this.pbSignalStrength2.Name = "pbSignalStrength2";
-            this.pbSignalStrength2.Size = new System.Drawing.Size(32, 17);
-            this.pbSignalStrength2.Click += new System.EventHandler(this.pbSignalStrength2_Click);
+            this.lSignalStrength.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.lSignalStrength.Image = ConnectionMgr.Properties.Resources.aSignalLevel0;
+            this.lSignalStrength.Name = "lSignalStrength";
+            this.lSignalStrength.Size = new System.Drawing.Size(32, 17);
+            this.lSignalStrength.Click += new System.EventHandler(this.lSignalStrength_Click);
 
             this.dbmm.Name = "dbmm";
             this.dbmm.Size = new System.Drawing.Size(40, 17);
@@ -676,7 +676,7 @@ namespace ConnectionMgr
             this.Resize += new System.EventHandler(this.MainForm_Resize);
             this.cmsTrayIcon.ResumeLayout(false);
             this.cmTitleBarMenu.ResumeLayout(false);
-            this.pINManagmentToolStripMenuItem.ResumeLayout(false);
+            this.cmsPinManagment.ResumeLayout(false);
             this.menuStrip1.ResumeLayout(false);
             this.menuStrip1.PerformLayout();
             this.statusStrip1.ResumeLayout(false);

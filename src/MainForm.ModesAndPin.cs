@@ -837,7 +837,7 @@ namespace ConnectionMgr
         private void checkPinStatus()
         {
 
-                    pINManagmentToolStripMenuItem.Enabled = true;
+                    cmsPinManagment.Enabled = true;
                     switch (m_devicePinStatus)
                     {
                         case Device.PinStatus.REQ_PIN:

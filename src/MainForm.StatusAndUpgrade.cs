@@ -127,7 +127,7 @@ namespace ConnectionMgr
                         niTray.Text = "No LTE card detected";
                         bConnect.Enabled = false;
 
-                        pbSignalStrength2.Image = Properties.Resources.aSignalLevel0;
+                        lSignalStrength.Image = Properties.Resources.aSignalLevel0;
                         dbmm.Text = "0 dbmm";
 
                         lcregStatus.Text = "";
@@ -153,7 +153,7 @@ namespace ConnectionMgr
 
                 setPlmnModeText(mode);
                 upgradeImageToolStripMenuItem.Enabled = buttonsEnabled;
-                pINManagmentToolStripMenuItem.Enabled = buttonsEnabled;
+                cmsPinManagment.Enabled = buttonsEnabled;
                 mobileNetworksMenuItem.Enabled        = buttonsEnabled;
 
                 if (m_connectedToPlmn)

@@ -160,7 +160,7 @@ namespace ConnectionMgr
             // Menu texts are refreshed just before showing, so they match the current PIN state on
             // every open.
             updatePinManagmentMenuText();
-            pINManagmentToolStripMenuItem.Show(System.Windows.Forms.Cursor.Position);
+            cmsPinManagment.Show(System.Windows.Forms.Cursor.Position);
         }
 
         private void bAtCommands_Click(object sender, EventArgs e)
@@ -204,7 +204,7 @@ namespace ConnectionMgr
             extendedInfoToolStripMenuItem_Click(null, null);
             m_extendedForm.tabControl1.SelectedIndex = 3;
         }
-        private void pbSignalStrength2_Click(object sender, EventArgs e)
+        private void lSignalStrength_Click(object sender, EventArgs e)
         {
 
         }

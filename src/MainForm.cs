@@ -148,7 +148,7 @@ namespace ConnectionMgr
         private String m_supervisorPassword;
         private ToolStripMenuItem lTEManagerToolStripMenuItem;
         private ToolStripMenuItem disablePollingToolStripMenuItem;
-        private ContextMenuStrip pINManagmentToolStripMenuItem;
+        private ContextMenuStrip cmsPinManagment;
         private ToolStripMenuItem pINInformationToolStripMenuItem;
         private ToolStripMenuItem enablePINUsageToolStripMenuItem;
         private ToolStripMenuItem enterPINCodeToolStripMenuItem;
@@ -170,7 +170,7 @@ namespace ConnectionMgr
         private ToolStripMenuItem showVersionsToolStripMenuItem;
         private Label lUsimStatus;
         private PictureBox pbRoaming;
-        private ToolStripMenuItem resetToolStripMenuItem1;
+        private ToolStripMenuItem resetToolStripMenuItem;
         private Label lcregStatus;
         private ToolStripSeparator toolStripMenuItem1;
         private Label lPlmnMode;
@@ -269,7 +269,7 @@ namespace ConnectionMgr
         private EventWaitHandle m_waitUsbDownEvent;
         private EventWaitHandle m_waitSendCommandEvent;
         private StatusStrip statusStrip1;
-        private ToolStripStatusLabel pbSignalStrength2;
+        private ToolStripStatusLabel lSignalStrength;
         private MenuStrip menuStrip1;
         private ToolStripMenuItem menuBarViewMenuItem;
         private ToolStripMenuItem menuBarDeveloperModeMenuItem;

@@ -77,9 +77,9 @@ namespace ConnectionMgr.Tests
             return m_app.Ui(() =>
             {
                 string state = "";
-                foreach (ToolStripItem item in m_app.Field<ContextMenuStrip>("pINManagmentToolStripMenuItem").Items)
+                foreach (ToolStripItem item in m_app.Field<ContextMenuStrip>("cmsPinManagment").Items)
                     state += item.Text + (item.Enabled ? "+" : "-") + ";";
-                m_app.Field<ContextMenuStrip>("pINManagmentToolStripMenuItem").Close();
+                m_app.Field<ContextMenuStrip>("cmsPinManagment").Close();
                 return state;
             });
         }
