@@ -90,7 +90,7 @@ namespace ConnectionMgr
         
         private void setCMConnectMode(bool autoConnect)
         {
-            CommonUtilities.WriteConnectionManagerKeyToRegistry("Auto Connect Mode", (object)autoConnect);
+            CommonUtilities.WriteConnectionManagerKeyToRegistry("Auto Connect Mode", autoConnect);
             m_systemAutoConnect = autoConnect;
         
         }
@@ -526,7 +526,7 @@ namespace ConnectionMgr
             {
                 switch (cfunValue)
                 {
-                    case (UInt32)CommonUtilities.DEVICE_MODE_DETACHED:
+                    case CommonUtilities.DEVICE_MODE_DETACHED:
                         {
                             switchDeviceOnOffToolStripMenuItem.Text = "Switch On Device";
                             enterFlightModeToolStripMenuItem.Text = "Enter Flight Mode";
@@ -540,14 +540,14 @@ namespace ConnectionMgr
                             }
                             break;
                         }
-                    case (UInt32)CommonUtilities.DEVICE_MODE_ATTACHED:
+                    case CommonUtilities.DEVICE_MODE_ATTACHED:
                         {
                             switchDeviceOnOffToolStripMenuItem.Text = "Switch Off Device";
                             enterFlightModeToolStripMenuItem.Text = "Enter Flight Mode";
                             pbFlightIcon.Visible = false;
                             break;
                         }
-                    case (UInt32)CommonUtilities.DEVICE_MODE_FLIGHT_MODE:
+                    case CommonUtilities.DEVICE_MODE_FLIGHT_MODE:
                         {
                             switchDeviceOnOffToolStripMenuItem.Text = "Switch On Device";
                             enterFlightModeToolStripMenuItem.Text = "Exit Flight Mode";
@@ -568,8 +568,8 @@ namespace ConnectionMgr
             {
                 switch (cfunValue)
                 {
-                    case (UInt32)CommonUtilities.DEVICE_MODE_DETACHED:
-                    case (UInt32)CommonUtilities.DEVICE_MODE_FLIGHT_MODE:
+                    case CommonUtilities.DEVICE_MODE_DETACHED:
+                    case CommonUtilities.DEVICE_MODE_FLIGHT_MODE:
                         {
                             // Both minimum and RF-disabled states are treated as "off", so
                             // switching on attaches from either.
@@ -577,7 +577,7 @@ namespace ConnectionMgr
                             invoke_enableConnect(true, CONECT_TEXT);
                             break;
                         }
-                    case (UInt32)CommonUtilities.DEVICE_MODE_ATTACHED:
+                    case CommonUtilities.DEVICE_MODE_ATTACHED:
                         {
                             m_device.detachDevice();
                             
@@ -598,14 +598,14 @@ namespace ConnectionMgr
             {
                 switch (cfunValue)
                 {
-                    case (UInt32)CommonUtilities.DEVICE_MODE_DETACHED:
-                    case (UInt32)CommonUtilities.DEVICE_MODE_ATTACHED:
+                    case CommonUtilities.DEVICE_MODE_DETACHED:
+                    case CommonUtilities.DEVICE_MODE_ATTACHED:
                         {
                             m_device.enterFlightMode();
                             invoke_enableConnect(false, CONECT_TEXT);
                             break;
                         }
-                    case (UInt32)CommonUtilities.DEVICE_MODE_FLIGHT_MODE:
+                    case CommonUtilities.DEVICE_MODE_FLIGHT_MODE:
                         {
                             // Leaving flight mode re-runs the enable-connect worker, which waits
                             // for chip init before enabling the connect button.
@@ -910,7 +910,7 @@ namespace ConnectionMgr
 
                 if (m_device.getCfunCurrValue(false, out cfunValue) == true)
                 {
-                    if (cfunValue != (UInt32)CommonUtilities.DEVICE_MODE_FLIGHT_MODE)
+                    if (cfunValue != CommonUtilities.DEVICE_MODE_FLIGHT_MODE)
                     {
                         Boolean noError = m_device.attachDevice();
                         // A failed attach marks limited service, which keeps the connect button
@@ -1149,7 +1149,7 @@ namespace ConnectionMgr
             {
                 automaticConnectModeToolStripMenuItem.Checked = false;
                 bAutoConnect.Image = ConnectionMgr.Properties.Resources.search000;
-                CommonUtilities.WriteConnectionManagerKeyToRegistry("Auto Connect Mode", (object)false);
+                CommonUtilities.WriteConnectionManagerKeyToRegistry("Auto Connect Mode", false);
                 m_systemAutoConnect = false;
                 // Written twice with the same value; the second write uses the menu check state
                 // set above.
@@ -1161,7 +1161,7 @@ namespace ConnectionMgr
             {
                 automaticConnectModeToolStripMenuItem.Checked = true;
                 bAutoConnect.Image = ConnectionMgr.Properties.Resources.search;
-                CommonUtilities.WriteConnectionManagerKeyToRegistry("Auto Connect Mode", (object)true);
+                CommonUtilities.WriteConnectionManagerKeyToRegistry("Auto Connect Mode", true);
                 m_systemAutoConnect = true;
                 CommonUtilities.WriteConnectionManagerKeyToRegistry("Auto Connect Mode", automaticConnectModeToolStripMenuItem.Checked);
                 m_systemAutoConnect = automaticConnectModeToolStripMenuItem.Checked;

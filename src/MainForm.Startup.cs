@@ -211,7 +211,7 @@ namespace ConnectionMgr
             {
                 m_systemAutoConnect = true;
                 automaticConnectModeToolStripMenuItem.Checked = true;
-                bAutoConnect.Image = (Image)ConnectionMgr.Properties.Resources.search;
+                bAutoConnect.Image = ConnectionMgr.Properties.Resources.search;
             }
             string mode = CommonUtilities.ReadConnectionManagerKeyFromRegistry("Device user mode");
             if ((mode != null) && (mode == DEVELOPER_TEXT))
