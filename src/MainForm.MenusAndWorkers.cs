@@ -638,7 +638,7 @@ namespace ConnectionMgr
                 // On these two platforms everything below runs only on ticks divisible by 10,
                 // reducing AT traffic.
                 if (((CommonUtilities.m_deviceLocationMode == "OpenPlatform") || (CommonUtilities.m_deviceLocationMode == "AndroidTablet")) 
-                && (m_pollingTimerTicks % 10 != 0) )
+                && (m_pollingTimerTicks % POLL_OP_DEVICE_STATUS_PERIOD != 0) )
                         return;
 
                 bool deviceFound;
@@ -663,7 +663,7 @@ namespace ConnectionMgr
                         {
                             invoke_updateRegistrationStatus(iRegStatus, plmnString);
                         }
-                        if ((m_pollingTimerTicks % 60) == 0)
+                        if ((m_pollingTimerTicks % POLL_SIM_STATUS_PERIOD) == 0)
                         {
                             String pinStatus;
                             m_device.getUsimStatus(out m_deviceNewSimStatus);
@@ -685,7 +685,7 @@ namespace ConnectionMgr
                         {
                             m_extendedForm.invoke_setPreConnectActions(false, false);
                             bool checkChipStatus = false;
-                            if (m_pollingTimerTicks % 60 == 0)
+                            if (m_pollingTimerTicks % POLL_CONNECTED_STATISTICS_PERIOD == 0)
                             {
                                 invoke_pollPeriodicStatistics();
                                 invoke_pollPeriodicIPInfo();
