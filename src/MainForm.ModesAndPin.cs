@@ -52,8 +52,8 @@ namespace ConnectionMgr
                 Match match = reg.Match(cmdStr);
                 if (match.Success)
                 {
-                    string strRemoteIP = match.Groups[1].Value.ToString();
-                    int    port        = Convert.ToInt32(match.Groups[2].Value.ToString());
+                    string strRemoteIP = match.Groups[1].Value;
+                    int    port        = Convert.ToInt32(match.Groups[2].Value);
 
                     CommonUtilities.WriteConnectionManagerKeyToRegistry("Sockets\\IPAddresses", "ConnectionManager_To_Remote", strRemoteIP);
                     CommonUtilities.WriteConnectionManagerKeyToRegistry("Sockets\\Ports", "ConnectionManager_To_Remote", port.ToString());
@@ -79,8 +79,8 @@ namespace ConnectionMgr
 
                 if (matchComm.Success)
                 {
-                    string strRemoteIP = matchComm.Groups[1].Value.ToString();
-                    string port = matchComm.Groups[2].Value.ToString();
+                    string strRemoteIP = matchComm.Groups[1].Value;
+                    string port = matchComm.Groups[2].Value;
 
                     CommonUtilities.WriteConnectionManagerKeyToRegistry("OP AT Interface", "Socket");
                     CommonUtilities.WriteConnectionManagerKeyToRegistry("Sockets\\IPAddresses", "AT_Interface", strRemoteIP);
@@ -88,7 +88,7 @@ namespace ConnectionMgr
                 }
                 else if (matchSocket.Success)
                 {
-                    string strComPort = matchSocket.Groups[1].Value.ToString();
+                    string strComPort = matchSocket.Groups[1].Value;
                     if (strComPort != null)
                     {
                         CommonUtilities.WriteConnectionManagerKeyToRegistry("OP AT Interface", strComPort);
@@ -130,7 +130,7 @@ namespace ConnectionMgr
                 if (match.Success)
                 {
                     m_clientSocketToVCom.Send(Encoding.ASCII.GetBytes("\nStarting To Upgrade Image\n"));
-                    startUpgradeImage(match.Groups[1].Value.ToString());
+                    startUpgradeImage(match.Groups[1].Value);
                 }
             }
             else if (cmdStr.StartsWith("PELROLIA SET AUTOMATIC PLMN MODE"))

@@ -136,8 +136,6 @@ namespace ConnectionMgr
               cardWatchDogThr.Start();
 
               updatePinManagmentMenuText();
-
-              bool relax = true;
           }
         }
 
