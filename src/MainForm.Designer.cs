@@ -40,30 +40,30 @@ namespace ConnectionMgr
             this.deviceModeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.switchDeviceOnOffToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.enterFlightModeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.resetToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.resetToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.aboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.showVersionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.quitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.pINManagmentToolStripMenuItem = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.cmsPinManagment = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.pINInformationToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.enablePINUsageToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.enterPINCodeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.changePINCodeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
-            this.viewToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.Modemenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.quitToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.optionToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.sdfToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.qqToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.dispoll = new System.Windows.Forms.ToolStripMenuItem();
-            this.resetToolStripMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
-            this.helpToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.aboutToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.showVersionToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarViewMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarDeveloperModeMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarQuitMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarOptionsMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarSelectAutomaticallyMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarSearchNetworkMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarDisablePollingMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarResetMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarHelpMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarAboutMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuBarShowVersionsMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.statusStrip1 = new System.Windows.Forms.StatusStrip();
-            this.pbSignalStrength2 = new System.Windows.Forms.ToolStripStatusLabel();
+            this.lSignalStrength = new System.Windows.Forms.ToolStripStatusLabel();
             this.dbmm = new System.Windows.Forms.ToolStripStatusLabel();
             this.lConnectionTime1 = new System.Windows.Forms.ToolStripStatusLabel();
             this.lcregStatus = new System.Windows.Forms.Label();
@@ -72,14 +72,14 @@ namespace ConnectionMgr
             this.pbFlightIcon = new System.Windows.Forms.PictureBox();
             this.lUsimStatus = new System.Windows.Forms.Label();
             this.bConnect = new System.Windows.Forms.Button();
-            this.button7 = new System.Windows.Forms.Button();
-            this.button1 = new System.Windows.Forms.Button();
-            this.button2 = new System.Windows.Forms.Button();
-            this.button5 = new System.Windows.Forms.Button();
-            this.button6 = new System.Windows.Forms.Button();
-            this.button3 = new System.Windows.Forms.Button();
-            this.button4 = new System.Windows.Forms.Button();
-            this.button8 = new System.Windows.Forms.Button();
+            this.bAutoConnect = new System.Windows.Forms.Button();
+            this.bConfiguration = new System.Windows.Forms.Button();
+            this.bExtendedData = new System.Windows.Forms.Button();
+            this.bPin = new System.Windows.Forms.Button();
+            this.bPincode = new System.Windows.Forms.Button();
+            this.bAtCommands = new System.Windows.Forms.Button();
+            this.bMenu = new System.Windows.Forms.Button();
+            this.bDeveloperWidthMarker = new System.Windows.Forms.Button();
             this.pbPelroliaLogo = new System.Windows.Forms.PictureBox();
             this.tPollingTimer = new System.Windows.Forms.Timer(this.components);
             this.tScrollPlmnName = new System.Windows.Forms.Timer(this.components);
@@ -100,7 +100,7 @@ namespace ConnectionMgr
             this.ofdUpgradeImage = new System.Windows.Forms.OpenFileDialog();
             this.cmsTrayIcon.SuspendLayout();
             this.cmTitleBarMenu.SuspendLayout();
-            this.pINManagmentToolStripMenuItem.SuspendLayout();
+            this.cmsPinManagment.SuspendLayout();
             this.menuStrip1.SuspendLayout();
             this.statusStrip1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pbRoaming)).BeginInit();
@@ -187,7 +187,7 @@ namespace ConnectionMgr
             this.automaticConnectModeToolStripMenuItem,
             this.mobileNetworksMenuItem,
             this.deviceModeToolStripMenuItem,
-            this.resetToolStripMenuItem1});
+            this.resetToolStripMenuItem});
             this.oprionsToolStripMenuItem.Name = "oprionsToolStripMenuItem";
             this.oprionsToolStripMenuItem.Size = new System.Drawing.Size(116, 22);
             this.oprionsToolStripMenuItem.Text = "Options";
@@ -322,10 +322,10 @@ namespace ConnectionMgr
             this.enterFlightModeToolStripMenuItem.Text = "Enter Flight Mode";
             this.enterFlightModeToolStripMenuItem.Click += new System.EventHandler(this.enterFlightModeToolStripMenuItem_Click);
 
-            this.resetToolStripMenuItem1.Name = "resetToolStripMenuItem1";
-            this.resetToolStripMenuItem1.Size = new System.Drawing.Size(214, 22);
-            this.resetToolStripMenuItem1.Text = "Reset Device";
-            this.resetToolStripMenuItem1.Click += new System.EventHandler(this.resetToolStripMenuItem_Click);
+            this.resetToolStripMenuItem.Name = "resetToolStripMenuItem";
+            this.resetToolStripMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.resetToolStripMenuItem.Text = "Reset Device";
+            this.resetToolStripMenuItem.Click += new System.EventHandler(this.resetToolStripMenuItem_Click);
 
             this.helpToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.aboutToolStripMenuItem,
@@ -349,13 +349,13 @@ namespace ConnectionMgr
             this.quitToolStripMenuItem.Text = "Quit";
             this.quitToolStripMenuItem.Click += new System.EventHandler(this.quitToolStripMenuItem_Click);
 
-            this.pINManagmentToolStripMenuItem.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.cmsPinManagment.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.pINInformationToolStripMenuItem,
             this.enablePINUsageToolStripMenuItem,
             this.enterPINCodeToolStripMenuItem,
             this.changePINCodeToolStripMenuItem});
-            this.pINManagmentToolStripMenuItem.Name = "pINManagmentToolStripMenuItem";
-            this.pINManagmentToolStripMenuItem.Size = new System.Drawing.Size(167, 92);
+            this.cmsPinManagment.Name = "cmsPinManagment";
+            this.cmsPinManagment.Size = new System.Drawing.Size(167, 92);
 
             this.pINInformationToolStripMenuItem.Name = "pINInformationToolStripMenuItem";
             this.pINInformationToolStripMenuItem.Size = new System.Drawing.Size(166, 22);
@@ -378,80 +378,80 @@ namespace ConnectionMgr
             this.changePINCodeToolStripMenuItem.Click += new System.EventHandler(this.changePINCodeToolStripMenuItem_Click);
 
             this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.viewToolStripMenuItem1,
-            this.optionToolStripMenuItem,
-            this.helpToolStripMenuItem1});
+            this.menuBarViewMenuItem,
+            this.menuBarOptionsMenuItem,
+            this.menuBarHelpMenuItem});
             this.menuStrip1.Location = new System.Drawing.Point(0, 0);
             this.menuStrip1.Name = "menuStrip1";
             this.menuStrip1.Size = new System.Drawing.Size(284, 24);
             this.menuStrip1.TabIndex = 0;
             this.menuStrip1.Text = "menuStrip1";
 
-            this.viewToolStripMenuItem1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.Modemenu,
-            this.quitToolStripMenuItem1});
-            this.viewToolStripMenuItem1.Name = "viewToolStripMenuItem1";
-            this.viewToolStripMenuItem1.Size = new System.Drawing.Size(44, 20);
-            this.viewToolStripMenuItem1.Text = "View";
+            this.menuBarViewMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuBarDeveloperModeMenuItem,
+            this.menuBarQuitMenuItem});
+            this.menuBarViewMenuItem.Name = "menuBarViewMenuItem";
+            this.menuBarViewMenuItem.Size = new System.Drawing.Size(44, 20);
+            this.menuBarViewMenuItem.Text = "View";
 
-            this.Modemenu.Name = "Modemenu";
-            this.Modemenu.Size = new System.Drawing.Size(214, 22);
-            this.Modemenu.Text = "Change to Developer Mode";
-            this.Modemenu.Click += new System.EventHandler(this.saaoToolStripMenuItem_Click);
+            this.menuBarDeveloperModeMenuItem.Name = "menuBarDeveloperModeMenuItem";
+            this.menuBarDeveloperModeMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.menuBarDeveloperModeMenuItem.Text = "Change to Developer Mode";
+            this.menuBarDeveloperModeMenuItem.Click += new System.EventHandler(this.menuBarDeveloperModeMenuItem_Click);
 
-            this.quitToolStripMenuItem1.Name = "quitToolStripMenuItem1";
-            this.quitToolStripMenuItem1.Size = new System.Drawing.Size(214, 22);
-            this.quitToolStripMenuItem1.Text = "Quit";
-            this.quitToolStripMenuItem1.Click += new System.EventHandler(this.quitToolStripMenuItem1_Click);
+            this.menuBarQuitMenuItem.Name = "menuBarQuitMenuItem";
+            this.menuBarQuitMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.menuBarQuitMenuItem.Text = "Quit";
+            this.menuBarQuitMenuItem.Click += new System.EventHandler(this.menuBarQuitMenuItem_Click);
 
-            this.optionToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.sdfToolStripMenuItem,
-            this.qqToolStripMenuItem,
-            this.dispoll,
-            this.resetToolStripMenuItem2});
-            this.optionToolStripMenuItem.Name = "optionToolStripMenuItem";
-            this.optionToolStripMenuItem.Size = new System.Drawing.Size(61, 20);
-            this.optionToolStripMenuItem.Text = "Options";
+            this.menuBarOptionsMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuBarSelectAutomaticallyMenuItem,
+            this.menuBarSearchNetworkMenuItem,
+            this.menuBarDisablePollingMenuItem,
+            this.menuBarResetMenuItem});
+            this.menuBarOptionsMenuItem.Name = "menuBarOptionsMenuItem";
+            this.menuBarOptionsMenuItem.Size = new System.Drawing.Size(61, 20);
+            this.menuBarOptionsMenuItem.Text = "Options";
 
-            this.sdfToolStripMenuItem.Name = "sdfToolStripMenuItem";
-            this.sdfToolStripMenuItem.Size = new System.Drawing.Size(214, 22);
-            this.sdfToolStripMenuItem.Text = "Select Network Automatically";
-            this.sdfToolStripMenuItem.Click += new System.EventHandler(this.sdfToolStripMenuItem_Click);
+            this.menuBarSelectAutomaticallyMenuItem.Name = "menuBarSelectAutomaticallyMenuItem";
+            this.menuBarSelectAutomaticallyMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.menuBarSelectAutomaticallyMenuItem.Text = "Select Network Automatically";
+            this.menuBarSelectAutomaticallyMenuItem.Click += new System.EventHandler(this.menuBarSelectAutomaticallyMenuItem_Click);
 
-            this.qqToolStripMenuItem.Name = "qqToolStripMenuItem";
-            this.qqToolStripMenuItem.Size = new System.Drawing.Size(214, 22);
-            this.qqToolStripMenuItem.Text = "Search Network...";
-            this.qqToolStripMenuItem.Click += new System.EventHandler(this.qqToolStripMenuItem_Click);
+            this.menuBarSearchNetworkMenuItem.Name = "menuBarSearchNetworkMenuItem";
+            this.menuBarSearchNetworkMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.menuBarSearchNetworkMenuItem.Text = "Search Network...";
+            this.menuBarSearchNetworkMenuItem.Click += new System.EventHandler(this.menuBarSearchNetworkMenuItem_Click);
 
-            this.dispoll.Name = "dispoll";
-            this.dispoll.Size = new System.Drawing.Size(214, 22);
-            this.dispoll.Text = "Disable Polling";
-            this.dispoll.Click += new System.EventHandler(this.dispoll_Click);
+            this.menuBarDisablePollingMenuItem.Name = "menuBarDisablePollingMenuItem";
+            this.menuBarDisablePollingMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.menuBarDisablePollingMenuItem.Text = "Disable Polling";
+            this.menuBarDisablePollingMenuItem.Click += new System.EventHandler(this.menuBarDisablePollingMenuItem_Click);
 
-            this.resetToolStripMenuItem2.Name = "resetToolStripMenuItem2";
-            this.resetToolStripMenuItem2.Size = new System.Drawing.Size(214, 22);
-            this.resetToolStripMenuItem2.Text = "Reset Device";
-            this.resetToolStripMenuItem2.Click += new System.EventHandler(this.resetToolStripMenuItem2_Click);
+            this.menuBarResetMenuItem.Name = "menuBarResetMenuItem";
+            this.menuBarResetMenuItem.Size = new System.Drawing.Size(214, 22);
+            this.menuBarResetMenuItem.Text = "Reset Device";
+            this.menuBarResetMenuItem.Click += new System.EventHandler(this.menuBarResetMenuItem_Click);
 
-            this.helpToolStripMenuItem1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.aboutToolStripMenuItem1,
-            this.showVersionToolStripMenuItem});
-            this.helpToolStripMenuItem1.Name = "helpToolStripMenuItem1";
-            this.helpToolStripMenuItem1.Size = new System.Drawing.Size(44, 20);
-            this.helpToolStripMenuItem1.Text = "Help";
+            this.menuBarHelpMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuBarAboutMenuItem,
+            this.menuBarShowVersionsMenuItem});
+            this.menuBarHelpMenuItem.Name = "menuBarHelpMenuItem";
+            this.menuBarHelpMenuItem.Size = new System.Drawing.Size(44, 20);
+            this.menuBarHelpMenuItem.Text = "Help";
 
-            this.aboutToolStripMenuItem1.Name = "aboutToolStripMenuItem1";
-            this.aboutToolStripMenuItem1.Size = new System.Drawing.Size(149, 22);
-            this.aboutToolStripMenuItem1.Text = "About";
-            this.aboutToolStripMenuItem1.Click += new System.EventHandler(this.aboutToolStripMenuItem1_Click);
+            this.menuBarAboutMenuItem.Name = "menuBarAboutMenuItem";
+            this.menuBarAboutMenuItem.Size = new System.Drawing.Size(149, 22);
+            this.menuBarAboutMenuItem.Text = "About";
+            this.menuBarAboutMenuItem.Click += new System.EventHandler(this.menuBarAboutMenuItem_Click);
 
-            this.showVersionToolStripMenuItem.Name = "showVersionToolStripMenuItem";
-            this.showVersionToolStripMenuItem.Size = new System.Drawing.Size(149, 22);
-            this.showVersionToolStripMenuItem.Text = "Show Versions";
-            this.showVersionToolStripMenuItem.Click += new System.EventHandler(this.showVersionToolStripMenuItem_Click);
+            this.menuBarShowVersionsMenuItem.Name = "menuBarShowVersionsMenuItem";
+            this.menuBarShowVersionsMenuItem.Size = new System.Drawing.Size(149, 22);
+            this.menuBarShowVersionsMenuItem.Text = "Show Versions";
+            this.menuBarShowVersionsMenuItem.Click += new System.EventHandler(this.menuBarShowVersionsMenuItem_Click);
 
             this.statusStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.pbSignalStrength2,
+            this.lSignalStrength,
             this.dbmm,
             this.lConnectionTime1});
             this.statusStrip1.Location = new System.Drawing.Point(0, 339);
@@ -461,11 +461,11 @@ namespace ConnectionMgr
             this.statusStrip1.TabIndex = 13;
             this.statusStrip1.Text = "statusStrip1";
 
-            this.pbSignalStrength2.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.pbSignalStrength2.Image = ConnectionMgr.Properties.Resources.aSignalLevel0;
-            this.pbSignalStrength2.Name = "pbSignalStrength2";
-            this.pbSignalStrength2.Size = new System.Drawing.Size(32, 17);
-            this.pbSignalStrength2.Click += new System.EventHandler(this.pbSignalStrength2_Click);
+            this.lSignalStrength.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.lSignalStrength.Image = ConnectionMgr.Properties.Resources.aSignalLevel0;
+            this.lSignalStrength.Name = "lSignalStrength";
+            this.lSignalStrength.Size = new System.Drawing.Size(32, 17);
+            this.lSignalStrength.Click += new System.EventHandler(this.lSignalStrength_Click);
 
             this.dbmm.Name = "dbmm";
             this.dbmm.Size = new System.Drawing.Size(40, 17);
@@ -515,72 +515,72 @@ namespace ConnectionMgr
             this.bConnect.UseVisualStyleBackColor = true;
             this.bConnect.Click += new System.EventHandler(this.bConnectAutomatically_Click);
 
-            this.button7.Image = ConnectionMgr.Properties.Resources.search000;
-            this.button7.Location = new System.Drawing.Point(214, 124);
-            this.button7.Name = "button7";
-            this.button7.Size = new System.Drawing.Size(58, 56);
-            this.button7.TabIndex = 7;
-            this.button7.Text = "Auto";
-            this.button7.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.button7.UseVisualStyleBackColor = true;
-            this.button7.Click += new System.EventHandler(this.button7_Click);
+            this.bAutoConnect.Image = ConnectionMgr.Properties.Resources.search000;
+            this.bAutoConnect.Location = new System.Drawing.Point(214, 124);
+            this.bAutoConnect.Name = "bAutoConnect";
+            this.bAutoConnect.Size = new System.Drawing.Size(58, 56);
+            this.bAutoConnect.TabIndex = 7;
+            this.bAutoConnect.Text = "Auto";
+            this.bAutoConnect.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.bAutoConnect.UseVisualStyleBackColor = true;
+            this.bAutoConnect.Click += new System.EventHandler(this.bAutoConnect_Click);
 
-            this.button1.Location = new System.Drawing.Point(12, 196);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(95, 23);
-            this.button1.TabIndex = 8;
-            this.button1.Text = "Configuration";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.bConfiguration.Location = new System.Drawing.Point(12, 196);
+            this.bConfiguration.Name = "bConfiguration";
+            this.bConfiguration.Size = new System.Drawing.Size(95, 23);
+            this.bConfiguration.TabIndex = 8;
+            this.bConfiguration.Text = "Configuration";
+            this.bConfiguration.UseVisualStyleBackColor = true;
+            this.bConfiguration.Click += new System.EventHandler(this.bConfiguration_Click);
 
-            this.button2.Location = new System.Drawing.Point(113, 196);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(95, 23);
-            this.button2.TabIndex = 9;
-            this.button2.Text = "Extended Data";
-            this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new System.EventHandler(this.button2_Click);
+            this.bExtendedData.Location = new System.Drawing.Point(113, 196);
+            this.bExtendedData.Name = "bExtendedData";
+            this.bExtendedData.Size = new System.Drawing.Size(95, 23);
+            this.bExtendedData.TabIndex = 9;
+            this.bExtendedData.Text = "Extended Data";
+            this.bExtendedData.UseVisualStyleBackColor = true;
+            this.bExtendedData.Click += new System.EventHandler(this.bExtendedData_Click);
 
-            this.button5.Location = new System.Drawing.Point(12, 225);
-            this.button5.Name = "button5";
-            this.button5.Size = new System.Drawing.Size(95, 23);
-            this.button5.TabIndex = 10;
-            this.button5.Text = "PIN";
-            this.button5.UseVisualStyleBackColor = true;
-            this.button5.Click += new System.EventHandler(this.button5_Click);
+            this.bPin.Location = new System.Drawing.Point(12, 225);
+            this.bPin.Name = "bPin";
+            this.bPin.Size = new System.Drawing.Size(95, 23);
+            this.bPin.TabIndex = 10;
+            this.bPin.Text = "PIN";
+            this.bPin.UseVisualStyleBackColor = true;
+            this.bPin.Click += new System.EventHandler(this.bPin_Click);
 
-            this.button6.Location = new System.Drawing.Point(113, 225);
-            this.button6.Name = "button6";
-            this.button6.Size = new System.Drawing.Size(95, 23);
-            this.button6.TabIndex = 11;
-            this.button6.Text = "Pincode";
-            this.button6.UseVisualStyleBackColor = true;
-            this.button6.Click += new System.EventHandler(this.button6_Click);
+            this.bPincode.Location = new System.Drawing.Point(113, 225);
+            this.bPincode.Name = "bPincode";
+            this.bPincode.Size = new System.Drawing.Size(95, 23);
+            this.bPincode.TabIndex = 11;
+            this.bPincode.Text = "Pincode";
+            this.bPincode.UseVisualStyleBackColor = true;
+            this.bPincode.Click += new System.EventHandler(this.bPincode_Click);
 
-            this.button3.Location = new System.Drawing.Point(220, 196);
-            this.button3.Name = "button3";
-            this.button3.Size = new System.Drawing.Size(95, 23);
-            this.button3.TabIndex = 14;
-            this.button3.Text = "AT Commands";
-            this.button3.UseVisualStyleBackColor = true;
-            this.button3.Visible = false;
-            this.button3.Click += new System.EventHandler(this.button3_Click);
+            this.bAtCommands.Location = new System.Drawing.Point(220, 196);
+            this.bAtCommands.Name = "bAtCommands";
+            this.bAtCommands.Size = new System.Drawing.Size(95, 23);
+            this.bAtCommands.TabIndex = 14;
+            this.bAtCommands.Text = "AT Commands";
+            this.bAtCommands.UseVisualStyleBackColor = true;
+            this.bAtCommands.Visible = false;
+            this.bAtCommands.Click += new System.EventHandler(this.bAtCommands_Click);
 
-            this.button4.Location = new System.Drawing.Point(220, 225);
-            this.button4.Name = "button4";
-            this.button4.Size = new System.Drawing.Size(95, 23);
-            this.button4.TabIndex = 15;
-            this.button4.Text = "Menu";
-            this.button4.UseVisualStyleBackColor = true;
-            this.button4.Visible = false;
-            this.button4.Click += new System.EventHandler(this.button4_Click);
+            this.bMenu.Location = new System.Drawing.Point(220, 225);
+            this.bMenu.Name = "bMenu";
+            this.bMenu.Size = new System.Drawing.Size(95, 23);
+            this.bMenu.TabIndex = 15;
+            this.bMenu.Text = "Menu";
+            this.bMenu.UseVisualStyleBackColor = true;
+            this.bMenu.Visible = false;
+            this.bMenu.Click += new System.EventHandler(this.bMenu_Click);
 
-            this.button8.Location = new System.Drawing.Point(330, 196);
-            this.button8.Name = "button8";
-            this.button8.Size = new System.Drawing.Size(20, 23);
-            this.button8.TabIndex = 16;
-            this.button8.UseVisualStyleBackColor = true;
-            this.button8.Visible = false;
+            this.bDeveloperWidthMarker.Location = new System.Drawing.Point(330, 196);
+            this.bDeveloperWidthMarker.Name = "bDeveloperWidthMarker";
+            this.bDeveloperWidthMarker.Size = new System.Drawing.Size(20, 23);
+            this.bDeveloperWidthMarker.TabIndex = 16;
+            this.bDeveloperWidthMarker.UseVisualStyleBackColor = true;
+            this.bDeveloperWidthMarker.Visible = false;
 
             this.pbPelroliaLogo.Location = new System.Drawing.Point(12, 262);
             this.pbPelroliaLogo.Name = "pbPelroliaLogo";
@@ -652,14 +652,14 @@ namespace ConnectionMgr
             this.Controls.Add(this.pbFlightIcon);
             this.Controls.Add(this.lUsimStatus);
             this.Controls.Add(this.bConnect);
-            this.Controls.Add(this.button7);
-            this.Controls.Add(this.button1);
-            this.Controls.Add(this.button2);
-            this.Controls.Add(this.button5);
-            this.Controls.Add(this.button6);
-            this.Controls.Add(this.button3);
-            this.Controls.Add(this.button4);
-            this.Controls.Add(this.button8);
+            this.Controls.Add(this.bAutoConnect);
+            this.Controls.Add(this.bConfiguration);
+            this.Controls.Add(this.bExtendedData);
+            this.Controls.Add(this.bPin);
+            this.Controls.Add(this.bPincode);
+            this.Controls.Add(this.bAtCommands);
+            this.Controls.Add(this.bMenu);
+            this.Controls.Add(this.bDeveloperWidthMarker);
             this.Controls.Add(this.pbPelroliaLogo);
             this.Controls.Add(this.statusStrip1);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
@@ -676,7 +676,7 @@ namespace ConnectionMgr
             this.Resize += new System.EventHandler(this.MainForm_Resize);
             this.cmsTrayIcon.ResumeLayout(false);
             this.cmTitleBarMenu.ResumeLayout(false);
-            this.pINManagmentToolStripMenuItem.ResumeLayout(false);
+            this.cmsPinManagment.ResumeLayout(false);
             this.menuStrip1.ResumeLayout(false);
             this.menuStrip1.PerformLayout();
             this.statusStrip1.ResumeLayout(false);

@@ -148,7 +148,7 @@ namespace ConnectionMgr
         private String m_supervisorPassword;
         private ToolStripMenuItem lTEManagerToolStripMenuItem;
         private ToolStripMenuItem disablePollingToolStripMenuItem;
-        private ContextMenuStrip pINManagmentToolStripMenuItem;
+        private ContextMenuStrip cmsPinManagment;
         private ToolStripMenuItem pINInformationToolStripMenuItem;
         private ToolStripMenuItem enablePINUsageToolStripMenuItem;
         private ToolStripMenuItem enterPINCodeToolStripMenuItem;
@@ -170,7 +170,7 @@ namespace ConnectionMgr
         private ToolStripMenuItem showVersionsToolStripMenuItem;
         private Label lUsimStatus;
         private PictureBox pbRoaming;
-        private ToolStripMenuItem resetToolStripMenuItem1;
+        private ToolStripMenuItem resetToolStripMenuItem;
         private Label lcregStatus;
         private ToolStripSeparator toolStripMenuItem1;
         private Label lPlmnMode;
@@ -269,17 +269,17 @@ namespace ConnectionMgr
         private EventWaitHandle m_waitUsbDownEvent;
         private EventWaitHandle m_waitSendCommandEvent;
         private StatusStrip statusStrip1;
-        private ToolStripStatusLabel pbSignalStrength2;
+        private ToolStripStatusLabel lSignalStrength;
         private MenuStrip menuStrip1;
-        private ToolStripMenuItem viewToolStripMenuItem1;
-        private ToolStripMenuItem Modemenu;
-        private ToolStripMenuItem optionToolStripMenuItem;
-        private ToolStripMenuItem sdfToolStripMenuItem;
-        private ToolStripMenuItem qqToolStripMenuItem;
-        private ToolStripMenuItem helpToolStripMenuItem1;
-        private ToolStripMenuItem quitToolStripMenuItem1;
-        private ToolStripMenuItem aboutToolStripMenuItem1;
-        private ToolStripMenuItem showVersionToolStripMenuItem;
+        private ToolStripMenuItem menuBarViewMenuItem;
+        private ToolStripMenuItem menuBarDeveloperModeMenuItem;
+        private ToolStripMenuItem menuBarOptionsMenuItem;
+        private ToolStripMenuItem menuBarSelectAutomaticallyMenuItem;
+        private ToolStripMenuItem menuBarSearchNetworkMenuItem;
+        private ToolStripMenuItem menuBarHelpMenuItem;
+        private ToolStripMenuItem menuBarQuitMenuItem;
+        private ToolStripMenuItem menuBarAboutMenuItem;
+        private ToolStripMenuItem menuBarShowVersionsMenuItem;
         /// <summary>
         /// A lock to protect usb connect/disconnect status
         /// </summary>
@@ -288,20 +288,20 @@ namespace ConnectionMgr
         private object m_timerIsBusyLock;
         private object m_updateCardBusyLock;
         private ToolStripStatusLabel lConnectionTime1;
-        private Button button1;
-        private Button button2;
-        private Button button3;
-        private Button button4;
-        private Button button5;
-        private Button button6;
-        private Button button7;
-        private ToolStripMenuItem resetToolStripMenuItem2;
-        private ToolStripMenuItem dispoll;
+        private Button bConfiguration;
+        private Button bExtendedData;
+        private Button bAtCommands;
+        private Button bMenu;
+        private Button bPin;
+        private Button bPincode;
+        private Button bAutoConnect;
+        private ToolStripMenuItem menuBarResetMenuItem;
+        private ToolStripMenuItem menuBarDisablePollingMenuItem;
         private ToolStripStatusLabel toolStripStatusLabel1;
         private bool m_limitedService;
         private bool m_developerMode;
         private bool m_firstSearch;
-        private Button button8;
+        private Button bDeveloperWidthMarker;
          
         private bool m_systemInitChipComplete;
         private bool m_systemAutoConnect;

@@ -75,11 +75,11 @@ namespace ConnectionMgr.Tests
         public void AutoConnectButtonStoresModeAndConnects()
         {
             AppFixture.WaitFor(() => Enabled("bConnect"));
-            m_app.Click("button7");
+            m_app.Click("bAutoConnect");
             AppFixture.WaitFor(() => m_app.Text("bConnect") == "Disconnect");
             Assert.Equal("True", CommonUtilities.ReadConnectionManagerKeyFromRegistry("Auto Connect Mode"));
             Assert.True(m_app.Ui(() => m_app.Field<ToolStripMenuItem>("automaticConnectModeToolStripMenuItem").Checked));
-            m_app.Click("button7");
+            m_app.Click("bAutoConnect");
             AppFixture.WaitFor(() => CommonUtilities.ReadConnectionManagerKeyFromRegistry("Auto Connect Mode") == "False");
             m_app.Click("bConnect");
             AppFixture.WaitFor(() => m_app.Text("lcregStatus") == "Registered" && m_app.Text("bConnect") == "Connect");
@@ -93,13 +93,13 @@ namespace ConnectionMgr.Tests
             Console.SetOut(TextWriter.Synchronized(simOutput));
             try
             {
-                m_app.Click("dispoll");
+                m_app.Click("menuBarDisablePollingMenuItem");
                 AppFixture.WaitFor(() => m_app.Text("lcregStatus") == "Polling Disabled!");
                 System.Threading.Thread.Sleep(1500);
                 int before = Regex.Matches(simOutput.ToString(), "<< ").Count;
                 System.Threading.Thread.Sleep(3000);
                 Assert.Equal(before, Regex.Matches(simOutput.ToString(), "<< ").Count);
-                m_app.Click("dispoll");
+                m_app.Click("menuBarDisablePollingMenuItem");
                 AppFixture.WaitFor(() => m_app.Text("lcregStatus") == "Registered" && Regex.Matches(simOutput.ToString(), "<< ").Count > before);
             }
             finally

@@ -90,7 +90,7 @@ namespace ConnectionMgr
         
         private void setCMConnectMode(bool autoConnect)
         {
-            CommonUtilities.WriteConnectionManagerKeyToRegistry("Auto Connect Mode", (object)autoConnect);
+            CommonUtilities.WriteConnectionManagerKeyToRegistry("Auto Connect Mode", autoConnect);
             m_systemAutoConnect = autoConnect;
         
         }
@@ -154,7 +154,7 @@ namespace ConnectionMgr
             m_pollingEnabled = false;
             tPollingTimer.Enabled = false;
             disablePollingToolStripMenuItem.Text = "Enable Polling";
-            dispoll.Text = "Enable Polling";
+            menuBarDisablePollingMenuItem.Text = "Enable Polling";
             // The status text is pushed to the extended data display through the l delegate.
             m_extData.lConnectionStatus = POLLING_DISABLED_TEXT;
             ExtInfoUpdated.Invoke(this, m_extData);
@@ -181,7 +181,7 @@ namespace ConnectionMgr
             m_pollingEnabled = true;
             tPollingTimer.Enabled = true;
             disablePollingToolStripMenuItem.Text = "Disable Polling";
-            dispoll.Text = "Disable Polling";
+            menuBarDisablePollingMenuItem.Text = "Disable Polling";
         }
 
         private void disablePollingToolStripMenuItem_Click(object sender, EventArgs e)
@@ -526,7 +526,7 @@ namespace ConnectionMgr
             {
                 switch (cfunValue)
                 {
-                    case (UInt32)CommonUtilities.DEVICE_MODE_DETACHED:
+                    case CommonUtilities.DEVICE_MODE_DETACHED:
                         {
                             switchDeviceOnOffToolStripMenuItem.Text = "Switch On Device";
                             enterFlightModeToolStripMenuItem.Text = "Enter Flight Mode";
@@ -540,14 +540,14 @@ namespace ConnectionMgr
                             }
                             break;
                         }
-                    case (UInt32)CommonUtilities.DEVICE_MODE_ATTACHED:
+                    case CommonUtilities.DEVICE_MODE_ATTACHED:
                         {
                             switchDeviceOnOffToolStripMenuItem.Text = "Switch Off Device";
                             enterFlightModeToolStripMenuItem.Text = "Enter Flight Mode";
                             pbFlightIcon.Visible = false;
                             break;
                         }
-                    case (UInt32)CommonUtilities.DEVICE_MODE_FLIGHT_MODE:
+                    case CommonUtilities.DEVICE_MODE_FLIGHT_MODE:
                         {
                             switchDeviceOnOffToolStripMenuItem.Text = "Switch On Device";
                             enterFlightModeToolStripMenuItem.Text = "Exit Flight Mode";
@@ -568,8 +568,8 @@ namespace ConnectionMgr
             {
                 switch (cfunValue)
                 {
-                    case (UInt32)CommonUtilities.DEVICE_MODE_DETACHED:
-                    case (UInt32)CommonUtilities.DEVICE_MODE_FLIGHT_MODE:
+                    case CommonUtilities.DEVICE_MODE_DETACHED:
+                    case CommonUtilities.DEVICE_MODE_FLIGHT_MODE:
                         {
                             // Both minimum and RF-disabled states are treated as "off", so
                             // switching on attaches from either.
@@ -577,7 +577,7 @@ namespace ConnectionMgr
                             invoke_enableConnect(true, CONECT_TEXT);
                             break;
                         }
-                    case (UInt32)CommonUtilities.DEVICE_MODE_ATTACHED:
+                    case CommonUtilities.DEVICE_MODE_ATTACHED:
                         {
                             m_device.detachDevice();
                             
@@ -598,14 +598,14 @@ namespace ConnectionMgr
             {
                 switch (cfunValue)
                 {
-                    case (UInt32)CommonUtilities.DEVICE_MODE_DETACHED:
-                    case (UInt32)CommonUtilities.DEVICE_MODE_ATTACHED:
+                    case CommonUtilities.DEVICE_MODE_DETACHED:
+                    case CommonUtilities.DEVICE_MODE_ATTACHED:
                         {
                             m_device.enterFlightMode();
                             invoke_enableConnect(false, CONECT_TEXT);
                             break;
                         }
-                    case (UInt32)CommonUtilities.DEVICE_MODE_FLIGHT_MODE:
+                    case CommonUtilities.DEVICE_MODE_FLIGHT_MODE:
                         {
                             // Leaving flight mode re-runs the enable-connect worker, which waits
                             // for chip init before enabling the connect button.
@@ -638,7 +638,7 @@ namespace ConnectionMgr
                 // On these two platforms everything below runs only on ticks divisible by 10,
                 // reducing AT traffic.
                 if (((CommonUtilities.m_deviceLocationMode == "OpenPlatform") || (CommonUtilities.m_deviceLocationMode == "AndroidTablet")) 
-                && (m_pollingTimerTicks % 10 != 0) )
+                && (m_pollingTimerTicks % POLL_OP_DEVICE_STATUS_PERIOD != 0) )
                         return;
 
                 bool deviceFound;
@@ -663,7 +663,7 @@ namespace ConnectionMgr
                         {
                             invoke_updateRegistrationStatus(iRegStatus, plmnString);
                         }
-                        if ((m_pollingTimerTicks % 60) == 0)
+                        if ((m_pollingTimerTicks % POLL_SIM_STATUS_PERIOD) == 0)
                         {
                             String pinStatus;
                             m_device.getUsimStatus(out m_deviceNewSimStatus);
@@ -685,7 +685,7 @@ namespace ConnectionMgr
                         {
                             m_extendedForm.invoke_setPreConnectActions(false, false);
                             bool checkChipStatus = false;
-                            if (m_pollingTimerTicks % 60 == 0)
+                            if (m_pollingTimerTicks % POLL_CONNECTED_STATISTICS_PERIOD == 0)
                             {
                                 invoke_pollPeriodicStatistics();
                                 invoke_pollPeriodicIPInfo();
@@ -910,7 +910,7 @@ namespace ConnectionMgr
 
                 if (m_device.getCfunCurrValue(false, out cfunValue) == true)
                 {
-                    if (cfunValue != (UInt32)CommonUtilities.DEVICE_MODE_FLIGHT_MODE)
+                    if (cfunValue != CommonUtilities.DEVICE_MODE_FLIGHT_MODE)
                     {
                         Boolean noError = m_device.attachDevice();
                         // A failed attach marks limited service, which keeps the connect button
@@ -1091,7 +1091,7 @@ namespace ConnectionMgr
         }
 
         #region Supervisor mode onley
-        private void saaoToolStripMenuItem_Click(object sender, EventArgs e)
+        private void menuBarDeveloperModeMenuItem_Click(object sender, EventArgs e)
         {
             developerModeToolStripMenuItem_Click(null, null);
         }
@@ -1102,23 +1102,23 @@ namespace ConnectionMgr
             lTEManagerToolStripMenuItem_Click(null, null);
         }
 
-        private void sdfToolStripMenuItem_Click(object sender, EventArgs e)
+        private void menuBarSelectAutomaticallyMenuItem_Click(object sender, EventArgs e)
         {
             selectAutomaticallyToolStripMenuItem_Click(null, null);
         }
 
-        private void qqToolStripMenuItem_Click(object sender, EventArgs e)
+        private void menuBarSearchNetworkMenuItem_Click(object sender, EventArgs e)
         {
             searchNetworkToolStripMenuItem_Click(null, null);
         }
         #endregion
         #region Normal mode onley
-        private void aboutToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void menuBarAboutMenuItem_Click(object sender, EventArgs e)
         {
             aboutToolStripMenuItem_Click(null, null);
         }
 
-        private void showVersionToolStripMenuItem_Click(object sender, EventArgs e)
+        private void menuBarShowVersionsMenuItem_Click(object sender, EventArgs e)
         {
             showVersionsToolStripMenuItem_Click(null, null);
         }
@@ -1128,19 +1128,19 @@ namespace ConnectionMgr
             resetToolStripMenuItem_Click(null, null);
         }
 
-        private void quitToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void menuBarQuitMenuItem_Click(object sender, EventArgs e)
         {
             quitToolStripMenuItem_Click(null, null);
         }
 
         #endregion
 
-        private void resetToolStripMenuItem2_Click(object sender, EventArgs e)
+        private void menuBarResetMenuItem_Click(object sender, EventArgs e)
         {
             resetToolStripMenuItem_Click(null, null);
         }
 
-        private void button7_Click(object sender, EventArgs e)
+        private void bAutoConnect_Click(object sender, EventArgs e)
         {
             string mode = CommonUtilities.ReadConnectionManagerKeyFromRegistry("Auto Connect Mode");
             // The registry value is compared to the string "True", so a missing or different value
@@ -1148,8 +1148,8 @@ namespace ConnectionMgr
             if ((mode != null) && (mode == true.ToString()))
             {
                 automaticConnectModeToolStripMenuItem.Checked = false;
-                button7.Image = ConnectionMgr.Properties.Resources.search000;
-                CommonUtilities.WriteConnectionManagerKeyToRegistry("Auto Connect Mode", (object)false);
+                bAutoConnect.Image = ConnectionMgr.Properties.Resources.search000;
+                CommonUtilities.WriteConnectionManagerKeyToRegistry("Auto Connect Mode", false);
                 m_systemAutoConnect = false;
                 // Written twice with the same value; the second write uses the menu check state
                 // set above.
@@ -1160,8 +1160,8 @@ namespace ConnectionMgr
             else
             {
                 automaticConnectModeToolStripMenuItem.Checked = true;
-                button7.Image = ConnectionMgr.Properties.Resources.search;
-                CommonUtilities.WriteConnectionManagerKeyToRegistry("Auto Connect Mode", (object)true);
+                bAutoConnect.Image = ConnectionMgr.Properties.Resources.search;
+                CommonUtilities.WriteConnectionManagerKeyToRegistry("Auto Connect Mode", true);
                 m_systemAutoConnect = true;
                 CommonUtilities.WriteConnectionManagerKeyToRegistry("Auto Connect Mode", automaticConnectModeToolStripMenuItem.Checked);
                 m_systemAutoConnect = automaticConnectModeToolStripMenuItem.Checked;
@@ -1171,12 +1171,12 @@ namespace ConnectionMgr
                 if (bConnect.Enabled == true)
                 {
                     connectToNetwork(m_deviceConnectMode);
-                    button7.Image = ConnectionMgr.Properties.Resources.search222;
+                    bAutoConnect.Image = ConnectionMgr.Properties.Resources.search222;
                 }
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void bConfiguration_Click(object sender, EventArgs e)
         {
 
             extendedInfoToolStripMenuItem_Click(null, null);

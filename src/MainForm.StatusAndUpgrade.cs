@@ -42,7 +42,7 @@ namespace ConnectionMgr
                     Icon            = Properties.Resources.Yellow;
                     niTray.Icon     = Properties.Resources.Yellow;
                     bConnect.Enabled = true;
-                    optionToolStripMenuItem.Enabled = true;
+                    menuBarOptionsMenuItem.Enabled = true;
 
                     AutoOnce--;
                     if(AutoOnce == 1)
@@ -62,12 +62,12 @@ namespace ConnectionMgr
                         if (m_systemAutoConnect && (!m_connectedToPlmn) && (bgwRunConnect.IsBusy == false) && (m_lastConnectionAttemptFailed != true))
                         {
                             connectToNetwork(m_deviceConnectMode);
-                            button7.Image = Properties.Resources.search222;     //转检索   
+                            bAutoConnect.Image = Properties.Resources.search222;     //转检索   
                         }
                     }
                     if (m_systemAutoConnect && m_connectedToPlmn == true)
                     {
-                        button7.Image = Properties.Resources.search222;     //转检索   
+                        bAutoConnect.Image = Properties.Resources.search222;     //转检索   
                     }
                     
 
@@ -120,14 +120,14 @@ namespace ConnectionMgr
 
                         }
 
-                        optionToolStripMenuItem.Enabled  = false;
+                        menuBarOptionsMenuItem.Enabled  = false;
                         m_connectedToPlmn = false;
                         Icon = Properties.Resources.Red;
                         niTray.Icon = Properties.Resources.Red;
                         niTray.Text = "No LTE card detected";
                         bConnect.Enabled = false;
 
-                        pbSignalStrength2.Image = Properties.Resources.aSignalLevel0;
+                        lSignalStrength.Image = Properties.Resources.aSignalLevel0;
                         dbmm.Text = "0 dbmm";
 
                         lcregStatus.Text = "";
@@ -153,7 +153,7 @@ namespace ConnectionMgr
 
                 setPlmnModeText(mode);
                 upgradeImageToolStripMenuItem.Enabled = buttonsEnabled;
-                pINManagmentToolStripMenuItem.Enabled = buttonsEnabled;
+                cmsPinManagment.Enabled = buttonsEnabled;
                 mobileNetworksMenuItem.Enabled        = buttonsEnabled;
 
                 if (m_connectedToPlmn)

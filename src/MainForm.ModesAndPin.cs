@@ -52,8 +52,8 @@ namespace ConnectionMgr
                 Match match = reg.Match(cmdStr);
                 if (match.Success)
                 {
-                    string strRemoteIP = match.Groups[1].Value.ToString();
-                    int    port        = Convert.ToInt32(match.Groups[2].Value.ToString());
+                    string strRemoteIP = match.Groups[1].Value;
+                    int    port        = Convert.ToInt32(match.Groups[2].Value);
 
                     CommonUtilities.WriteConnectionManagerKeyToRegistry("Sockets\\IPAddresses", "ConnectionManager_To_Remote", strRemoteIP);
                     CommonUtilities.WriteConnectionManagerKeyToRegistry("Sockets\\Ports", "ConnectionManager_To_Remote", port.ToString());
@@ -79,8 +79,8 @@ namespace ConnectionMgr
 
                 if (matchComm.Success)
                 {
-                    string strRemoteIP = matchComm.Groups[1].Value.ToString();
-                    string port = matchComm.Groups[2].Value.ToString();
+                    string strRemoteIP = matchComm.Groups[1].Value;
+                    string port = matchComm.Groups[2].Value;
 
                     CommonUtilities.WriteConnectionManagerKeyToRegistry("OP AT Interface", "Socket");
                     CommonUtilities.WriteConnectionManagerKeyToRegistry("Sockets\\IPAddresses", "AT_Interface", strRemoteIP);
@@ -88,7 +88,7 @@ namespace ConnectionMgr
                 }
                 else if (matchSocket.Success)
                 {
-                    string strComPort = matchSocket.Groups[1].Value.ToString();
+                    string strComPort = matchSocket.Groups[1].Value;
                     if (strComPort != null)
                     {
                         CommonUtilities.WriteConnectionManagerKeyToRegistry("OP AT Interface", strComPort);
@@ -130,7 +130,7 @@ namespace ConnectionMgr
                 if (match.Success)
                 {
                     m_clientSocketToVCom.Send(Encoding.ASCII.GetBytes("\nStarting To Upgrade Image\n"));
-                    startUpgradeImage(match.Groups[1].Value.ToString());
+                    startUpgradeImage(match.Groups[1].Value);
                 }
             }
             else if (cmdStr.StartsWith("PELROLIA SET AUTOMATIC PLMN MODE"))
@@ -837,7 +837,7 @@ namespace ConnectionMgr
         private void checkPinStatus()
         {
 
-                    pINManagmentToolStripMenuItem.Enabled = true;
+                    cmsPinManagment.Enabled = true;
                     switch (m_devicePinStatus)
                     {
                         case Device.PinStatus.REQ_PIN:
@@ -915,20 +915,20 @@ namespace ConnectionMgr
             if (m_developerMode)
             {
                 developerModeToolStripMenuItem.Text = CHANGE_TO_COMMERCIAL;
-                Modemenu.Text = CHANGE_TO_COMMERCIAL;
+                menuBarDeveloperModeMenuItem.Text = CHANGE_TO_COMMERCIAL;
                 CommonUtilities.WriteConnectionManagerKeyToRegistry("Device user mode", DEVELOPER_TEXT);
-                this.Width = button8.Location.X + 50;
-                button4.Visible = true;
-                button3.Visible = true;
+                this.Width = bDeveloperWidthMarker.Location.X + 50;
+                bMenu.Visible = true;
+                bAtCommands.Visible = true;
             }
             else
             {
                 developerModeToolStripMenuItem.Text = CHANGE_TO_DEVELOPER;
-                Modemenu.Text = CHANGE_TO_DEVELOPER;
+                menuBarDeveloperModeMenuItem.Text = CHANGE_TO_DEVELOPER;
                 CommonUtilities.WriteConnectionManagerKeyToRegistry("Device user mode", COMMERCIAL_TEXT);
-                this.Width = button3.Location.X + 80;
-                button4.Visible = false;
-                button3.Visible = false;
+                this.Width = bAtCommands.Location.X + 80;
+                bMenu.Visible = false;
+                bAtCommands.Visible = false;
             }
             if (m_extendedForm != null)
             {

@@ -113,7 +113,7 @@ namespace ConnectionMgr
                 lcregStatus.ForeColor = Color.Red;
               }
 
-              optionToolStripMenuItem.Enabled = false;
+              menuBarOptionsMenuItem.Enabled = false;
 
               m_extData = new ExtendedInformationData();
               m_atCommandsDisplay = new AtCommandsButtonsStatus();
@@ -136,8 +136,6 @@ namespace ConnectionMgr
               cardWatchDogThr.Start();
 
               updatePinManagmentMenuText();
-
-              bool relax = true;
           }
         }
 
@@ -211,7 +209,7 @@ namespace ConnectionMgr
             {
                 m_systemAutoConnect = true;
                 automaticConnectModeToolStripMenuItem.Checked = true;
-                button7.Image = (Image)ConnectionMgr.Properties.Resources.search;
+                bAutoConnect.Image = ConnectionMgr.Properties.Resources.search;
             }
             string mode = CommonUtilities.ReadConnectionManagerKeyFromRegistry("Device user mode");
             if ((mode != null) && (mode == DEVELOPER_TEXT))
