@@ -45,7 +45,7 @@ namespace ConnectionMgr
         }
         static public string disconnectFromPlmnString()
         {
-            // In the non-hosted case this sends the same command as disconnectFromPlmnString22.
+            // In the non-hosted case this sends the same command as deactivateDefaultPdnString.
             if (CommonUtilities.m_deviceLocationMode == "Hosted Device")
                 return "AT+CGATT=0";
             else
@@ -55,15 +55,15 @@ namespace ConnectionMgr
         {
             return "AT%DPDNACT?";
         }
-        static public string connectToPlmnString22()
+        static public string activateDefaultPdnString()
         {
             return "AT%DPDNACT=1";
         }
-        static public string disconnectFromPlmnString22()
+        static public string deactivateDefaultPdnString()
         {
             return "AT%DPDNACT=0";
         }
-        static public string disconnectFromPlmnString33()
+        static public string detachFromPlmnString()
         {
             return "AT+CGATT=0";
         }

@@ -541,12 +541,12 @@ namespace ConnectionMgr
             return retVal;
         }
 
-     public bool connectToPlmn22(out string response)
+     public bool activateDefaultPdn(out string response)
         {
            
 			bool retVal;
 			
-				 retVal=sendAndCheckCommandToDevice(ATCommandStrings.connectToPlmnString22(), out response, PRINT_COMMAND);
+				 retVal=sendAndCheckCommandToDevice(ATCommandStrings.activateDefaultPdnString(), out response, PRINT_COMMAND);
             return retVal;
         }
 
@@ -576,20 +576,20 @@ namespace ConnectionMgr
         /// Function derives a plmn connection NAS signaling
         /// </summary>
         /// <returns> true if succeeded, false otherwise </returns>
-        public bool disconnectFromPlmn22()
+        public bool deactivateDefaultPdn()
         {
             string response;
-            return sendAndCheckCommandToDevice(ATCommandStrings.disconnectFromPlmnString22(), out response, PRINT_COMMAND);
+            return sendAndCheckCommandToDevice(ATCommandStrings.deactivateDefaultPdnString(), out response, PRINT_COMMAND);
         }
 
         /// <summary>
         /// Function derives a plmn connection NAS signaling message
         /// </summary>
         /// <returns> true if succeeded, false otherwise </returns>
-        public bool disconnectFromPlmn33()
+        public bool detachFromPlmn()
         {
             string response;
-            return sendAndCheckCommandToDevice(ATCommandStrings.disconnectFromPlmnString33(), out response, PRINT_COMMAND);
+            return sendAndCheckCommandToDevice(ATCommandStrings.detachFromPlmnString(), out response, PRINT_COMMAND);
         }
 
         /// <summary>

@@ -194,7 +194,7 @@ namespace ConnectionMgr
 
             // This result replaces every earlier m_connectedToPlmn value and is the one the
             // completion handler reads.
-            m_connectedToPlmn = m_device.connectToPlmn22(out response);
+            m_connectedToPlmn = m_device.activateDefaultPdn(out response);
 
         } //bgwRunConnect_DoWork
 
@@ -318,7 +318,7 @@ namespace ConnectionMgr
                     // device. Otherwise it only clears the failure flag.
                     if (CommonUtilities.m_deviceLocationMode == "Hosted Device")
                     {
-                        m_device.disconnectFromPlmn33();
+                        m_device.detachFromPlmn();
                     }
                     break;
 

@@ -105,7 +105,7 @@ namespace ConnectionMgr.Tests
         public void ConnectResult(string reply, bool connected)
         {
             string response;
-            Assert.Equal(connected, CannedDevice.Create(m_app.Form, "AT%DPDNACT=1", reply).connectToPlmn22(out response));
+            Assert.Equal(connected, CannedDevice.Create(m_app.Form, "AT%DPDNACT=1", reply).activateDefaultPdn(out response));
             Assert.Equal(connected, CannedDevice.Create(m_app.Form, "AT%DPDNACT?", "%DPDNACT: " + (connected ? 1 : 0) + "\r\n\r\nOK\r\n").isConnectedToPLMN());
         }
     }
