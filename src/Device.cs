@@ -1172,7 +1172,7 @@ namespace ConnectionMgr
 		/// </summary>
 		/// <param name="plmnList"> list of plmns </param>
 		/// <returns> true if succeeded, false otherwise </returns>
-		public bool getAvailablePlmnList1(out List<string> plmnList)
+		public bool getAvailablePlmnListByRegex(out List<string> plmnList)
 		{
 			string response = "";
 			plmnList = null;
@@ -1528,7 +1528,7 @@ namespace ConnectionMgr
         /// Function to reset device.
         /// </summary>
         /// <returns> true if succeeded, false otherwise </returns>
-        public bool resetDeviceByAtCommand2()
+        public bool resetOpenPlatformByAtCommand()
         {
             string response = "";
             return sendAndCheckCommandToDevice("ATZ", out response, PRINT_COMMAND);

@@ -772,7 +772,7 @@ namespace ConnectionMgr
                 {
                     if (CommonUtilities.m_deviceLocationMode == "OpenPlatform")
                     {
-                        m_device.resetDeviceByAtCommand2();
+                        m_device.resetOpenPlatformByAtCommand();
                     }
                     else if (m_isDeviceConnected)
                     {
