@@ -1201,26 +1201,26 @@ namespace ConnectionMgr
 				plmnListMatch = plmnsRegexObj.Match(str);
 				if (plmnListMatch.Success)
 				{
-					int numType = Convert.ToInt32(plmnListMatch.Groups[1].Value.ToString());
-					string LNum = plmnListMatch.Groups[2].Value.ToString();
+					int plmnStat = Convert.ToInt32(plmnListMatch.Groups[1].Value.ToString());
+					string longName = plmnListMatch.Groups[2].Value.ToString();
 					// The ID is parsed as an int, so any leading zeros are lost in the output.
 					int PLMNID = Convert.ToInt32(plmnListMatch.Groups[4].Value.ToString());
-					switch (numType)
+					switch (plmnStat)
 					{
 						case 2:
-							plmnList.Add(PLMNID + " (" + LNum + " [C])");
+							plmnList.Add(PLMNID + " (" + longName + " [C])");
 							break;
 						case 1:
-							plmnList.Add(PLMNID + " (" + LNum + " [A])");
+							plmnList.Add(PLMNID + " (" + longName + " [A])");
 							break;
 						case 3:
-							plmnList.Add(PLMNID + " (" + LNum + " [F])");
+							plmnList.Add(PLMNID + " (" + longName + " [F])");
 							break;
 						case 0:
-							plmnList.Add(PLMNID + " (" + LNum + " [U])");
+							plmnList.Add(PLMNID + " (" + longName + " [U])");
 							break;
 						default:
-							plmnList.Add(PLMNID + " (" + LNum + " )");
+							plmnList.Add(PLMNID + " (" + longName + " )");
 							break;
 					}
 				}
@@ -1274,16 +1274,16 @@ namespace ConnectionMgr
                 return false;
             }
 
-			Match okRead;
-			Regex okReadRegExp;
-			okReadRegExp = new Regex("CGATT: (\\d)", RegexOptions.RightToLeft);
-			bool stop = true;
-			while (stop)
+			Match cgattMatch;
+			Regex cgattRegExp;
+			cgattRegExp = new Regex("CGATT: (\\d)", RegexOptions.RightToLeft);
+			bool stayOnLoop = true;
+			while (stayOnLoop)
 			{
-				okRead = okReadRegExp.Match(response);
-				if (okRead.Success)
+				cgattMatch = cgattRegExp.Match(response);
+				if (cgattMatch.Success)
 				{
-					stop = false;
+					stayOnLoop = false;
 				}
 				else
 				{
@@ -2207,8 +2207,8 @@ namespace ConnectionMgr
 			Match smsIndexMatch = getSmsIndexFromResponse.Match(response);
 			// If no +CMTS index is present, the location is 0 and the send still counts as a
 			// success.
-			string testIdStr = smsIndexMatch.Groups[1].ToString();
-			if (!int.TryParse(testIdStr, out messLocation))
+			string smsIndexStr = smsIndexMatch.Groups[1].ToString();
+			if (!int.TryParse(smsIndexStr, out messLocation))
 				messLocation = 0;
 			return true;
         }
