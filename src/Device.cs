@@ -1458,7 +1458,7 @@ namespace ConnectionMgr
 			// If the device already reports the ATTACH value, nothing is sent. If the query fails,
 			// cfunVal is 0 and the attach loop runs.
 			getCfunCurrValue(true, out cfunVal);	
-			if (cfunVal == (uint)CommonUtilities.DEVICE_MODE_ATTACHED)
+			if (cfunVal == CommonUtilities.DEVICE_MODE_ATTACHED)
 			{
 				return true;
 			}
@@ -1472,8 +1472,8 @@ namespace ConnectionMgr
 
 				retVal = sendAndCheckCommandToDevice(
 						ATCommandStrings.sendCfunCommandString(
-								(uint)CommonUtilities.DEVICE_MODE_ATTACHED,
-                                (uint)0),
+								CommonUtilities.DEVICE_MODE_ATTACHED,
+                                0),
 						out response, DO_NOT_PRINT);
 			}
 
@@ -1493,8 +1493,8 @@ namespace ConnectionMgr
 
             return sendAndCheckCommandToDevice(
                 ATCommandStrings.sendCfunCommandString(
-                        (uint)CommonUtilities.DEVICE_MODE_DETACHED,
-                        (uint)0),
+                        CommonUtilities.DEVICE_MODE_DETACHED,
+                        0),
                 out response, PRINT_COMMAND);
 		}
 
@@ -1508,8 +1508,8 @@ namespace ConnectionMgr
 
             return sendAndCheckCommandToDevice(
                 ATCommandStrings.sendCfunCommandString(
-                        (uint)CommonUtilities.DEVICE_MODE_FLIGHT_MODE,
-                        (uint)0),
+                        CommonUtilities.DEVICE_MODE_FLIGHT_MODE,
+                        0),
                 out response, PRINT_COMMAND);
 		}
 
