@@ -1312,7 +1312,6 @@ namespace ConnectionMgr
         {
 			string response = "";
             Match matchObj;
-            Regex okReadRegExp = new Regex("OK", RegexOptions.RightToLeft);
 			Regex inUseRegExp = new Regex("CLCK: (\\d)");
 			Regex pinCountRegExp = new Regex("%CPININFO: (\\d*),(\\d*)");
 
@@ -1377,7 +1376,6 @@ namespace ConnectionMgr
         public PinStatus checkPinStatus()
         {
             string response = "";
-            Regex okReadRegExp = new Regex("OK", RegexOptions.RightToLeft);
             
             if (!getPinStatus(out response))
             {

@@ -236,7 +236,6 @@ namespace ConnectionMgr
                      // ReadExisting returns what is buffered now, so one reply may arrive split
                      // over several calls.
                      string recv = m_serialPort.ReadExisting();
-                     bool foundIt = false;
                      while (true)
                      {
                          int theIndex = recv.IndexOf('\0');
@@ -245,7 +244,6 @@ namespace ConnectionMgr
                          else
                          {
                              recv = recv.Remove(theIndex, 1);
-                             foundIt = true;
                          }
                      }
                      response = recv;
