@@ -162,8 +162,8 @@ namespace ConnectionMgr
                     PingOptions thePingOptions = new PingOptions();
                     thePingOptions.DontFragment = true;
                     String theString = "aaaaaaaaaaaa";
-                    byte[] theNewAByte = System.Text.Encoding.ASCII.GetBytes(theString);
-                    PingReply testReply = thePing.Send(m_IPEP_Main.Address, 100, theNewAByte, thePingOptions);
+                    byte[] pingBuffer = System.Text.Encoding.ASCII.GetBytes(theString);
+                    PingReply testReply = thePing.Send(m_IPEP_Main.Address, 100, pingBuffer, thePingOptions);
                     if (testReply.Status == IPStatus.Success)
                     {
                         AsyncCallback callback = new AsyncCallback(OnConnect);

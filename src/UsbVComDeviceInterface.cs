@@ -53,23 +53,23 @@ namespace ConnectionMgr
         }
 
         /*---------------------------------------------------------------------------
-         * getVirtualCommPortName()
+         * getVirtualCommPortNumber()
          * 
          * Looks up the device name stored in the registry and returns the number
          * of the virtual COM port the device is attached to, or -1.
          **------------------------------------------------------------------------*/
-        private int getVirtualCommPortName()
+        private int getVirtualCommPortNumber()
         {
             Regex sPattern;
-             string x = CommonUtilities.ReadFromLocalRegistry("Device Information", "Virtual Comm Port Name");
-            x = CommonUtilities.ReadFromLocalRegistry("Device Information", "Virtual Comm Port Name");
-                     x = CommonUtilities.ReadFromLocalRegistry("Device Information", "Virtual Comm Port Name");
-            if (x != null)
+             string portNamePrefix = CommonUtilities.ReadFromLocalRegistry("Device Information", "Virtual Comm Port Name");
+            portNamePrefix = CommonUtilities.ReadFromLocalRegistry("Device Information", "Virtual Comm Port Name");
+                     portNamePrefix = CommonUtilities.ReadFromLocalRegistry("Device Information", "Virtual Comm Port Name");
+            if (portNamePrefix != null)
                  { 
                  // The registry value is used as a regex prefix without escaping, so regex
                  // characters in it change the match. Example: a name "Dev" matches "Dev Port
                  // (COM12)" and captures 12.
-                 sPattern = new Regex(x + ".*\\(COM(?<theComPort>\\d+)\\)");
+                 sPattern = new Regex(portNamePrefix + ".*\\(COM(?<theComPort>\\d+)\\)");
                }
              else
                  {
@@ -154,7 +154,7 @@ namespace ConnectionMgr
             try
             {
                 m_closingSemaphore.WaitOne();
-                virtualComPortNum = getVirtualCommPortName();
+                virtualComPortNum = getVirtualCommPortNumber();
                 if (virtualComPortNum == -1)
                 {                    
                     m_closingSemaphore.Release();
