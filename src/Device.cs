@@ -544,10 +544,7 @@ namespace ConnectionMgr
      public bool activateDefaultPdn(out string response)
         {
            
-			bool retVal;
-			
-				 retVal=sendAndCheckCommandToDevice(ATCommandStrings.activateDefaultPdnString(), out response, PRINT_COMMAND);
-            return retVal;
+            return sendAndCheckCommandToDevice(ATCommandStrings.activateDefaultPdnString(), out response, PRINT_COMMAND);
         }
 
         /// <summary>
