@@ -541,13 +541,10 @@ namespace ConnectionMgr
             return retVal;
         }
 
-     public bool connectToPlmn22(out string response)
+     public bool activateDefaultPdn(out string response)
         {
            
-			bool retVal;
-			
-				 retVal=sendAndCheckCommandToDevice(ATCommandStrings.connectToPlmnString22(), out response, PRINT_COMMAND);
-            return retVal;
+            return sendAndCheckCommandToDevice(ATCommandStrings.activateDefaultPdnString(), out response, PRINT_COMMAND);
         }
 
         /// <summary>
@@ -576,20 +573,20 @@ namespace ConnectionMgr
         /// Function derives a plmn connection NAS signaling
         /// </summary>
         /// <returns> true if succeeded, false otherwise </returns>
-        public bool disconnectFromPlmn22()
+        public bool deactivateDefaultPdn()
         {
             string response;
-            return sendAndCheckCommandToDevice(ATCommandStrings.disconnectFromPlmnString22(), out response, PRINT_COMMAND);
+            return sendAndCheckCommandToDevice(ATCommandStrings.deactivateDefaultPdnString(), out response, PRINT_COMMAND);
         }
 
         /// <summary>
         /// Function derives a plmn connection NAS signaling message
         /// </summary>
         /// <returns> true if succeeded, false otherwise </returns>
-        public bool disconnectFromPlmn33()
+        public bool detachFromPlmn()
         {
             string response;
-            return sendAndCheckCommandToDevice(ATCommandStrings.disconnectFromPlmnString33(), out response, PRINT_COMMAND);
+            return sendAndCheckCommandToDevice(ATCommandStrings.detachFromPlmnString(), out response, PRINT_COMMAND);
         }
 
         /// <summary>
@@ -1172,7 +1169,7 @@ namespace ConnectionMgr
 		/// </summary>
 		/// <param name="plmnList"> list of plmns </param>
 		/// <returns> true if succeeded, false otherwise </returns>
-		public bool getAvailablePlmnList1(out List<string> plmnList)
+		public bool getAvailablePlmnListByRegex(out List<string> plmnList)
 		{
 			string response = "";
 			plmnList = null;
@@ -1201,26 +1198,26 @@ namespace ConnectionMgr
 				plmnListMatch = plmnsRegexObj.Match(str);
 				if (plmnListMatch.Success)
 				{
-					int numType = Convert.ToInt32(plmnListMatch.Groups[1].Value.ToString());
-					string LNum = plmnListMatch.Groups[2].Value.ToString();
+					int plmnStat = Convert.ToInt32(plmnListMatch.Groups[1].Value.ToString());
+					string longName = plmnListMatch.Groups[2].Value.ToString();
 					// The ID is parsed as an int, so any leading zeros are lost in the output.
 					int PLMNID = Convert.ToInt32(plmnListMatch.Groups[4].Value.ToString());
-					switch (numType)
+					switch (plmnStat)
 					{
 						case 2:
-							plmnList.Add(PLMNID + " (" + LNum + " [C])");
+							plmnList.Add(PLMNID + " (" + longName + " [C])");
 							break;
 						case 1:
-							plmnList.Add(PLMNID + " (" + LNum + " [A])");
+							plmnList.Add(PLMNID + " (" + longName + " [A])");
 							break;
 						case 3:
-							plmnList.Add(PLMNID + " (" + LNum + " [F])");
+							plmnList.Add(PLMNID + " (" + longName + " [F])");
 							break;
 						case 0:
-							plmnList.Add(PLMNID + " (" + LNum + " [U])");
+							plmnList.Add(PLMNID + " (" + longName + " [U])");
 							break;
 						default:
-							plmnList.Add(PLMNID + " (" + LNum + " )");
+							plmnList.Add(PLMNID + " (" + longName + " )");
 							break;
 					}
 				}
@@ -1274,16 +1271,16 @@ namespace ConnectionMgr
                 return false;
             }
 
-			Match okRead;
-			Regex okReadRegExp;
-			okReadRegExp = new Regex("CGATT: (\\d)", RegexOptions.RightToLeft);
-			bool stop = true;
-			while (stop)
+			Match cgattMatch;
+			Regex cgattRegExp;
+			cgattRegExp = new Regex("CGATT: (\\d)", RegexOptions.RightToLeft);
+			bool stayOnLoop = true;
+			while (stayOnLoop)
 			{
-				okRead = okReadRegExp.Match(response);
-				if (okRead.Success)
+				cgattMatch = cgattRegExp.Match(response);
+				if (cgattMatch.Success)
 				{
-					stop = false;
+					stayOnLoop = false;
 				}
 				else
 				{
@@ -1312,7 +1309,6 @@ namespace ConnectionMgr
         {
 			string response = "";
             Match matchObj;
-            Regex okReadRegExp = new Regex("OK", RegexOptions.RightToLeft);
 			Regex inUseRegExp = new Regex("CLCK: (\\d)");
 			Regex pinCountRegExp = new Regex("%CPININFO: (\\d*),(\\d*)");
 
@@ -1377,7 +1373,6 @@ namespace ConnectionMgr
         public PinStatus checkPinStatus()
         {
             string response = "";
-            Regex okReadRegExp = new Regex("OK", RegexOptions.RightToLeft);
             
             if (!getPinStatus(out response))
             {
@@ -1458,7 +1453,7 @@ namespace ConnectionMgr
 			// If the device already reports the ATTACH value, nothing is sent. If the query fails,
 			// cfunVal is 0 and the attach loop runs.
 			getCfunCurrValue(true, out cfunVal);	
-			if (cfunVal == (uint)CommonUtilities.DEVICE_MODE_ATTACHED)
+			if (cfunVal == CommonUtilities.DEVICE_MODE_ATTACHED)
 			{
 				return true;
 			}
@@ -1472,8 +1467,8 @@ namespace ConnectionMgr
 
 				retVal = sendAndCheckCommandToDevice(
 						ATCommandStrings.sendCfunCommandString(
-								(uint)CommonUtilities.DEVICE_MODE_ATTACHED,
-                                (uint)0),
+								CommonUtilities.DEVICE_MODE_ATTACHED,
+                                0),
 						out response, DO_NOT_PRINT);
 			}
 
@@ -1493,8 +1488,8 @@ namespace ConnectionMgr
 
             return sendAndCheckCommandToDevice(
                 ATCommandStrings.sendCfunCommandString(
-                        (uint)CommonUtilities.DEVICE_MODE_DETACHED,
-                        (uint)0),
+                        CommonUtilities.DEVICE_MODE_DETACHED,
+                        0),
                 out response, PRINT_COMMAND);
 		}
 
@@ -1508,8 +1503,8 @@ namespace ConnectionMgr
 
             return sendAndCheckCommandToDevice(
                 ATCommandStrings.sendCfunCommandString(
-                        (uint)CommonUtilities.DEVICE_MODE_FLIGHT_MODE,
-                        (uint)0),
+                        CommonUtilities.DEVICE_MODE_FLIGHT_MODE,
+                        0),
                 out response, PRINT_COMMAND);
 		}
 
@@ -1528,7 +1523,7 @@ namespace ConnectionMgr
         /// Function to reset device.
         /// </summary>
         /// <returns> true if succeeded, false otherwise </returns>
-        public bool resetDeviceByAtCommand2()
+        public bool resetOpenPlatformByAtCommand()
         {
             string response = "";
             return sendAndCheckCommandToDevice("ATZ", out response, PRINT_COMMAND);
@@ -2207,8 +2202,8 @@ namespace ConnectionMgr
 			Match smsIndexMatch = getSmsIndexFromResponse.Match(response);
 			// If no +CMTS index is present, the location is 0 and the send still counts as a
 			// success.
-			string testIdStr = smsIndexMatch.Groups[1].ToString();
-			if (!int.TryParse(testIdStr, out messLocation))
+			string smsIndexStr = smsIndexMatch.Groups[1].ToString();
+			if (!int.TryParse(smsIndexStr, out messLocation))
 				messLocation = 0;
 			return true;
         }
