@@ -981,39 +981,39 @@ namespace ConnectionMgr
         if (!IsRegeditExit("Pelrolia Semiconductor"))
         {
 
-          WTRegedit("ConnectionManager","C:\\Program Files (x86)\\Zalvevia\\ZalveviaLCM\\Tools\\ConnectionMgr\\ConnectionMgr.exe");
+          WriteLocalMachineValue("ConnectionManager","C:\\Program Files (x86)\\Zalvevia\\ZalveviaLCM\\Tools\\ConnectionMgr\\ConnectionMgr.exe");
       
-          WTRegedit(REGISTRY_DUMP_DIR_NAME,"C:\\ProgramData\\Pelrolia\\ALT3100\\Dump");
-          WTRegedit("InstallDir","C:\\Program Files (x86)\\Zalvevia\\ZalveviaLCM");
-          WTRegedit("OfflineMaxLogSize","100000000");
-          WTRegedit("OfflineMaxNumLogFiles","40");
-          WTRegedit("Receive_Port","5000");
-          WTRegedit("RelayMaxLogSize","100000000");
-          WTRegedit("RelayMaxNumLogFiles","40");
-          WTRegedit("SwInfraVersion","2013-02-20");
-          WTRegedit("Version","04.05.06.00.14.TF");
+          WriteLocalMachineValue(REGISTRY_DUMP_DIR_NAME,"C:\\ProgramData\\Pelrolia\\ALT3100\\Dump");
+          WriteLocalMachineValue("InstallDir","C:\\Program Files (x86)\\Zalvevia\\ZalveviaLCM");
+          WriteLocalMachineValue("OfflineMaxLogSize","100000000");
+          WriteLocalMachineValue("OfflineMaxNumLogFiles","40");
+          WriteLocalMachineValue("Receive_Port","5000");
+          WriteLocalMachineValue("RelayMaxLogSize","100000000");
+          WriteLocalMachineValue("RelayMaxNumLogFiles","40");
+          WriteLocalMachineValue("SwInfraVersion","2013-02-20");
+          WriteLocalMachineValue("Version","04.05.06.00.14.TF");
 
-          WTRegedit2(USB_DEVICE_PID_STRING,"0x0041");
-          WTRegedit2(USB_DEVICE_PID_OP_STRING,"0x0042;0x0043;0x0044;0x0045;0x0047");
-          WTRegedit2(USB_DEVICE_VID_STRING,"0x216F");
-          WTRegedit2(USB_DEVICE_VID_OP_STRING,"0x216F");
+          WriteLocalMachineDeviceValue(USB_DEVICE_PID_STRING,"0x0041");
+          WriteLocalMachineDeviceValue(USB_DEVICE_PID_OP_STRING,"0x0042;0x0043;0x0044;0x0045;0x0047");
+          WriteLocalMachineDeviceValue(USB_DEVICE_VID_STRING,"0x216F");
+          WriteLocalMachineDeviceValue(USB_DEVICE_VID_OP_STRING,"0x216F");
 
-          WTRegedit2(REGISTRY_DL_EARFCN_KEY_NAME,"2750");
-          WTRegedit2("General Device Name","Host Diagnostics Interface");
-          WTRegedit2("Lte Usb Device Name","Pelrolia LTE USB Device");
-          WTRegedit2("Remote Device IP","10.0.0.1");
-          WTRegedit2("Remote Device Port","5555");
-          WTRegedit2(VIRTUAL_COMM_PORT_NAME,"Pelrolia LTE");
-          WTRegedit2(CDC_DEVICE_STRING,"Pelrolia LTE Network Interface.*");
-          WTRegedit2("Cdc Control Name","Pelrolia LTE Network Control Interface");
+          WriteLocalMachineDeviceValue(REGISTRY_DL_EARFCN_KEY_NAME,"2750");
+          WriteLocalMachineDeviceValue("General Device Name","Host Diagnostics Interface");
+          WriteLocalMachineDeviceValue("Lte Usb Device Name","Pelrolia LTE USB Device");
+          WriteLocalMachineDeviceValue("Remote Device IP","10.0.0.1");
+          WriteLocalMachineDeviceValue("Remote Device Port","5555");
+          WriteLocalMachineDeviceValue(VIRTUAL_COMM_PORT_NAME,"Pelrolia LTE");
+          WriteLocalMachineDeviceValue(CDC_DEVICE_STRING,"Pelrolia LTE Network Interface.*");
+          WriteLocalMachineDeviceValue("Cdc Control Name","Pelrolia LTE Network Control Interface");
 
 
           // The install values are mirrored under HKEY_CURRENT_USER, because the readers in this
           // class look only there.
-          WTRegedit3("ConnectionManager", "C:\\Program Files (x86)\\Zalvevia\\ZalveviaLCM\\Tools\\ConnectionMgr\\ConnectionMgr.exe");
-          WTRegedit3(REGISTRY_DUMP_DIR_NAME, "C:\\ProgramData\\Pelrolia\\ALT3100\\Dump");
-          WTRegedit3("InstallDir", "C:\\Program Files (x86)\\Zalvevia\\ZalveviaLCM");
-          WTRegedit3("Supervisor Password", "1234");
+          WriteCurrentUserValue("ConnectionManager", "C:\\Program Files (x86)\\Zalvevia\\ZalveviaLCM\\Tools\\ConnectionMgr\\ConnectionMgr.exe");
+          WriteCurrentUserValue(REGISTRY_DUMP_DIR_NAME, "C:\\ProgramData\\Pelrolia\\ALT3100\\Dump");
+          WriteCurrentUserValue("InstallDir", "C:\\Program Files (x86)\\Zalvevia\\ZalveviaLCM");
+          WriteCurrentUserValue("Supervisor Password", "1234");
         }
 
       }
@@ -1028,28 +1028,28 @@ namespace ConnectionMgr
     /// </summary>
     /// <param name="name">名称</param>
     /// <param name="tovalue">值</param>
-    private static void  WTRegedit(string name, string tovalue)
+    private static void  WriteLocalMachineValue(string name, string tovalue)
     {
       RegistryKey local = Microsoft.Win32.Registry.LocalMachine;
       RegistryKey Software = local.OpenSubKey("SOFTWARE", true);
-      RegistryKey Shell = Software.CreateSubKey(@"Pelrolia Semiconductor\ALT3100");
-      Shell.SetValue(name, tovalue);
+      RegistryKey productKey = Software.CreateSubKey(@"Pelrolia Semiconductor\ALT3100");
+      productKey.SetValue(name, tovalue);
     }
 
-    private static void WTRegedit2(string name, string tovalue)
+    private static void WriteLocalMachineDeviceValue(string name, string tovalue)
     {
       RegistryKey local = Microsoft.Win32.Registry.LocalMachine;
       RegistryKey Software = local.OpenSubKey("SOFTWARE", true);
-      RegistryKey Shell = Software.CreateSubKey(@"Pelrolia Semiconductor\ALT3100\Device Information");
-      Shell.SetValue(name, tovalue);
+      RegistryKey deviceKey = Software.CreateSubKey(@"Pelrolia Semiconductor\ALT3100\Device Information");
+      deviceKey.SetValue(name, tovalue);
     }
 
-  private static void WTRegedit3(string name, string tovalue)
+  private static void WriteCurrentUserValue(string name, string tovalue)
     {
       RegistryKey local = Microsoft.Win32.Registry.CurrentUser;
       RegistryKey Software = local.OpenSubKey("SOFTWARE", true);
-      RegistryKey Shell = Software.CreateSubKey(@"Pelrolia Semiconductor\ALT3100");
-      Shell.SetValue(name, tovalue);
+      RegistryKey productKey = Software.CreateSubKey(@"Pelrolia Semiconductor\ALT3100");
+      productKey.SetValue(name, tovalue);
     }
   
     private static bool IsRegeditExit(string name)
