@@ -98,9 +98,9 @@ namespace ConnectionMgr
     public const string REG_AT_INTERFACE_PORT_IP = "AT_Interface";   
     public const string REG_DEBUG_INTERFACE_PORT_IP = "Debug_Interface";
     // Registry state semantics and definitions are listed to describe different state that chould hold.  
-    public const uint DEVICE_MODE_DETACHED = (uint)0;  /* 0 - The device is detached from the network */
-    public const uint DEVICE_MODE_ATTACHED = (uint)1;  /*  1 - The device is attached to the network */
-    public const uint DEVICE_MODE_FLIGHT_MODE = (uint)4;  /* 4 - The device is Flight Mode */
+    public const uint DEVICE_MODE_DETACHED = 0;  /* 0 - The device is detached from the network */
+    public const uint DEVICE_MODE_ATTACHED = 1;  /*  1 - The device is attached to the network */
+    public const uint DEVICE_MODE_FLIGHT_MODE = 4;  /* 4 - The device is Flight Mode */
 
     public const bool DONT_USE_SMS_FEATURE = true;
 
@@ -972,7 +972,6 @@ namespace ConnectionMgr
     /// </summary>
     public static void CreateLocalRegistry()
     {
-      string retStr = "";
       try
       {
         // Defaults are written only when the vendor key is absent under HKLM\SOFTWARE. Opening

@@ -908,9 +908,8 @@ namespace ConnectionMgr
                 // Place text onto the clipboard
                 Clipboard.SetDataObject(str, false, 5, 100);
             }
-            catch (Exception exp)
+            catch (Exception)
             {
-                string err = exp.Message;
             }
         }
 
@@ -941,9 +940,8 @@ namespace ConnectionMgr
                 // Place text onto the clipboard
                 Clipboard.SetDataObject(logs.ToString(), false, 5, 100);
             }
-            catch (Exception exp)
+            catch (Exception)
             {
-                string err = exp.Message; 
             }
         }
 
