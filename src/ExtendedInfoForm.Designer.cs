@@ -79,7 +79,7 @@ namespace ConnectionMgr
             this.gbInformation = new System.Windows.Forms.GroupBox();
             this.tbIPV6Address = new System.Windows.Forms.TextBox();
             this.tbIPAddress = new System.Windows.Forms.TextBox();
-            this.cpAdnIndex = new System.Windows.Forms.ComboBox();
+            this.cmbApnIndex = new System.Windows.Forms.ComboBox();
             this.lTransMode = new System.Windows.Forms.Label();
             this.label22 = new System.Windows.Forms.Label();
             this.label14 = new System.Windows.Forms.Label();
@@ -276,7 +276,7 @@ namespace ConnectionMgr
             this.tUserName2.TabIndex = 59;
             this.tUserName2.Text = "UserName";
             this.tUserName2.Visible = false;
-            this.tUserName2.TextChanged += new System.EventHandler(this.tAuthName2_TextChanged);
+            this.tUserName2.TextChanged += new System.EventHandler(this.tUserName2_TextChanged);
             // 
             // cmbAuthType2
             // 
@@ -418,7 +418,7 @@ namespace ConnectionMgr
             this.tUserName1.TabIndex = 44;
             this.tUserName1.Text = "UserName";
             this.tUserName1.Visible = false;
-            this.tUserName1.TextChanged += new System.EventHandler(this.tAuthName1_TextChanged);
+            this.tUserName1.TextChanged += new System.EventHandler(this.tUserName1_TextChanged);
             // 
             // cmbAuthType1
             // 
@@ -781,7 +781,7 @@ namespace ConnectionMgr
             this.gbInformation.Controls.Add(bExRefresh);
             this.gbInformation.Controls.Add(this.tbIPV6Address);
             this.gbInformation.Controls.Add(this.tbIPAddress);
-            this.gbInformation.Controls.Add(this.cpAdnIndex);
+            this.gbInformation.Controls.Add(this.cmbApnIndex);
             this.gbInformation.Controls.Add(this.lTransMode);
             this.gbInformation.Controls.Add(this.label22);
             this.gbInformation.Controls.Add(this.label14);
@@ -843,24 +843,24 @@ namespace ConnectionMgr
             this.tbIPAddress.TabIndex = 41;
             this.tbIPAddress.Text = "None";
             // 
-            // cpAdnIndex
+            // cmbApnIndex
             // 
-            this.cpAdnIndex.DropDownHeight = 100;
-            this.cpAdnIndex.DropDownWidth = 25;
-            this.cpAdnIndex.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.cpAdnIndex.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.cpAdnIndex.FormattingEnabled = true;
-            this.cpAdnIndex.IntegralHeight = false;
-            this.cpAdnIndex.ItemHeight = 13;
-            this.cpAdnIndex.Items.AddRange(new object[] {
+            this.cmbApnIndex.DropDownHeight = 100;
+            this.cmbApnIndex.DropDownWidth = 25;
+            this.cmbApnIndex.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.cmbApnIndex.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.cmbApnIndex.FormattingEnabled = true;
+            this.cmbApnIndex.IntegralHeight = false;
+            this.cmbApnIndex.ItemHeight = 13;
+            this.cmbApnIndex.Items.AddRange(new object[] {
             "1"});
-            this.cpAdnIndex.Location = new System.Drawing.Point(39, 24);
-            this.cpAdnIndex.MaxLength = 2;
-            this.cpAdnIndex.Name = "cpAdnIndex";
-            this.cpAdnIndex.Size = new System.Drawing.Size(36, 21);
-            this.cpAdnIndex.TabIndex = 39;
-            this.cpAdnIndex.Text = "1";
-            this.cpAdnIndex.SelectedIndexChanged += new System.EventHandler(this.cpPdnNumber_SelectedIndexChanged);
+            this.cmbApnIndex.Location = new System.Drawing.Point(39, 24);
+            this.cmbApnIndex.MaxLength = 2;
+            this.cmbApnIndex.Name = "cmbApnIndex";
+            this.cmbApnIndex.Size = new System.Drawing.Size(36, 21);
+            this.cmbApnIndex.TabIndex = 39;
+            this.cmbApnIndex.Text = "1";
+            this.cmbApnIndex.SelectedIndexChanged += new System.EventHandler(this.cmbApnIndex_SelectedIndexChanged);
             // 
             // lTransMode
             // 
@@ -1385,7 +1385,7 @@ namespace ConnectionMgr
         private System.Windows.Forms.CheckBox cbApn1;
         private System.Windows.Forms.TextBox tApn1Name;
         private System.Windows.Forms.RadioButton rbNone;
-        private System.Windows.Forms.ComboBox cpAdnIndex;
+        private System.Windows.Forms.ComboBox cmbApnIndex;
         private System.Windows.Forms.Label label19;
         private System.Windows.Forms.CheckBox chkSignalSounds;
         private System.Windows.Forms.TextBox tbIPAddress;

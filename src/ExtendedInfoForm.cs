@@ -133,7 +133,7 @@ namespace ConnectionMgr
             m_scrollPlmn = null;
 
             // The PDN index starts at 1, matching the single "1" item the designer puts in
-            // cpAdnIndex.
+            // cmbApnIndex.
             m_currentApnIndex = 1;
 
             // load and set saved configuration
@@ -1454,32 +1454,32 @@ namespace ConnectionMgr
         }
         public void updateActiveApns(List<uint> apnIndexList)
         {
-            cpAdnIndex.Items.Clear();
+            cmbApnIndex.Items.Clear();
 
             if (apnIndexList != null)
                 {
                     foreach (uint item in apnIndexList)
                     {
-                        cpAdnIndex.Items.Add(item);
+                        cmbApnIndex.Items.Add(item);
                     }
                 }
                 else
                 {
                     // Clearing the items leaves the last typed or selected text unless it is reset
                     // here.
-                    cpAdnIndex.Text = "";
+                    cmbApnIndex.Text = "";
                 }
 	      
         }
 
-        private void cpPdnNumber_SelectedIndexChanged(object sender, EventArgs e)
+        private void cmbApnIndex_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Convert.ToUInt32 throws for text that is not an unsigned number. The new index takes
             // effect before the immediate IP poll.
-            if (cpAdnIndex.Items.Count > 0)
+            if (cmbApnIndex.Items.Count > 0)
             {
                 // save the PDN Index
-                m_currentApnIndex = Convert.ToUInt32(cpAdnIndex.Text);
+                m_currentApnIndex = Convert.ToUInt32(cmbApnIndex.Text);
 
                 // ask for IP information immediately
                 m_mainFrm.invoke_pollPeriodicIPInfo();
@@ -1539,7 +1539,7 @@ namespace ConnectionMgr
             CommonUtilities.WriteConnectionManagerKeyToRegistry("apn 1 auth type", cmbAuthType1.Text);
         }
 
-        private void tAuthName1_TextChanged(object sender, EventArgs e)
+        private void tUserName1_TextChanged(object sender, EventArgs e)
         {
             CommonUtilities.WriteConnectionManagerKeyToRegistry("apn 1 auth name", tUserName1.Text);
         }
@@ -1595,7 +1595,7 @@ namespace ConnectionMgr
             CommonUtilities.WriteConnectionManagerKeyToRegistry("apn 2 auth type", cmbAuthType2.Text);
         }
 
-        private void tAuthName2_TextChanged(object sender, EventArgs e)
+        private void tUserName2_TextChanged(object sender, EventArgs e)
         {
             CommonUtilities.WriteConnectionManagerKeyToRegistry("apn 2 auth name", tUserName2.Text);
         }
