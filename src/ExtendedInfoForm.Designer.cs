@@ -30,7 +30,7 @@ namespace ConnectionMgr
             this.tpConfiguration = new System.Windows.Forms.TabPage();
             this.chkSignalSounds = new System.Windows.Forms.CheckBox();
             this.gbPreConnectActions = new System.Windows.Forms.GroupBox();
-            this.groupBox3 = new System.Windows.Forms.GroupBox();
+            this.gbApn2Settings = new System.Windows.Forms.GroupBox();
             this.cbHostName2 = new System.Windows.Forms.CheckBox();
             this.tHostName2 = new System.Windows.Forms.TextBox();
             this.tPassword2 = new System.Windows.Forms.TextBox();
@@ -41,7 +41,7 @@ namespace ConnectionMgr
             this.cmbApn2IP = new System.Windows.Forms.ComboBox();
             this.cbApn2 = new System.Windows.Forms.CheckBox();
             this.rbNone = new System.Windows.Forms.RadioButton();
-            this.groupBox2 = new System.Windows.Forms.GroupBox();
+            this.gbApn1Settings = new System.Windows.Forms.GroupBox();
             this.cbHostName1 = new System.Windows.Forms.CheckBox();
             this.tHostName1 = new System.Windows.Forms.TextBox();
             this.tPassword1 = new System.Windows.Forms.TextBox();
@@ -63,7 +63,7 @@ namespace ConnectionMgr
             this.cbPreConnectActions = new System.Windows.Forms.CheckBox();
             this.tpExtendedData = new System.Windows.Forms.TabPage();
             this.zgThroughput = new ZedGraph.ZedGraphControl();
-            this.groupBox1 = new System.Windows.Forms.GroupBox();
+            this.gbActivity = new System.Windows.Forms.GroupBox();
             this.label10 = new System.Windows.Forms.Label();
             this.lTxLimitation = new System.Windows.Forms.Label();
             this.lRxLimitation = new System.Windows.Forms.Label();
@@ -103,7 +103,7 @@ namespace ConnectionMgr
             this.lband = new System.Windows.Forms.Label();
             this.label5 = new System.Windows.Forms.Label();
             this.lRsrp = new System.Windows.Forms.Label();
-            this.lbChannelInfo = new System.Windows.Forms.Label();
+            this.lBandCaption = new System.Windows.Forms.Label();
             this.lbRSRP = new System.Windows.Forms.Label();
             this.lConnectionStatus = new System.Windows.Forms.Label();
             this.label3 = new System.Windows.Forms.Label();
@@ -128,10 +128,10 @@ namespace ConnectionMgr
             this.tabControl1.SuspendLayout();
             this.tpConfiguration.SuspendLayout();
             this.gbPreConnectActions.SuspendLayout();
-            this.groupBox3.SuspendLayout();
-            this.groupBox2.SuspendLayout();
+            this.gbApn2Settings.SuspendLayout();
+            this.gbApn1Settings.SuspendLayout();
             this.tpExtendedData.SuspendLayout();
-            this.groupBox1.SuspendLayout();
+            this.gbActivity.SuspendLayout();
             this.gbInformation.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pbRoaming)).BeginInit();
             this.tpAtCommands.SuspendLayout();
@@ -191,9 +191,9 @@ namespace ConnectionMgr
             // 
             // gbPreConnectActions
             // 
-            this.gbPreConnectActions.Controls.Add(this.groupBox3);
+            this.gbPreConnectActions.Controls.Add(this.gbApn2Settings);
             this.gbPreConnectActions.Controls.Add(this.rbNone);
-            this.gbPreConnectActions.Controls.Add(this.groupBox2);
+            this.gbPreConnectActions.Controls.Add(this.gbApn1Settings);
             this.gbPreConnectActions.Controls.Add(this.lConfigFreq);
             this.gbPreConnectActions.Controls.Add(this.lConfigBand);
             this.gbPreConnectActions.Controls.Add(this.label20);
@@ -211,23 +211,23 @@ namespace ConnectionMgr
             this.gbPreConnectActions.Tag = "";
             this.gbPreConnectActions.Text = "Pre Connect Actions:";
             // 
-            // groupBox3
+            // gbApn2Settings
             // 
-            this.groupBox3.Controls.Add(this.cbHostName2);
-            this.groupBox3.Controls.Add(this.tHostName2);
-            this.groupBox3.Controls.Add(this.tPassword2);
-            this.groupBox3.Controls.Add(this.tUserName2);
-            this.groupBox3.Controls.Add(this.cmbAuthType2);
-            this.groupBox3.Controls.Add(this.cbAuth2);
-            this.groupBox3.Controls.Add(this.tApn2Name);
-            this.groupBox3.Controls.Add(this.cmbApn2IP);
-            this.groupBox3.Controls.Add(this.cbApn2);
-            this.groupBox3.Location = new System.Drawing.Point(11, 252);
-            this.groupBox3.Name = "groupBox3";
-            this.groupBox3.Size = new System.Drawing.Size(358, 83);
-            this.groupBox3.TabIndex = 54;
-            this.groupBox3.TabStop = false;
-            this.groupBox3.Text = "APN #2 Settings:";
+            this.gbApn2Settings.Controls.Add(this.cbHostName2);
+            this.gbApn2Settings.Controls.Add(this.tHostName2);
+            this.gbApn2Settings.Controls.Add(this.tPassword2);
+            this.gbApn2Settings.Controls.Add(this.tUserName2);
+            this.gbApn2Settings.Controls.Add(this.cmbAuthType2);
+            this.gbApn2Settings.Controls.Add(this.cbAuth2);
+            this.gbApn2Settings.Controls.Add(this.tApn2Name);
+            this.gbApn2Settings.Controls.Add(this.cmbApn2IP);
+            this.gbApn2Settings.Controls.Add(this.cbApn2);
+            this.gbApn2Settings.Location = new System.Drawing.Point(11, 252);
+            this.gbApn2Settings.Name = "gbApn2Settings";
+            this.gbApn2Settings.Size = new System.Drawing.Size(358, 83);
+            this.gbApn2Settings.TabIndex = 54;
+            this.gbApn2Settings.TabStop = false;
+            this.gbApn2Settings.Text = "APN #2 Settings:";
             // 
             // cbHostName2
             // 
@@ -353,23 +353,23 @@ namespace ConnectionMgr
             this.rbNone.Text = "None";
             this.rbNone.UseVisualStyleBackColor = true;
             // 
-            // groupBox2
+            // gbApn1Settings
             // 
-            this.groupBox2.Controls.Add(this.cbHostName1);
-            this.groupBox2.Controls.Add(this.tHostName1);
-            this.groupBox2.Controls.Add(this.tPassword1);
-            this.groupBox2.Controls.Add(this.tUserName1);
-            this.groupBox2.Controls.Add(this.cmbAuthType1);
-            this.groupBox2.Controls.Add(this.cbAuth1);
-            this.groupBox2.Controls.Add(this.tApn1Name);
-            this.groupBox2.Controls.Add(this.cmbApn1IP);
-            this.groupBox2.Controls.Add(this.cbApn1);
-            this.groupBox2.Location = new System.Drawing.Point(11, 162);
-            this.groupBox2.Name = "groupBox2";
-            this.groupBox2.Size = new System.Drawing.Size(358, 83);
-            this.groupBox2.TabIndex = 49;
-            this.groupBox2.TabStop = false;
-            this.groupBox2.Text = "APN #1 Settings:";
+            this.gbApn1Settings.Controls.Add(this.cbHostName1);
+            this.gbApn1Settings.Controls.Add(this.tHostName1);
+            this.gbApn1Settings.Controls.Add(this.tPassword1);
+            this.gbApn1Settings.Controls.Add(this.tUserName1);
+            this.gbApn1Settings.Controls.Add(this.cmbAuthType1);
+            this.gbApn1Settings.Controls.Add(this.cbAuth1);
+            this.gbApn1Settings.Controls.Add(this.tApn1Name);
+            this.gbApn1Settings.Controls.Add(this.cmbApn1IP);
+            this.gbApn1Settings.Controls.Add(this.cbApn1);
+            this.gbApn1Settings.Location = new System.Drawing.Point(11, 162);
+            this.gbApn1Settings.Name = "gbApn1Settings";
+            this.gbApn1Settings.Size = new System.Drawing.Size(358, 83);
+            this.gbApn1Settings.TabIndex = 49;
+            this.gbApn1Settings.TabStop = false;
+            this.gbApn1Settings.Text = "APN #1 Settings:";
             // 
             // cbHostName1
             // 
@@ -594,7 +594,7 @@ namespace ConnectionMgr
             // tpExtendedData
             // 
             this.tpExtendedData.Controls.Add(this.zgThroughput);
-            this.tpExtendedData.Controls.Add(this.groupBox1);
+            this.tpExtendedData.Controls.Add(this.gbActivity);
             this.tpExtendedData.Controls.Add(this.gbInformation);
             this.tpExtendedData.Location = new System.Drawing.Point(4, 22);
             this.tpExtendedData.Name = "tpExtendedData";
@@ -622,27 +622,27 @@ namespace ConnectionMgr
             this.zgThroughput.Size = new System.Drawing.Size(380, 87);
             this.zgThroughput.TabIndex = 17;
             // 
-            // groupBox1
+            // gbActivity
             // 
-            this.groupBox1.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
-            this.groupBox1.Controls.Add(this.label10);
-            this.groupBox1.Controls.Add(this.lTxLimitation);
-            this.groupBox1.Controls.Add(this.lRxLimitation);
-            this.groupBox1.Controls.Add(this.label17);
-            this.groupBox1.Controls.Add(this.label9);
-            this.groupBox1.Controls.Add(this.lSentRate);
-            this.groupBox1.Controls.Add(this.lReceivedRate);
-            this.groupBox1.Controls.Add(this.label13);
-            this.groupBox1.Controls.Add(this.lBytesSent);
-            this.groupBox1.Controls.Add(this.label15);
-            this.groupBox1.Controls.Add(this.lBytesReceived);
-            this.groupBox1.Controls.Add(this.lSentRcvLable);
-            this.groupBox1.Location = new System.Drawing.Point(3, 250);
-            this.groupBox1.Name = "groupBox1";
-            this.groupBox1.Size = new System.Drawing.Size(380, 60);
-            this.groupBox1.TabIndex = 16;
-            this.groupBox1.TabStop = false;
-            this.groupBox1.Text = "Activity";
+            this.gbActivity.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
+            this.gbActivity.Controls.Add(this.label10);
+            this.gbActivity.Controls.Add(this.lTxLimitation);
+            this.gbActivity.Controls.Add(this.lRxLimitation);
+            this.gbActivity.Controls.Add(this.label17);
+            this.gbActivity.Controls.Add(this.label9);
+            this.gbActivity.Controls.Add(this.lSentRate);
+            this.gbActivity.Controls.Add(this.lReceivedRate);
+            this.gbActivity.Controls.Add(this.label13);
+            this.gbActivity.Controls.Add(this.lBytesSent);
+            this.gbActivity.Controls.Add(this.label15);
+            this.gbActivity.Controls.Add(this.lBytesReceived);
+            this.gbActivity.Controls.Add(this.lSentRcvLable);
+            this.gbActivity.Location = new System.Drawing.Point(3, 250);
+            this.gbActivity.Name = "gbActivity";
+            this.gbActivity.Size = new System.Drawing.Size(380, 60);
+            this.gbActivity.TabIndex = 16;
+            this.gbActivity.TabStop = false;
+            this.gbActivity.Text = "Activity";
             // 
             // label10
             // 
@@ -805,7 +805,7 @@ namespace ConnectionMgr
             this.gbInformation.Controls.Add(this.lband);
             this.gbInformation.Controls.Add(this.label5);
             this.gbInformation.Controls.Add(this.lRsrp);
-            this.gbInformation.Controls.Add(this.lbChannelInfo);
+            this.gbInformation.Controls.Add(this.lBandCaption);
             this.gbInformation.Controls.Add(this.lbRSRP);
             this.gbInformation.Controls.Add(this.lConnectionStatus);
             this.gbInformation.Controls.Add(this.label3);
@@ -1082,14 +1082,14 @@ namespace ConnectionMgr
             this.lRsrp.TabIndex = 15;
             this.lRsrp.Text = "0 dBm";
             // 
-            // lbChannelInfo
+            // lBandCaption
             // 
-            this.lbChannelInfo.AutoSize = true;
-            this.lbChannelInfo.Location = new System.Drawing.Point(6, 131);
-            this.lbChannelInfo.Name = "lbChannelInfo";
-            this.lbChannelInfo.Size = new System.Drawing.Size(33, 12);
-            this.lbChannelInfo.TabIndex = 3;
-            this.lbChannelInfo.Text = "Band:";
+            this.lBandCaption.AutoSize = true;
+            this.lBandCaption.Location = new System.Drawing.Point(6, 131);
+            this.lBandCaption.Name = "lBandCaption";
+            this.lBandCaption.Size = new System.Drawing.Size(33, 12);
+            this.lBandCaption.TabIndex = 3;
+            this.lBandCaption.Text = "Band:";
             // 
             // lbRSRP
             // 
@@ -1290,13 +1290,13 @@ namespace ConnectionMgr
             this.tpConfiguration.PerformLayout();
             this.gbPreConnectActions.ResumeLayout(false);
             this.gbPreConnectActions.PerformLayout();
-            this.groupBox3.ResumeLayout(false);
-            this.groupBox3.PerformLayout();
-            this.groupBox2.ResumeLayout(false);
-            this.groupBox2.PerformLayout();
+            this.gbApn2Settings.ResumeLayout(false);
+            this.gbApn2Settings.PerformLayout();
+            this.gbApn1Settings.ResumeLayout(false);
+            this.gbApn1Settings.PerformLayout();
             this.tpExtendedData.ResumeLayout(false);
-            this.groupBox1.ResumeLayout(false);
-            this.groupBox1.PerformLayout();
+            this.gbActivity.ResumeLayout(false);
+            this.gbActivity.PerformLayout();
             this.gbInformation.ResumeLayout(false);
             this.gbInformation.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pbRoaming)).EndInit();
@@ -1314,7 +1314,7 @@ namespace ConnectionMgr
         public System.Windows.Forms.TabControl tabControl1;
         private System.Windows.Forms.TabPage tpConfiguration;
         private System.Windows.Forms.TabPage tpExtendedData;
-        private System.Windows.Forms.GroupBox groupBox1;
+        private System.Windows.Forms.GroupBox gbActivity;
         private System.Windows.Forms.Label label9;
         private System.Windows.Forms.Label lSentRate;
         private System.Windows.Forms.Label lReceivedRate;
@@ -1340,7 +1340,7 @@ namespace ConnectionMgr
         private System.Windows.Forms.Label lband;
         private System.Windows.Forms.Label label5;
         private System.Windows.Forms.Label lRsrp;
-        private System.Windows.Forms.Label lbChannelInfo;
+        private System.Windows.Forms.Label lBandCaption;
         private System.Windows.Forms.Label lbRSRP;
         private System.Windows.Forms.Label lConnectionStatus;
         private System.Windows.Forms.Label label3;
@@ -1380,7 +1380,7 @@ namespace ConnectionMgr
         private System.Windows.Forms.Label label14;
         private System.Windows.Forms.Label lTransMode;
         private System.Windows.Forms.Label label22;
-        private System.Windows.Forms.GroupBox groupBox2;
+        private System.Windows.Forms.GroupBox gbApn1Settings;
         private System.Windows.Forms.ComboBox cmbApn1IP;
         private System.Windows.Forms.CheckBox cbApn1;
         private System.Windows.Forms.TextBox tApn1Name;
@@ -1390,7 +1390,7 @@ namespace ConnectionMgr
         private System.Windows.Forms.CheckBox chkSignalSounds;
         private System.Windows.Forms.TextBox tbIPAddress;
         private System.Windows.Forms.TextBox tbIPV6Address;
-        private System.Windows.Forms.GroupBox groupBox3;
+        private System.Windows.Forms.GroupBox gbApn2Settings;
         private System.Windows.Forms.TextBox tApn2Name;
         private System.Windows.Forms.ComboBox cmbApn2IP;
         private System.Windows.Forms.CheckBox cbApn2;
