@@ -42,7 +42,7 @@ namespace ConnectionMgr
         /// QCI values below this (1 to 4) enable and send the bit rate fields; 5 and above leave
         /// them disabled and unsent.
         /// </summary>
-        private const uint CQI_NON_GBR_BEARERS = 5;
+        private const uint QCI_NON_GBR_BEARERS = 5;
         /// <summary>
         /// Upper bound for each bit rate box. MaxLength 6 still lets 999999 be typed, so Validating
         /// enforces this limit.
@@ -578,7 +578,7 @@ namespace ConnectionMgr
             if (cbQCI.Text != "") {
                 // Typing in the editable combo is limited to digits.
                 uint qci = Convert.ToUInt32(cbQCI.Text);
-                if (qci < CQI_NON_GBR_BEARERS) {
+                if (qci < QCI_NON_GBR_BEARERS) {
                     param.isCqiParameters = true;
                     param.GuaranteedBitrateDl = tGuaranteedBitrateDl.Text;
                     param.GuaranteedBitrateUl = tGuaranteedBitrateUl.Text;
@@ -644,7 +644,7 @@ namespace ConnectionMgr
             // previous enabled state.
             if (!UInt32.TryParse(cbQCI.Text, out qci))
                 return;
-            if (qci < CQI_NON_GBR_BEARERS)
+            if (qci < QCI_NON_GBR_BEARERS)
             {
                 tGuaranteedBitrateDl.Enabled = true;
                 tGuaranteedBitrateUl.Enabled = true;
