@@ -63,7 +63,7 @@ namespace ConnectionMgr
         private Label label6;
         private TextBox tPrecedenceIndex;
         private Label label7;
-        private GroupBox groupBox1;
+        private GroupBox gbQosParameters;
         private Label label8;
         private TextBox tMaxBitRateUL;
         private Label label9;
@@ -73,7 +73,7 @@ namespace ConnectionMgr
         private Label label11;
         private Label label12;
         private TextBox tGuaranteedBitrateUl;
-        private GroupBox groupBox2;
+        private GroupBox gbGeneralParameters;
         private Button bCancel;
         private Button bOK;
         private ComboBox cbQCI;
@@ -118,7 +118,7 @@ namespace ConnectionMgr
             this.label6 = new Label();
             this.tPrecedenceIndex = new TextBox();
             this.label7 = new Label();
-            this.groupBox1 = new GroupBox();
+            this.gbQosParameters = new GroupBox();
             this.cbQCI = new ComboBox();
             this.label8 = new Label();
             this.tMaxBitRateUL = new TextBox();
@@ -129,7 +129,7 @@ namespace ConnectionMgr
             this.label11 = new Label();
             this.label12 = new Label();
             this.tGuaranteedBitrateUl = new TextBox();
-            this.groupBox2 = new GroupBox();
+            this.gbGeneralParameters = new GroupBox();
             this.label13 = new Label();
             this.tEndPort = new TextBox();
             this.rbPortRange = new RadioButton();
@@ -140,8 +140,8 @@ namespace ConnectionMgr
             this.tPort = new TextBox();
             this.bCancel = new Button();
             this.bOK = new Button();
-            this.groupBox1.SuspendLayout();
-            this.groupBox2.SuspendLayout();
+            this.gbQosParameters.SuspendLayout();
+            this.gbGeneralParameters.SuspendLayout();
             this.SuspendLayout();
             // 
             // label1
@@ -259,24 +259,24 @@ namespace ConnectionMgr
             this.label7.TabIndex = 20;
             this.label7.Text = "Protocol ID";
             // 
-            // groupBox1
+            // gbQosParameters
             // 
-            this.groupBox1.Controls.Add(this.cbQCI);
-            this.groupBox1.Controls.Add(this.label8);
-            this.groupBox1.Controls.Add(this.tMaxBitRateUL);
-            this.groupBox1.Controls.Add(this.label9);
-            this.groupBox1.Controls.Add(this.label10);
-            this.groupBox1.Controls.Add(this.tGuaranteedBitrateDl);
-            this.groupBox1.Controls.Add(this.tMaxBitRateDL);
-            this.groupBox1.Controls.Add(this.label11);
-            this.groupBox1.Controls.Add(this.label12);
-            this.groupBox1.Controls.Add(this.tGuaranteedBitrateUl);
-            this.groupBox1.Location = new Point(12, 259);
-            this.groupBox1.Name = "groupBox1";
-            this.groupBox1.Size = new Size(292, 148);
-            this.groupBox1.TabIndex = 20;
-            this.groupBox1.TabStop = false;
-            this.groupBox1.Text = "QA Parameters";
+            this.gbQosParameters.Controls.Add(this.cbQCI);
+            this.gbQosParameters.Controls.Add(this.label8);
+            this.gbQosParameters.Controls.Add(this.tMaxBitRateUL);
+            this.gbQosParameters.Controls.Add(this.label9);
+            this.gbQosParameters.Controls.Add(this.label10);
+            this.gbQosParameters.Controls.Add(this.tGuaranteedBitrateDl);
+            this.gbQosParameters.Controls.Add(this.tMaxBitRateDL);
+            this.gbQosParameters.Controls.Add(this.label11);
+            this.gbQosParameters.Controls.Add(this.label12);
+            this.gbQosParameters.Controls.Add(this.tGuaranteedBitrateUl);
+            this.gbQosParameters.Location = new Point(12, 259);
+            this.gbQosParameters.Name = "gbQosParameters";
+            this.gbQosParameters.Size = new Size(292, 148);
+            this.gbQosParameters.TabIndex = 20;
+            this.gbQosParameters.TabStop = false;
+            this.gbQosParameters.Text = "QA Parameters";
             // 
             // cbQCI
             // 
@@ -387,35 +387,35 @@ namespace ConnectionMgr
             this.tGuaranteedBitrateUl.KeyPress += new KeyPressEventHandler(this.OnlyNumbers_KeyPress);
             this.tGuaranteedBitrateUl.Validating += new System.ComponentModel.CancelEventHandler(this.maxValue_Validating);
             // 
-            // groupBox2
+            // gbGeneralParameters
             // 
-            this.groupBox2.Controls.Add(this.label13);
-            this.groupBox2.Controls.Add(this.tEndPort);
-            this.groupBox2.Controls.Add(this.rbPortRange);
-            this.groupBox2.Controls.Add(this.rbSinglePort);
-            this.groupBox2.Controls.Add(this.cbPorts);
-            this.groupBox2.Controls.Add(this.cbProtocolID);
-            this.groupBox2.Controls.Add(this.tStartPort);
-            this.groupBox2.Controls.Add(this.tPort);
-            this.groupBox2.Controls.Add(this.label1);
-            this.groupBox2.Controls.Add(this.tNewCidNum);
-            this.groupBox2.Controls.Add(this.label7);
-            this.groupBox2.Controls.Add(this.tContextID);
-            this.groupBox2.Controls.Add(this.label2);
-            this.groupBox2.Controls.Add(this.tPacketFilterID);
-            this.groupBox2.Controls.Add(this.label3);
-            this.groupBox2.Controls.Add(this.label4);
-            this.groupBox2.Controls.Add(this.tPrecedenceIndex);
-            this.groupBox2.Controls.Add(this.tMaskIP);
-            this.groupBox2.Controls.Add(this.label6);
-            this.groupBox2.Controls.Add(this.label5);
-            this.groupBox2.Controls.Add(this.tSourceIP);
-            this.groupBox2.Location = new Point(12, 12);
-            this.groupBox2.Name = "groupBox2";
-            this.groupBox2.Size = new Size(292, 241);
-            this.groupBox2.TabIndex = 10;
-            this.groupBox2.TabStop = false;
-            this.groupBox2.Text = "General Parameters";
+            this.gbGeneralParameters.Controls.Add(this.label13);
+            this.gbGeneralParameters.Controls.Add(this.tEndPort);
+            this.gbGeneralParameters.Controls.Add(this.rbPortRange);
+            this.gbGeneralParameters.Controls.Add(this.rbSinglePort);
+            this.gbGeneralParameters.Controls.Add(this.cbPorts);
+            this.gbGeneralParameters.Controls.Add(this.cbProtocolID);
+            this.gbGeneralParameters.Controls.Add(this.tStartPort);
+            this.gbGeneralParameters.Controls.Add(this.tPort);
+            this.gbGeneralParameters.Controls.Add(this.label1);
+            this.gbGeneralParameters.Controls.Add(this.tNewCidNum);
+            this.gbGeneralParameters.Controls.Add(this.label7);
+            this.gbGeneralParameters.Controls.Add(this.tContextID);
+            this.gbGeneralParameters.Controls.Add(this.label2);
+            this.gbGeneralParameters.Controls.Add(this.tPacketFilterID);
+            this.gbGeneralParameters.Controls.Add(this.label3);
+            this.gbGeneralParameters.Controls.Add(this.label4);
+            this.gbGeneralParameters.Controls.Add(this.tPrecedenceIndex);
+            this.gbGeneralParameters.Controls.Add(this.tMaskIP);
+            this.gbGeneralParameters.Controls.Add(this.label6);
+            this.gbGeneralParameters.Controls.Add(this.label5);
+            this.gbGeneralParameters.Controls.Add(this.tSourceIP);
+            this.gbGeneralParameters.Location = new Point(12, 12);
+            this.gbGeneralParameters.Name = "gbGeneralParameters";
+            this.gbGeneralParameters.Size = new Size(292, 241);
+            this.gbGeneralParameters.TabIndex = 10;
+            this.gbGeneralParameters.TabStop = false;
+            this.gbGeneralParameters.Text = "General Parameters";
             // 
             // label13
             // 
@@ -532,15 +532,15 @@ namespace ConnectionMgr
             this.ClientSize = new Size(320, 466);
             this.Controls.Add(this.bCancel);
             this.Controls.Add(this.bOK);
-            this.Controls.Add(this.groupBox2);
-            this.Controls.Add(this.groupBox1);
+            this.Controls.Add(this.gbGeneralParameters);
+            this.Controls.Add(this.gbQosParameters);
             this.Name = "OpenRadioBearerDialog";
             this.ShowIcon = false;
             this.Text = "Open Radio Bearer";
-            this.groupBox1.ResumeLayout(false);
-            this.groupBox1.PerformLayout();
-            this.groupBox2.ResumeLayout(false);
-            this.groupBox2.PerformLayout();
+            this.gbQosParameters.ResumeLayout(false);
+            this.gbQosParameters.PerformLayout();
+            this.gbGeneralParameters.ResumeLayout(false);
+            this.gbGeneralParameters.PerformLayout();
             this.ResumeLayout(false);
         }
 
