@@ -19,7 +19,7 @@ namespace ConnectionMgr
             this.pbConnection = new System.Windows.Forms.ProgressBar();
             this.bCancel = new System.Windows.Forms.Button();
             this.lProgressStatus = new System.Windows.Forms.Label();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lUnplugWarning = new System.Windows.Forms.Label();
             this.SuspendLayout();
 
             this.ldescription.AutoSize = true;
@@ -57,21 +57,21 @@ namespace ConnectionMgr
             this.lProgressStatus.Text = "                         ";
             this.lProgressStatus.UseWaitCursor = true;
 
-            this.label1.AutoSize = true;
-            this.label1.ForeColor = System.Drawing.Color.Brown;
-            this.label1.Location = new System.Drawing.Point(98, 117);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(99, 12);
-            this.label1.TabIndex = 6;
-            this.label1.Text = "Don't unplug device";
-            this.label1.UseWaitCursor = true;
+            this.lUnplugWarning.AutoSize = true;
+            this.lUnplugWarning.ForeColor = System.Drawing.Color.Brown;
+            this.lUnplugWarning.Location = new System.Drawing.Point(98, 117);
+            this.lUnplugWarning.Name = "lUnplugWarning";
+            this.lUnplugWarning.Size = new System.Drawing.Size(99, 12);
+            this.lUnplugWarning.TabIndex = 6;
+            this.lUnplugWarning.Text = "Don't unplug device";
+            this.lUnplugWarning.UseWaitCursor = true;
 
             this.AccessibleRole = System.Windows.Forms.AccessibleRole.Dialog;
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.ClientSize = new System.Drawing.Size(307, 159);
             this.ControlBox = false;
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.lUnplugWarning);
             this.Controls.Add(this.bCancel);
             this.Controls.Add(this.pbConnection);
             this.Controls.Add(this.ldescription);
@@ -95,6 +95,6 @@ namespace ConnectionMgr
         private System.Windows.Forms.ProgressBar pbConnection;
         private System.Windows.Forms.Button bCancel;
         private System.Windows.Forms.Label lProgressStatus;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lUnplugWarning;
     }
 }
