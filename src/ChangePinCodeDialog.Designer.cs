@@ -15,24 +15,24 @@ namespace ConnectionMgr
 
         private void InitializeComponent()
         {
-            this.label6 = new System.Windows.Forms.Label();
+            this.lCurrPinCode = new System.Windows.Forms.Label();
             this.tCurrPinCode = new System.Windows.Forms.TextBox();
-            this.label5 = new System.Windows.Forms.Label();
+            this.lConfirmPinCode = new System.Windows.Forms.Label();
             this.tConfirmPinCode = new System.Windows.Forms.TextBox();
-            this.label4 = new System.Windows.Forms.Label();
+            this.lPinPrompt = new System.Windows.Forms.Label();
             this.lPinCounter = new System.Windows.Forms.Label();
-            this.label2 = new System.Windows.Forms.Label();
+            this.lNewPinCode = new System.Windows.Forms.Label();
             this.tNewPinCode = new System.Windows.Forms.TextBox();
             this.bCancel = new System.Windows.Forms.Button();
             this.bOK = new System.Windows.Forms.Button();
             this.SuspendLayout();
 
-            this.label6.AutoSize = true;
-            this.label6.Location = new System.Drawing.Point(22, 73);
-            this.label6.Name = "label6";
-            this.label6.Size = new System.Drawing.Size(90, 13);
-            this.label6.TabIndex = 39;
-            this.label6.Text = "Current PIN Code";
+            this.lCurrPinCode.AutoSize = true;
+            this.lCurrPinCode.Location = new System.Drawing.Point(22, 73);
+            this.lCurrPinCode.Name = "lCurrPinCode";
+            this.lCurrPinCode.Size = new System.Drawing.Size(90, 13);
+            this.lCurrPinCode.TabIndex = 39;
+            this.lCurrPinCode.Text = "Current PIN Code";
 
             this.tCurrPinCode.Location = new System.Drawing.Point(159, 69);
             this.tCurrPinCode.MaxLength = 8;
@@ -43,12 +43,12 @@ namespace ConnectionMgr
             this.tCurrPinCode.TextChanged += new System.EventHandler(this.tCurrPinCode_TextChanged);
             this.tCurrPinCode.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tCurrPinCode_KeyPress);
 
-            this.label5.AutoSize = true;
-            this.label5.Location = new System.Drawing.Point(22, 135);
-            this.label5.Name = "label5";
-            this.label5.Size = new System.Drawing.Size(103, 13);
-            this.label5.TabIndex = 37;
-            this.label5.Text = "Confirmed PIN Code";
+            this.lConfirmPinCode.AutoSize = true;
+            this.lConfirmPinCode.Location = new System.Drawing.Point(22, 135);
+            this.lConfirmPinCode.Name = "lConfirmPinCode";
+            this.lConfirmPinCode.Size = new System.Drawing.Size(103, 13);
+            this.lConfirmPinCode.TabIndex = 37;
+            this.lConfirmPinCode.Text = "Confirmed PIN Code";
 
             this.tConfirmPinCode.Location = new System.Drawing.Point(159, 131);
             this.tConfirmPinCode.MaxLength = 8;
@@ -59,12 +59,12 @@ namespace ConnectionMgr
             this.tConfirmPinCode.TextChanged += new System.EventHandler(this.tConfirmPinCode_TextChanged);
             this.tConfirmPinCode.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tConfirmPinCode_KeyPress);
 
-            this.label4.AutoSize = true;
-            this.label4.Location = new System.Drawing.Point(22, 11);
-            this.label4.Name = "label4";
-            this.label4.Size = new System.Drawing.Size(171, 13);
-            this.label4.TabIndex = 35;
-            this.label4.Text = "Enter new PIN code, use 4-8 digits";
+            this.lPinPrompt.AutoSize = true;
+            this.lPinPrompt.Location = new System.Drawing.Point(22, 11);
+            this.lPinPrompt.Name = "lPinPrompt";
+            this.lPinPrompt.Size = new System.Drawing.Size(171, 13);
+            this.lPinPrompt.TabIndex = 35;
+            this.lPinPrompt.Text = "Enter new PIN code, use 4-8 digits";
 
             this.lPinCounter.AutoSize = true;
             this.lPinCounter.Location = new System.Drawing.Point(22, 42);
@@ -73,12 +73,12 @@ namespace ConnectionMgr
             this.lPinCounter.TabIndex = 32;
             this.lPinCounter.Text = "Remaining retries:";
 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(22, 104);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(96, 13);
-            this.label2.TabIndex = 31;
-            this.label2.Text = "Modified PIN Code";
+            this.lNewPinCode.AutoSize = true;
+            this.lNewPinCode.Location = new System.Drawing.Point(22, 104);
+            this.lNewPinCode.Name = "lNewPinCode";
+            this.lNewPinCode.Size = new System.Drawing.Size(96, 13);
+            this.lNewPinCode.TabIndex = 31;
+            this.lNewPinCode.Text = "Modified PIN Code";
 
             this.tNewPinCode.Location = new System.Drawing.Point(159, 100);
             this.tNewPinCode.MaxLength = 8;
@@ -112,13 +112,13 @@ namespace ConnectionMgr
             this.AutoSize = true;
             this.CancelButton = this.bCancel;
             this.ClientSize = new System.Drawing.Size(317, 226);
-            this.Controls.Add(this.label6);
+            this.Controls.Add(this.lCurrPinCode);
             this.Controls.Add(this.tCurrPinCode);
-            this.Controls.Add(this.label5);
+            this.Controls.Add(this.lConfirmPinCode);
             this.Controls.Add(this.tConfirmPinCode);
-            this.Controls.Add(this.label4);
+            this.Controls.Add(this.lPinPrompt);
             this.Controls.Add(this.lPinCounter);
-            this.Controls.Add(this.label2);
+            this.Controls.Add(this.lNewPinCode);
             this.Controls.Add(this.tNewPinCode);
             this.Controls.Add(this.bCancel);
             this.Controls.Add(this.bOK);
@@ -132,13 +132,13 @@ namespace ConnectionMgr
             this.PerformLayout();
         }
 
-        private System.Windows.Forms.Label label6;
+        private System.Windows.Forms.Label lCurrPinCode;
         private System.Windows.Forms.TextBox tCurrPinCode;
-        private System.Windows.Forms.Label label5;
+        private System.Windows.Forms.Label lConfirmPinCode;
         private System.Windows.Forms.TextBox tConfirmPinCode;
-        private System.Windows.Forms.Label label4;
+        private System.Windows.Forms.Label lPinPrompt;
         private System.Windows.Forms.Label lPinCounter;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label lNewPinCode;
         private System.Windows.Forms.TextBox tNewPinCode;
         private System.Windows.Forms.Button bCancel;
         private System.Windows.Forms.Button bOK;
