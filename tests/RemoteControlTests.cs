@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -108,9 +109,11 @@ namespace ConnectionMgr.Tests
             Win32Api.PostMessage(new IntPtr(0xFFFF), CommonUtilities.WM_DUMPDATA, IntPtr.Zero, IntPtr.Zero);
             AppFixture.WaitFor(() => File.Exists(dumpPrefix + "MainImage.jpg"));
             Assert.True(File.Exists(dumpPrefix + "ExtendedInfoImages.jpg"));
-            // The hidden extended form is shown for its capture, so the copy holds its light background, not the black screen
+            // The hidden extended form is shown for its capture, so a page of the copy holds its light background, not the black screen
+            // (any page: Xvfb may map the window only after the first page is copied)
+            int pages = m_app.Ui(() => m_app.Field<ExtendedInfoForm>("m_extendedForm").tabControl1.TabCount);
             using (Bitmap shot = new Bitmap(dumpPrefix + "ExtendedInfoImages.jpg"))
-                Assert.True(shot.GetPixel(5, 5).GetBrightness() > 0.5);
+                Assert.Contains(Enumerable.Range(0, pages), page => shot.GetPixel(page * shot.Width / pages + 5, 5).GetBrightness() > 0.5);
             Assert.True(File.Exists(dumpPrefix + "ATCommandsPane.txt"));
             // The files leave the working folder, where Mono's file dialog would make thumbnails of the images
             foreach (string name in names)
