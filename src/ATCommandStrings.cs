@@ -138,9 +138,9 @@ namespace ConnectionMgr
         }
         static public string setRadioBearerQosParameters(string newCidNum, string QCI, 
                                                          string GuaranteedBitrateDl, string GuaranteedBitrateUl,
-                                                         string MaxBitRateDL, string MaxBitRateUL, bool isCqiParameters)
+                                                         string MaxBitRateDL, string MaxBitRateUL, bool isQciParameters)
         {
-            if (isCqiParameters == true)
+            if (isQciParameters == true)
             {
                 // Both guaranteed and maximum rates are sent only when the flag is set; otherwise
                 // only the QCI is sent.

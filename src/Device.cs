@@ -1024,7 +1024,7 @@ namespace ConnectionMgr
                             param.GuaranteedBitrateUl,
                             param.MaxBitRateDL,
                             param.MaxBitRateUL,
-                            param.isCqiParameters);
+                            param.isQciParameters);
             if (!sendAndCheckCommandToDevice(command, out response, PRINT_COMMAND))
             {
                 return false;

@@ -9,7 +9,7 @@ namespace ConnectionMgr
         
         /// <summary>
         /// Values handed to the caller as entered text. Port fields stay null when isPorts is
-        /// false, and the four bit rates stay null when isCqiParameters is false.
+        /// false, and the four bit rates stay null when isQciParameters is false.
         /// </summary>
         public struct OpenRadioBearerParameters
         {
@@ -28,7 +28,7 @@ namespace ConnectionMgr
             public string startPort;
             public string endPort;
             public bool isPorts;
-            public bool isCqiParameters;
+            public bool isQciParameters;
         };
 
         private enum ProtocolID
@@ -579,18 +579,18 @@ namespace ConnectionMgr
                 // Typing in the editable combo is limited to digits.
                 uint qci = Convert.ToUInt32(cbQCI.Text);
                 if (qci < QCI_NON_GBR_BEARERS) {
-                    param.isCqiParameters = true;
+                    param.isQciParameters = true;
                     param.GuaranteedBitrateDl = tGuaranteedBitrateDl.Text;
                     param.GuaranteedBitrateUl = tGuaranteedBitrateUl.Text;
                     param.MaxBitRateDL = tMaxBitRateDL.Text;
                     param.MaxBitRateUL = tMaxBitRateUL.Text;
                 }
                 else {
-                    param.isCqiParameters = false;
+                    param.isQciParameters = false;
                 }
             }
             else {
-                param.isCqiParameters = false;
+                param.isQciParameters = false;
             }
         }
 
