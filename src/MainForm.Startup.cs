@@ -1,4 +1,4 @@
-// MainForm.cs
+// MainForm.Startup.cs
 // Connection Mgr - main form
 //
 // This controls the operation of the spinning wheel, button, and basic USB
